@@ -1,0 +1,42 @@
+using UnityEngine;
+public enum ACHIEVEMENT_TYPES
+{
+    NONE = 0,
+
+    CRYSTALS_PICKED_UP_DC,
+    CRYSTALS_PICKED_UP_DF,
+    CRYSTALS_PICKED_UP_DR,
+
+    PICKED_ALL_CRYSTALS_DC,
+    PICKED_ALL_CRYSTALS_DF,
+    PICKED_ALL_CRYSTALS_DR,
+
+    OBSTACLES_DESTROYED,
+
+    FINISHED_FIRST,
+    FINISHED_FIRST_DF,
+
+    USED_FRIEND_ASSISTANCE_DC,
+    USED_FRIEND_ASSISTANCE_DF,
+
+    BEAT_FRIENDS,
+
+    BEAT_OWN_RECORD_DC,
+    BEAT_OWN_RECORD_DF,
+
+    WIN_RACE_EVERY_DAY_DC,
+    WIN_RACE_EVERY_DAY_DF,
+
+    FIRST_IN_ROW_DC,
+    FIRST_IN_ROW_DF,
+    FIRST_IN_ROW_SEVENTIMES,
+
+
+    AVOIDED_SNOWBALLS,
+    DINOS_DEFEATED,    
+    AVOIDED_ATTACK_WAVES,
+    /// <summary>
+    /// Values run on from NONE = 0, so COUNT is 23, the number of entries above it.
+    /// </summary>
+    COUNT
+}

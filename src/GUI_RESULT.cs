@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum GUI_RESULT
+{
+    /// <summary>
+    /// SUCCESS is 0, so an unset result reads as SUCCESS.
+    /// </summary>
+    SUCCESS = 0,
+    FAILURE,
+    BACK,
+    EXIT,
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class test : MonoBehaviour {
+	
+	// Use this for initialization
+	private int i;
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	
+	public void OnGUI(){
+		// Button 0 is the left mouse button; this is true only during its release frame.
+		if(Input.GetMouseButtonUp(0)){
+			
+			i++;
+		}
+		
+		Debug.Log (i);
+	
+	}
+}
