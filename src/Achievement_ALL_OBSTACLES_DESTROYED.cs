@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TextTable;
 
 /// <summary>
 /// Dino Roar award for finishing each of three tracks without hitting an obstacle, once per track.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TextTable;
 
 /// <summary>
 /// Gem total milestones for Dino Crisis: 1000, 3000 and 10000, then every 5000 after that.

@@ -1,48 +1,6 @@
 using UnityEngine;
 using System;
 
-/// <summary>
-/// Numbering runs from -1 for NONE, then 0 upward; AnalyticEventCalled maps each value to a fixed
-/// category, label and task string, so a new value needs a matching case or it reports nothing.
-/// </summary>
-public enum EVENT_ID { 
-	NONE = -1,
-	LEADERBOARD_CLICK = 0,
-	ACHIVEMENTS_CLICK,
-	FB_ICON_CLICK,
-	PADDLEPOP_SELECT,
-	LEENA_SELECT,
-	STEGOSAURUS_SELECT,
-	BABYTREX_SELECT,
-	VELOCIRAPTOR_SELECT,
-	GALLIMIMUS_SELECT,
-	PTERODACTYL_SELECT,
-	ORNITHOCHEIRUS_SELECT,
-	RHAMPHORYNCHUS_SELECT,
-	QUETZALCOATLUS_SELECT,
-	TRACK1_SELECT,
-	TRACK2_SELECT,
-	TRACK3_SELECT,
-	TRACK1_STARTED_LOAD,
-	TRACK1_LOADED,
-	TRACK2_STARTED_LOAD,
-	TRACK2_LOADED,
-	TRACK3_STARTED_LOAD,
-	TRACK3_LOADED,
-	NIKKO_PICKED,
-	TWITCH_PICKED,
-	SPIKE_PICKED,
-	REPLAY_TRACK1_CLICK,
-	REPLAY_TRACK2_CLICK,
-	REPLAY_TRACK3_CLICK,
-	TRACK1_RACE_STARTS,
-	TRACK1_RACE_ENDS,
-	TRACK2_RACE_STARTS,
-	TRACK2_RACE_ENDS,
-	TRACK3_RACE_STARTS,
-	TRACK3_RACE_ENDS
-};
-
 [ExecuteInEditMode]
 public class ApplicationManager : MonoBehaviour
 {
@@ -674,7 +632,7 @@ public class ApplicationManager : MonoBehaviour
 			case EVENT_ID.FB_ICON_CLICK: 
 				appMng.dinoPenInterface.AnalyticEventCalled(ApplicationManager.CUSTOM, ApplicationManager.G_SHAR_CLK , ApplicationManager.DIN_CHRG , ApplicationManager.EMPTY_STR);
 				break;
-			case EVENT_ID.PADDLEPOP_SELECT: 
+			case EVENT_ID.VELRINOR_SELECT: 
 				appMng.dinoPenInterface.AnalyticEventCalled(ApplicationManager.CUSTOM, ApplicationManager.G_CHAR_SEL , ApplicationManager.DIN_CHRG_PP , ApplicationManager.EMPTY_STR);
 				break;
 			case EVENT_ID.LEENA_SELECT: 

@@ -3,6 +3,7 @@ using UnityEngine;
 public enum CHARACTERS
 {
     MAX = 0,
+    AVATAR_1 = MAX,
     LEENA,
     SPIKE,
     TWITCH,

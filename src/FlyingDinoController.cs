@@ -1,5 +1,4 @@
 using UnityEngine;
-using CloudSystemFree;
 
 /// <summary>
 /// Flies a dinosaur forward at a speed pulled toward a target band; boosts and obstacles swap the

@@ -32,7 +32,7 @@ public class HomePageScr : MonoBehaviour
 	
 	bool[] showControls = new bool[]{true, true, true,
 		false,true, true, true,false, false ,false,true};
-	public ControlBase[] controls= new ControlBase[(int)ControlsEnum.CONTROLS_COUNT-2];
+	public ControlBase[] controls= new ControlBase[(int)ControlsEnum.CONTROLS_COUNT];
 	private Options options= null;
 
 	private bool showGUI= true;

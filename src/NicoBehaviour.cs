@@ -51,7 +51,7 @@ public class NicoBehaviour : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if(m_Timer != null && m_Timer.GetTimerState == CountDownTimer.TIMER_STATE.TIMER_STATE_COUNTING)
+		if(m_Timer != null && m_Timer.GetTimerState == CountDownTimer.TIMER_STATE.TIMER_ACTIVE)
 		{
 			m_Timer.Update();
 		}
@@ -63,7 +63,7 @@ public class NicoBehaviour : MonoBehaviour
 
 		if(m_AttackTimer != null)
 		{
-			if(m_AttackTimer.GetTimerState == CountDownTimer.TIMER_STATE.TIMER_STATE_COUNTING)
+			if(m_AttackTimer.GetTimerState == CountDownTimer.TIMER_STATE.TIMER_ACTIVE)
 			{
 				m_AttackTimer.Update();
 				m_AttackIntervalTimer.Update();

@@ -49,7 +49,7 @@ public class PlayerHUD_DR : PlayerHUD
     int currFrined = 0;
     #endregion
 
-    public RACE_STATES currState = RACE_STATES.SETUP;
+    public RACE_STATES currState = RACE_STATES.RACE_SETUP;
 
     #region player
 
@@ -218,16 +218,16 @@ public class PlayerHUD_DR : PlayerHUD
                 }
                 if (style.name == "Spike_img")
                 {
-                    pickUpsStyles[(int)PICKUPS.SPIKE_BALL] = style;
+                    pickUpsStyles[(int)PICKUPS.SPIKE_PICKUP] = style;
                 }
 
                 if (style.name == "Nico_img")
                 {              
-                    pickUpsStyles[(int)PICKUPS.NICO] = style;                          
+                    pickUpsStyles[(int)PICKUPS.NICO_PICKUP] = style;                          
                 }
                 if (style.name == "Twich_img")
                 {                  
-                    pickUpsStyles[(int)PICKUPS.TWICH] = style;                     
+                    pickUpsStyles[(int)PICKUPS.TWICH_PICKUP] = style;                     
                 }
                 if (style.name == "emptyPickup_img")
                 {                     

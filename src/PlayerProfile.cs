@@ -14,6 +14,8 @@ public class GameBG {
 public class PlayerProfile {
 	public const int currProfileVersion = 1;
 	public const int dinoUnlockPoints = 5000;
+	public const int OCEAN_LEVEL = 0, PIRATE_COVE_LEVEL = 1, OOBLECK_OUT_LEVEL = 2;
+	public int playerLevel = OCEAN_LEVEL;
 	public int profileInfoVersion = currProfileVersion;
 	public string  playerName = "PLAYER ONE";
 	public string  uniqueID = "teststring";

@@ -409,10 +409,10 @@ public class RaceResultState : HelpScreenBase, IGUI_State
 		
 		if(controls[(int)ControlsEnum.BUTTON_NEXT].DisplayButtonStyleText())
 		{
-			if(PellelinInterfacer.IsIntegrated)
+			if(DinopenInterfacer.IsIntegrated)
 			{
 				// With the integration on, Next does nothing while its popup is open.
-				if(!ApplicationManager.appMng.pelleLinInterface.isPopUpEnabled())
+				if(!ApplicationManager.appMng.dinoPenInterface.isPopUpEnabled())
 				{
 					MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 					done = true;

@@ -209,9 +209,9 @@ public class RegistrationHelpState : HelpScreenBase, IGUI_State
 		
 		bool isPopupOpen = false;
 		if(ApplicationManager.appMng != null &&
-			ApplicationManager.appMng.pelleLinInterface != null)
+			ApplicationManager.appMng.dinoPenInterface != null)
 		{
-			if(ApplicationManager.appMng.pelleLinInterface.isPopUpEnabled())
+			if(ApplicationManager.appMng.dinoPenInterface.isPopUpEnabled())
 			{
 				isPopupOpen = true;
 			}
@@ -223,15 +223,15 @@ public class RegistrationHelpState : HelpScreenBase, IGUI_State
 		
 		// The button is drawn first, so it stays visible even while a popup is open or the
 		// integration is off; the click only has effect when both allow it.
-		if(controls[BUTTON_OK_REGISTER].DisplayButtonStyleText() && !isPopupOpen && PellelinInterfacer.IsIntegrated)
+		if(controls[BUTTON_OK_REGISTER].DisplayButtonStyleText() && !isPopupOpen && DinopenInterfacer.IsIntegrated)
 		{
 			if(ApplicationManager.appMng != null &&
-				ApplicationManager.appMng.pelleLinInterface != null)
+				ApplicationManager.appMng.dinoPenInterface != null)
 			{
 				// Set before Login so the interface knows the login came from this prompt. done is
 				// not set here; the screen closes once isRegistered turns true.
-				ApplicationManager.appMng.pelleLinInterface.bLoginCallBack = true;
-				ApplicationManager.appMng.pelleLinInterface.Login();
+				ApplicationManager.appMng.dinoPenInterface.bLoginCallBack = true;
+				ApplicationManager.appMng.dinoPenInterface.Login();
 			}
 			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 		}

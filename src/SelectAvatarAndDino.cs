@@ -4,7 +4,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using SchoolAR;
 
 
 /// <summary>

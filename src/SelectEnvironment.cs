@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Xml;
 using System.IO;
-using SchoolAR;
 
 /// <summary>
 /// Environment picker. The preview image and name follow keyboard focus, while a button click
@@ -272,7 +271,7 @@ public class SelectEnvironment : childGUIBase
         MainMenuGUI_02 mainMenu02 = GetComponent<MainMenuGUI_02>();
 
 		if(mainMenu02 != null)
-			gSkin = mainMenu02.mainSkinFeb;
+			gSkin = mainMenu02.gMainSkinFeb;
 
         Reset();
         Initialize();

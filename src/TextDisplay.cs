@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 
 using UnityEngine;
-using UNB;
 
 public class MessageProperties
 {

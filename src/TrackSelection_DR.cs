@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 
-using CLOUD_SYSTEM_FREE;
 
 using UnityEngine;
 

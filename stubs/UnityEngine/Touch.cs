@@ -1,0 +1,10 @@
+// Engine stand-in: Touch and TouchPhase (the host has no touches).
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public TouchPhase phase;
+        public Vector2 deltaPosition;
+    }
+}
