@@ -12,8 +12,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
-		Scenes.Register();
-		Host.LoadFirstScene();
+		Start();
 		string line;
 		while (!Host.QuitRequested && (line = input.ReadLine()) != null)
 		{
@@ -24,8 +23,15 @@ public static class Program
 		return 0;
 	}
 
+	// Registers the build settings and loads scene 0, as the player does at launch.
+	public static void Start()
+	{
+		Scenes.Register();
+		Host.LoadFirstScene();
+	}
+
 	// Input commands queue for the next frame; only `frames` runs frames.
-	static bool Run(string line)
+	public static bool Run(string line)
 	{
 		string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		string rest = w.Length > 1 ? w[1] : "";

@@ -1,0 +1,56 @@
+// Test helper: a fresh world started as the Player starts it, driven with the Player's own commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	public readonly string Prefs;
+
+	// prefs: the PlayerPrefs file (a new temp file when null), so a second start can read the first's.
+	public Play(string prefs = null)
+	{
+		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		Host.Reset();
+		Host.PrefsPath = Prefs;
+		Console.SetOut(output);
+		Host.Out = output;
+		Program.Start();
+	}
+
+	// What the program printed (portal calls, OpenURL).
+	public string Output => output.ToString();
+
+	public Play Do(params string[] lines)
+	{
+		foreach (string line in lines) Program.Run(line);
+		return this;
+	}
+
+	public Play Frames(int n) => Do("frames " + n);
+
+	public IEnumerable<GuiDraw> Screen => GuiHost.Drawn;
+
+	public bool Shows(string style) => GuiHost.Drawn.Any(d => d.Style == style);
+
+	// Clicks the centre of the last button drawn with this style, then runs n frames.
+	public Play Click(string style, int frames = 12)
+	{
+		GuiDraw b = GuiHost.Drawn.LastOrDefault(d => d.Kind == "Button" && d.Style == style);
+		Assert.True(b != null, "no button " + style + " on screen:\n" + string.Join("\n", GuiHost.Drawn));
+		return Do(FormattableString.Invariant($"click {b.Rect.x + b.Rect.width / 2} {b.Rect.y + b.Rect.height / 2}")).Frames(frames);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Host.Out = console;
+	}
+}
