@@ -26,7 +26,7 @@ public class Controller : MonoBehaviour {
 	public bool updateLapTime = false;
 	public float GameStartTime, lapStartTime, m_LapTime, totalTime, bestLapTime;
 	public int myRacePosition = 0;
-	protected float finishTime = 0.0f;
+	private float finishTime = 0.0f;
 
 	// Path tracking: index 0 is the main path, index 1 the side path.
 	public PathState currState = PathState.ON_MAIN_PATH;
@@ -37,9 +37,9 @@ public class Controller : MonoBehaviour {
 	public Vector3[] targetDir = new Vector3[2];
 	public Vector3[] pointOnLine = new Vector3[2];
 	protected trackPath mainPath;
-	protected trackPath sidePath;
-	protected int nextNode = 0;
-	protected bool passedStart = false;
+	private trackPath sidePath;
+	private int nextNode = 0;
+	private bool passedStart = false;
 	private Vector3 prevPoint;
 
 	/// <summary>Clears the registry of all racers.</summary>
@@ -134,6 +134,17 @@ public class Controller : MonoBehaviour {
 	protected void UpdateLapTime() {
 		if(updateLapTime)
 			m_LapTime = Time.time - lapStartTime;
+	}
+
+	/// <summary>A racer inside a trigger named "...Water..." runs in water.</summary>
+	public virtual void OnTriggerStay(Collider other) {
+		if(other.name.Contains("Water"))
+			bInWater = true;
+	}
+
+	public void OnTriggerExit(Collider other) {
+		if(other.name.Contains("Water"))
+			bInWater = false;
 	}
 
 	/// <summary>Enters a side path when the racer passes a SidePathTrigger.</summary>

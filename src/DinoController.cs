@@ -76,14 +76,4 @@ public class DinoController : Controller {
 	public void TriggerEnter(Collider other) {
 		EnterSidePath(other);
 	}
-
-	public virtual void OnTriggerStay(Collider other) {
-		if(other.name.Contains("Water"))
-			bInWater = true;
-	}
-
-	public void OnTriggerExit(Collider other) {
-		if(other.name.Contains("Water"))
-			bInWater = false;
-	}
 }
