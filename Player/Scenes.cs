@@ -4,7 +4,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	// Build settings, in index order. 3 is the first level streamed after MainMenu_02
 	// (ApplicationManager.levels); the Dino Roar levels must sit at 10, 11 and 12. TheGame
@@ -109,6 +109,7 @@ public static class Scenes
 		am.gMainSkin = MainSkin;
 		am.gMainSkinFeb = FebSkin;
 		am.blackTexture = Blank("black");
+		am.showFullScreenButton = true; // Options and the selection screens draw their full-screen buttons
 		am.dimondFrames = new[] { Blank("dimond") };
 		// One entry per mode and track: the track screens link each track to it.
 		am.trackInfo = Fill(9, i => new TrackInfo { gameMode = (GAME_MODE)(i / 3), track = TRACK.TRACK_1 + i % 3 });
@@ -161,8 +162,8 @@ public static class Scenes
 		return prefab;
 	}
 
-	// A track level: the camera carries the race set-up (SetupGame with its RaceManager) and the
-	// components SetupGame.Start looks up for the mode; the race issues fill in the track.
+	// A track level: the camera carries the race set-up (SetupGame with its RaceManager); each mode's
+	// part (Scene_DC.cs, Scene_DF.cs, Scene_DR.cs) adds the components and the track of that mode.
 	static void Level(string name)
 	{
 		int index = Array.IndexOf(Names, name);
@@ -171,19 +172,9 @@ public static class Scenes
 		cam.AddComponent<RaceManager>();
 		var setup = cam.AddComponent<SetupGame>();
 		setup.tracks = new trackPath[0];
-		if (index >= 6 && index <= 8)
-		{
-			cam.AddComponent<OrbitCamera>();
-			cam.AddComponent<PlayerHUD_DC>().gSkin = HudDC;
-		}
-		else if (index >= 3 && index <= 5)
-		{
-			cam.AddComponent<FlyingDinoCamera>();
-			cam.AddComponent<OrbitCamera>();
-			cam.AddComponent<PlayerHUD_DF>().gSkin = HudDF;
-		}
-		else
-			cam.AddComponent<PlayerHUD_DR>().gSkin = HudDR;
+		if (index >= 6 && index <= 8) LevelDC(cam, setup, index - 6);
+		else if (index >= 3 && index <= 5) LevelDF(cam, setup, index - 3);
+		else LevelDR(cam, setup, index - 10);
 		// Found by name (SetupGame, the HUDs, pickups); its Start instantiates these effects.
 		var pm = new GameObject("ParticleManager").AddComponent<ParticleManager>();
 		pm.dinoHitParticle = new[] { Particle("dinoHit") };
