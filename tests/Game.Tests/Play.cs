@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,10 +20,23 @@ public sealed class Play : IDisposable
 	{
 		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		Host.Reset();
+		FreshStatics();
 		Host.PrefsPath = Prefs;
 		Console.SetOut(output);
 		Host.Out = output;
 		Program.Start();
+	}
+
+	// Each start of the program is a new process: the game's statics go back to their start values.
+	static unsafe void FreshStatics()
+	{
+		var types = typeof(ApplicationManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition).ToList();
+		foreach (Type t in types)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		// Reflection won't run a type initializer twice; a call through its pointer does.
+		foreach (Type t in types)
+			if (t.TypeInitializer != null) ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 	}
 
 	// What the program printed (portal calls, OpenURL).
