@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,21 +10,8 @@ public class LoginTests : IDisposable
 {
 	readonly string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
 
-	// The score-service stand-in (stubs/ScoreService), beside the tests when the project references it.
-	static IDisposable StartServer(string usersFile, out int port)
-	{
-		Type t = Assembly.LoadFrom(Path.Combine(AppContext.BaseDirectory, "ScoreService.dll")).GetType("ScoreServer");
-		var server = (IDisposable)t.GetMethod("Start").Invoke(null, new object[] { 0, usersFile });
-		port = (int)t.GetProperty("Port").GetValue(server);
-		return server;
-	}
-
-	// Play as guest on the launch prompt (PlayerProfile.profile, a static, keeps it closed after one start).
-	static Play OpenLogin()
-	{
-		Play play = new Play().Frames(6).Click("Button_DC", 15);
-		return (play.Shows("Font_NotSelect") ? play.Click("Font_NotSelect", 15) : play).Click("Button_Login");
-	}
+	// Play as guest on the launch prompt, then Login.
+	static Play OpenLogin() => new Play().Frames(6).Click("Button_DC", 15).Click("Font_NotSelect", 15).Click("Button_Login");
 
 	static Play Fill(Play play, string user, string password)
 	{
@@ -47,8 +33,8 @@ public class LoginTests : IDisposable
 	{
 		string users = Path.GetTempFileName();
 		File.WriteAllText(users, "rex roar 7\n");
-		using IDisposable server = StartServer(users, out int port);
-		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + port);
+		using ScoreServer server = ScoreServer.Start(0, users);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
 		using Play play = OpenLogin();
 		Assert.True(play.Shows("Button_Done") && !ShowsError(play));
 		Fill(play, "nobody-with-a-name-longer-than-25", "roar");
@@ -82,11 +68,5 @@ public class LoginTests : IDisposable
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// The player id and the typed fields are statics of the game: a fresh start has neither.
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
-		typeof(GameWebSerivces).GetField("m_StGameWebservices", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Login.username = Login.logpassword = string.Empty;
-	}
+	public void Dispose() => Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
 }
