@@ -68,7 +68,9 @@ public static class Program
 	{
 		Console.WriteLine("-- screen: frame " + Time.frameCount + ", level " + Application.loadedLevel + " " + Application.loadedLevelName);
 		foreach (GuiDraw d in GuiHost.Drawn)
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.#}, {2:0.#}, {3:0.#}, {4:0.#}) \"{5}\" {6}",
-				d.Kind, d.Rect.x, d.Rect.y, d.Rect.width, d.Rect.height, d.Text.Replace("\n", "\\n"), d.Style));
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.#}, {2:0.#}, {3:0.#}, {4:0.#}) \"{5}\" {6}{7}{8}{9}",
+				d.Kind, d.Rect.x, d.Rect.y, d.Rect.width, d.Rect.height, d.Text.Replace("\n", "\\n"), d.Style,
+				d.Font == null ? "" : " font=" + d.Font, d.Image == null || d.Image == d.Style ? "" : " image=" + d.Image,
+				d.Alpha == 1 ? "" : string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", d.Alpha)));
 	}
 }

@@ -514,7 +514,7 @@ public class AndroidPlugin
                         url = "http://www.site-global.example/kids-videos/default.aspx";
                         break;
                     case "AS":
-                        url = "http://www.site-mx.example/videos/default.aspx";
+                        url = "http://www.site-asia.example/kids-videos/default.aspx";
                         break;
                     case "ZA" :
                         url = "http://www.site-za.example/kids-videos/default.aspx";

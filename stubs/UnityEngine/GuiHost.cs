@@ -6,6 +6,7 @@ namespace UnityEngine
     public class GuiDraw
     {
         public string Kind; public Rect Rect; public string Text; public string Style;
+        public string Font, Image; public float Alpha = 1; // the style's font and background, GUI.color's alpha
         public override string ToString() => Kind + " " + Rect + " \"" + Text + "\" " + Style;
     }
 
@@ -39,7 +40,8 @@ namespace UnityEngine
 
         internal static void Record(string kind, Rect r, string text, GUIStyle style)
         {
-            if (Event.current.type == EventType.Repaint) Drawn.Add(new GuiDraw { Kind = kind, Rect = r, Text = text ?? "", Style = style == null ? "" : style.name });
+            if (Event.current.type == EventType.Repaint) Drawn.Add(new GuiDraw { Kind = kind, Rect = r, Text = text ?? "", Style = style == null ? "" : style.name,
+                Font = style?.font?.name, Image = style?.normal.background?.name, Alpha = GUI.color.a });
         }
 
         internal static bool Clicked(Rect r)
