@@ -38,7 +38,7 @@ public static partial class Scenes
 		"Font_TextDisplay Font_Time_Values Font_Times Font_Track_No Font_pause_Title Higga HomePageBG HomePageBG_DC " +
 		"HomePageBG_DR Img_Achie_LineH Img_BACKTHORN_Big Img_BACKTHORN_Small Img_BACKTHORN_Small_Select Img_BTRex_Big " +
 		"Img_BTrex_Big_Locked Img_BTrex_Small Img_BTrex_Small_Select Img_Brightness_Big Img_Brightness_small " +
-		"Img_CERATOSAURUSI_Big Img_CERATOSAURUSI_Small Img_CERATOSAURUSI_Small_Select Img_Clock Img_CrystalOfFlight " +
+		"Img_CERATOSAURUSI_Big Img_CERATOSAURUSI_Small Img_CERATOSAURUSI_Small_Select Img_Clock Imy_CrystalOfCharge Img_CrystalOfFlight " +
 		"Img_CrystalOfRoar Img_Galli_Big Img_Galli_Big_Locked Img_Galli_Small Img_Galli_Small_Select Img_Gem Img_Leena " +
 		"Img_LeenaFull Img_LeenaSelect Img_Level01 Img_Level01_Locked Img_Level01_Select Img_Level02 Img_Level02_Locked " +
 		"Img_Level02_Select Img_Level03 Img_Level03_Locked Img_Level03_Select Img_Logo Img_MEGARAPTOR_Big " +
@@ -53,7 +53,7 @@ public static partial class Scenes
 		"Img_Track01_Locked_DR Img_Track01_Select Img_Track01_Select_DR Img_Track02 Img_Track02_DR Img_Track02_Locked " +
 		"Img_Track02_Locked_DR Img_Track02_Select Img_Track02_Select_DR Img_Track03 Img_Track03_DR Img_Track03_Locked " +
 		"Img_Track03_Locked_DR Img_Track03_Select Img_Track03_Select_DR Img_Vic_Big Img_Vic_Big_Locked Img_Vic_Small " +
-		"Img_Vic_Small_Select Imy_CrystalOfCharge LoadingBG Objective_Overlay Options_Overlay PauseMenu_Overlay Pink_bg " +
+		"Img_Vic_Small_Select LoadingBG Objective_Overlay Options_Overlay PauseMenu_Overlay Pink_bg " +
 		"Quit_Overlay RaceResult_Overlay StageSelection_Overlay TESTBG TipsAndTricks_Overlay TipsAndTricks_Overlay_DF " +
 		"TipsAndTricks_Overlay_DR UI_BG UI_BG_CDR1 UI_BG_DC UserSelection_Overlay Yellow_Bg YoungNico_img accessoryFrame " +
 		"after_race_10 after_race_15 crystalchargesmall loadingFont mediumTxtFont motionControl_txt otange_Bg pause_img " +
@@ -111,6 +111,7 @@ public static partial class Scenes
 		am.blackTexture = Blank("black");
 		am.showFullScreenButton = true; // Options and the selection screens draw their full-screen buttons
 		am.dimondFrames = new[] { Blank("dimond") };
+		am.updateHelpScreens = true; // HelpScreeManager shows the instances ApplicationManager updates (count-ups, focus)
 		// One entry per mode and track: the track screens link each track to it.
 		am.trackInfo = Fill(9, i => new TrackInfo { gameMode = (GAME_MODE)(i / 3), track = TRACK.TRACK_1 + i % 3 });
 		app.AddComponent<TextDisplay>();
@@ -118,7 +119,7 @@ public static partial class Scenes
 
 		var sound = new GameObject("SoundManager");
 		sound.transform.parent = app.transform;
-		sound.AddComponent<SoundManager>();
+		SoundsDC(sound.AddComponent<SoundManager>());
 
 		new GameObject("OnLaunchAppUI").AddComponent<OnLaunchAppUI>();
 		new GameObject("logolocalised").AddComponent<logolocalised>().logo = Fill(5, i => Blank("logo" + i));
@@ -144,6 +145,7 @@ public static partial class Scenes
 		var mm = go.AddComponent<MainMenuGUI_02>();
 		mm.gSkin = MainSkin;
 		mm.gMainSkinFeb = FebSkin;
+		PrefabsDC(mm);
 		// Only the scene places these buttons (Reset writes the full-screen ratio after Initialize
 		// has switched ratios off): percent of screen, centre x and y, width, height.
 		Place(mm.controls, MainMenuGUI_02.ControlsEnum.BUTTON_EXIT, 96, 8, 6, 8);
@@ -182,5 +184,15 @@ public static partial class Scenes
 		pm.FireWorks = Particle("FireWorks");
 		pm.NicoTrail = Particle("NicoTrail");
 		pm.TwitchTrail = Particle("TwitchTrail");
+		if (index >= 6 && index <= 8) ParticlesDC(pm);
+		if (index >= 10) ParticlesDR(pm);
+		// The help and end screens play their button sound through MainMenuGUI_02.mainMenu (set in
+		// its Awake): the level holds that component switched off.
+		var menu = new GameObject("MainMenu");
+		menu.AddComponent<AudioSource>();
+		var mm = menu.AddComponent<MainMenuGUI_02>();
+		mm.gSkin = MainSkin;
+		mm.gMainSkinFeb = FebSkin;
+		mm.enabled = false;
 	}
 }

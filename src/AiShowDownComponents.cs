@@ -31,9 +31,9 @@ public class AiShowDownComponents : ShowDownComponents {
 
 	void OnParticleCollision(GameObject other)
 	{
-		// Only reacts once the player's status is already PLAYER_LOSE, then flips it to PLAYER_WON
-		// and records a finish of 1.
-		if(PlayerBatlleStatus.GetplayerRaceStatus() == PlayerRaceStatus.PLAYER_LOSE)
+		// The first hit of the duel (status still PLAYER_NOSTATUS) ends it: the player wins and
+		// finishes 1st.
+		if(PlayerBatlleStatus.GetplayerRaceStatus() == PlayerRaceStatus.PLAYER_NOSTATUS)
 		{
 			GameOver = true;
 			animation.wrapMode = WrapMode.ClampForever;

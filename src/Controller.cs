@@ -189,7 +189,7 @@ public class Controller : MonoBehaviour {
 			trackPath path = CurrentPath();
 			Vector3 seg = path.points[nextNode] - prevPoint;
 			float t = seg.sqrMagnitude > 0.0001f ? Vector3.Dot(pos - prevPoint, seg) / seg.sqrMagnitude : 1.0f;
-			if(t < 1.0f && !forceNextPoint)
+			if(t < 0.999f && !forceNextPoint) // an AI that stops on its lane point beside the node has passed it
 				break;
 			forceNextPoint = false;
 			NodeReached();

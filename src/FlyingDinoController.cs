@@ -213,8 +213,10 @@ public class FlyingDinoController : DinoController, IBirdController, IPickUpHand
 
 
 #region SkiTilt Support
-			// Tilt beyond 0.2 either way steers fully; inside the dead zone it zeroes steering,
-			// which also cancels key and touch steering.
+			// On a device that reports tilt (a desktop reports none), tilt beyond 0.2 either way
+			// steers fully; inside the dead zone it zeroes steering, which also cancels key and
+			// touch steering.
+			if(Input.acceleration != Vector3.zero)
 			if(Input.acceleration.x > 0.2f)
 			{
 				Axis_LeftRight = 1;

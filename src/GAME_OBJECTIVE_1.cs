@@ -24,6 +24,14 @@ public class GAME_OBJECTIVE_1 : HelpScreenBase, IGUI_State
 	{
 		// Starts as done; only a matching track and profile state reopens the overlay.
 		done = true;
+		//initialize array if there is no override defined in the Unity editor
+		for(int i = 0; i < controls.Length; i++)
+		{
+			if(controls[i]==null)
+			{
+				controls[i] = new ControlBase();
+			}
+		}
 
 		// Screens wider than 1500 px double the objective font size, 25 becomes 50, for localised
 		// fonts.
@@ -81,14 +89,6 @@ public class GAME_OBJECTIVE_1 : HelpScreenBase, IGUI_State
 				}
 				
 				done = false;
-			}
-		}
-		//initialize array if there is no override defined in the Unity editor
-		for(int i = 0; i < controls.Length; i++)
-		{
-			if(controls[i]==null)
-			{
-				controls[i] = new ControlBase();
 			}
 		}
 

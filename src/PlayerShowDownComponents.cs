@@ -26,9 +26,9 @@ public class PlayerShowDownComponents : ShowDownComponents {
 	
 	void OnParticleCollision(GameObject other)
 	{
-		// On a hit while the status is PLAYER_LOSE, the player falls, is recorded as finishing
-		// 10th and the loss is shown.
-		if(PlayerBatlleStatus.GetplayerRaceStatus() == PlayerRaceStatus.PLAYER_LOSE)
+		// The first hit of the duel (status still PLAYER_NOSTATUS) ends it: the player falls, is
+		// recorded as finishing 10th and the loss is shown.
+		if(PlayerBatlleStatus.GetplayerRaceStatus() == PlayerRaceStatus.PLAYER_NOSTATUS)
 		{
 			GameOver = true;
 			animation.wrapMode = WrapMode.ClampForever;

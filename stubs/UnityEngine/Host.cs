@@ -45,6 +45,7 @@ namespace UnityEngine
             }
             Send("Update");
             NavMeshAgent.StepAll(Time.deltaTime);
+            ParticleEmitter.StepAll(Time.deltaTime);
             Coroutine.ResumeAll();
             Send("LateUpdate");
             Animation.AdvanceAll(Time.deltaTime);

@@ -10,6 +10,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
+        internal Vector3 pending; // forces added since the last step: the step applies them, as the engine does
         public float mass = 1f;
         public bool useGravity = true, isKinematic, freezeRotation;
         public Vector3 position { get => transform.position; set => transform.position = value; }
@@ -17,7 +18,7 @@ namespace UnityEngine
         {
             if (isKinematic) return;
             float dt = Time.fixedDeltaTime;
-            velocity += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
+            pending += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
         }
         public void MovePosition(Vector3 p) => transform.position = p;
     }
@@ -130,6 +131,12 @@ namespace UnityEngine
             self.transform.position += new Vector3(0f, top - b.min.y, 0f);
             return true;
         }
+        // Resting on a collider: the fall stops and the default material's friction (0.6) slows the slide.
+        static Vector3 Slide(Vector3 v, float dt)
+        {
+            var h = new Vector3(v.x, 0f, v.z); float drop = 0.6f * -gravity.y * dt;
+            return h.magnitude > drop ? h - h.normalized * drop : Vector3.zero;
+        }
         static List<(Collider, Bounds)> Snapshot() => Colliders().Select(c => (c, c.bounds)).ToList();
 
         internal static void Step(float dt)
@@ -137,12 +144,14 @@ namespace UnityEngine
             var snap = Snapshot();
             foreach (var rb in World.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).Where(r => !r.destroyed).ToList())
             {
+                Vector3 added = rb.pending; rb.pending = Vector3.zero;
                 if (rb.isKinematic) continue;
+                rb.velocity += added;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 float y = rb.transform.position.y;
                 rb.transform.position += rb.velocity * dt;
                 foreach (var c in rb.GetComponentsInChildren<Collider>())
-                    if (c.Live && RestOnGround(c, y, snap) && rb.velocity.y < 0f) { rb.velocity = new Vector3(rb.velocity.x, 0f, rb.velocity.z); break; }
+                    if (c.Live && RestOnGround(c, y, snap) && rb.velocity.y < 0f) { rb.velocity = Slide(rb.velocity, dt); break; }
             }
             var all = Snapshot().Select(x => (c: x.Item1, b: x.Item2, rb: x.Item1.attachedRigidbody)).ToList();
             var now = new Dictionary<(Collider, Collider), bool>();
