@@ -39,6 +39,7 @@ public static partial class Scenes
 		setup.df_mainSkin = Skin("DFMainSkin", DFStyles);
 		setup.df_Path = path;
 		setup.df_Pickup_Diamond = Icon<CrystalScr>("Crystal");
+		setup.df_Pickup_Diamond.GetComponent<CrystalScr>().moveSpeed = 150f; // Nico's magnet pulls faster than one flies
 		setup.df_Pickup_Orb = Icon<OrbsScr>("Orb");
 		setup.df_Icon_Spike = Icon<SpikeScr>("SpikeIcon");
 		setup.df_Icon_Nico = Icon<NicoPickupScr>("NicoIcon");
@@ -81,7 +82,14 @@ public static partial class Scenes
 		rocks.rockObject.AddComponent<TrailRenderer>().enabled = false;
 		rocks.rocks_StartIndex = DFNodes;
 		rocks.rocks_EndIndex = 15;
-		rocks.radiusFromHunter = 40f;
+		rocks.radiusFromHunter = 80f;
+	}
+
+	// The race-end effects (shown in front of the camera when there is no message display).
+	static void ParticlesDF(ParticleManager pm)
+	{
+		pm.RaceWon = new[] { Particle("RaceWon") };
+		pm.GameOver = new[] { Particle("GameOver") };
 	}
 
 	static GameObject Icon<T>(string name) where T : PickupIcon

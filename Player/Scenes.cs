@@ -185,6 +185,7 @@ public static partial class Scenes
 		pm.NicoTrail = Particle("NicoTrail");
 		pm.TwitchTrail = Particle("TwitchTrail");
 		if (index >= 6 && index <= 8) ParticlesDC(pm);
+		if (index >= 3 && index <= 5) ParticlesDF(pm);
 		if (index >= 10) ParticlesDR(pm);
 		// The help and end screens play their button sound through MainMenuGUI_02.mainMenu (set in
 		// its Awake): the level holds that component switched off.

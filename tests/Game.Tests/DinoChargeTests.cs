@@ -86,6 +86,31 @@ public class DinoChargeTests
 		Assert.Empty(Host.Exceptions);
 	}
 
+	// The friend icons on the first lap: Twitch brings its helper, Spike boosts the avatar past its top
+	// speed, Nico's helper throws fruit that slows the AI racers; the HUD shows the friend.
+	[Fact]
+	public void FriendPickupsAct()
+	{
+		using var play = Level();
+		play.Do("hold RightArrow 1100");
+		var seen = new HashSet<string>();
+		float boosted = 0f;
+		while (Avatar.lapNumber == 1 && Time.frameCount < 1000)
+		{
+			play.Frames(1);
+			seen.UnionWith(play.Screen.Select(d => d.Style).Where(s => s.EndsWith("_img")));
+			foreach (PickUPBase p in UnityEngine.Object.FindObjectsOfType(typeof(PickUPBase)))
+				seen.Add(p.myTyp.ToString());
+			if (Avatar.FriendAssist == PICKUPS.SPIKE_PICKUP)
+				boosted = Math.Max(boosted, Avatar.currSpeed);
+		}
+		Assert.Subset(seen, new HashSet<string> { "TWICH_PICKUP", "NICO_PICKUP", "Twich_img", "Spike_img", "Nico_img" });
+		Assert.True(boosted > Avatar.MaxSpeed, "no boost: " + boosted);
+		Assert.Contains(Controller.allControllers, c => !c.isAvatar && c.StoneHitTime > 0f);
+		Assert.Contains("Dino Charge - Spike", play.Output);
+		Assert.Empty(Host.Exceptions);
+	}
+
 	// A lap counts each time the racer passes marker 0 again (not when it first crosses it after the
 	// start); the lap time goes into the total and the best lap; the HUD and the pickup manager follow
 	// the avatar's lap.

@@ -1,94 +1,246 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// J9 and J12 in Dino Flight: the race from the track screen's Start through the Player's level
+// builder (Scene_DF.cs) to the result in the profile, and the rules the race rests on.
 public class DinoFlightTests
 {
-	readonly ITestOutputHelper log;
-	public DinoFlightTests(ITestOutputHelper log) { this.log = log; }
-
-	static Play Start()
+	// Launch -> Dino Flight as guest -> Play -> Next -> Start; the objective and controls help
+	// screens are closed with Space once they take input; the countdown runs to the race.
+	static Play Race()
 	{
-		PlayerProfile.profile = new PlayerProfile();
-		GameManager.gm = (GameManager)Activator.CreateInstance(typeof(GameManager), true);
-		HelpScreeManager.tut = (HelpScreeManager)Activator.CreateInstance(typeof(HelpScreeManager), true);
-		return new Play().Frames(6);
+		var play = new Play().Frames(6);
+		play.Click("Button_DF", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 1);
+		Until(play, () => play.Shows("Objective_Overlay") && RaceState == RACE_STATES.RACE_STARTING, 300);
+		play.Frames(70).Do("key Space").Frames(5);
+		Assert.True(play.Shows("TipsAndTricks_Overlay_DF"));
+		play.Frames(40).Do("key Space");
+		Until(play, () => RaceState == RACE_STATES.RACE_RUNNING, 200);
+		return play;
 	}
 
-	[Fact]
-	public void Scratch()
-	{
-		using var play = Start();
-		ApplicationManager.appMng.updateHelpScreens = true;
-		play.Click("Button_DF", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 200);
-		for (int i = 0; i < 300 && !play.Shows("Objective_Overlay"); i++) play.Frames(1);
-		log.WriteLine("obj at " + Time.frameCount);
-		play.Frames(70).Do("key space").Frames(10);
-		log.WriteLine(string.Join("\n", play.Screen));
-		play.Frames(40).Do("key space").Frames(10);
-		log.WriteLine(string.Join("\n", play.Screen));
-		var dino = (DFMainController)UnityEngine.Object.FindObjectOfType(typeof(DFMainController));
+	static DFMainController Flyer => SetupGame.setupGame.avatarAndDino.dino.GetComponent<DFMainController>();
+	static RACE_STATES RaceState => SetupGame.setupGame.rm.raceState;
+	static PlayerStatus Status => PlayerProfile.profile.playerStatus;
+	static bool Ended => PlayerProfile.profile.profileState == PlayerProfileState.GAME_ENDED;
+	static AIFlyingDinoController AI(Func<AIFlyingDinoController, bool> which) =>
+		AIFlyingDinoController.allAIDinos.Cast<AIFlyingDinoController>().First(which);
+	static int MessageSize => ((MessageProperties)typeof(TextDisplay).GetField("currMsgProperties", BindingFlags.NonPublic | BindingFlags.Instance)
+		.GetValue(ApplicationManager.appMng.textDisplay)).endFntSize; // the win message is 80, game over 70
 
-		for (int i = 0; i < 130; i++)
+	static void Until(Play play, Func<bool> done, int frames)
+	{
+		for (int i = 0; i < frames && !done(); i++) play.Frames(1);
+		Assert.True(done(), "not reached in " + frames + " frames");
+	}
+
+	// A prefab of the level's SetupGame, placed ahead of the flyer on its line of flight.
+	static GameObject Ahead(GameObject prefab, float distance) =>
+		(GameObject)UnityEngine.Object.Instantiate(prefab, Flyer.transform.position + Flyer.transform.forward * distance, Quaternion.identity);
+
+	// The flight to the last node, clicking (a snowball) in the first attack wave, to the result in
+	// the profile; the level-complete screen, then Menu and "No, thanks" return to the main menu.
+	[Fact]
+	public void RaceResultGoesIntoProfile()
+	{
+		using var play = Race();
+		var f = Flyer;
+		Assert.Equal(3, AIFlyingDinoController.allAIDinos.Count);
+		Assert.Equal(19, pathFixed._instance.nodes.Length);
+		float healthAtHunter = 0;
+		bool rocks = false;
+		for (int i = 0; i < 4000 && !Ended; i++)
 		{
-			play.Frames(25);
-			if (false) log.WriteLine("  D " + string.Join(" ; ", play.Screen.Select(d => d.Kind + ":" + d.Style + ":" + d.Text)) + " T=" + HelpScreeManager.tut.GetType().GetField("currObject", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(HelpScreeManager.tut));
-			log.WriteLine($"{Time.frameCount} {PlayerProfile.profile.profileState} rs={SetupGame.setupGame?.rm?.raceState} st={dino?.m_currentPlayerState} node={dino?.currNodeIndex} t={dino?.timeRemaining:0.0} pos={dino?.transform.position} spd={dino?.speed:0} hp={dino?.Health} cr={dino?.CrystalsCollected} ts={Time.timeScale} help={HelpScreeManager.tut.currState}/{HelpScreeManager.tut.helpProcessDone} lvl={Application.loadedLevelName} ai=" + string.Join(" | ", AIFlyingDinoController.allAIDinos.Cast<AIFlyingDinoController>().Select(a => $"{a.dinoType} {a.enabled} n={a.GetCurrentPathNode()} hp={a.Health} p={a.transform.position} sp={a.curSpeed:0}")) + " rocks=" + string.Join(",", UnityEngine.Object.FindObjectsOfType(typeof(VolcanicRock)).Cast<VolcanicRock>().Select(r => r.transform.position.ToString())));
+			if (f.currNodeIndex < 10 && i % 30 == 0) play.Do("click 400 300");
+			if (f.currNodeIndex < 10) healthAtHunter = f.Health;
+			rocks |= UnityEngine.Object.FindObjectOfType(typeof(VolcanicRock)) != null;
+			play.Frames(1);
 		}
-		var am = ApplicationManager.appMng;
-		log.WriteLine($"am={am != null} en={am?.enabled} act={am?.gameObject.activeInHierarchy} state={typeof(ApplicationManager).GetField("currentState", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(am)} show={typeof(GameManager).GetField("showHelpScreen", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public)?.GetValue(GameManager.gm)}");
-		log.WriteLine(string.Join("\n", play.Screen));
-		log.WriteLine("EXC " + string.Join("\n", Host.Exceptions));
+		Assert.True(Ended);
+		var s = Status;
+		Assert.True(s.isLastPointReached && !s.isSkyHunterKilled && s.objectiveCompleted);
+		Assert.Equal(1, s.finishedAt);
+		Assert.Equal(80, MessageSize);
+		Assert.True(s.crystalPicked > 30, "crystals " + s.crystalPicked);
+		Assert.True(s.spikeUsed > 0 && s.nicoUsed > 0 && s.twichUsed > 0);
+		Assert.True(s.SnowBallsHitMe > 0 && s.DinosKilled > 0);
+		Assert.True(rocks && f.Health < healthAtHunter, "the sky hunter's rocks");
+		var track = PlayerProfile.profile.currTrack;
+		Assert.Equal(s.gameDuration, track.bestRaceTime);
+		Assert.Equal(s.crystalPicked, track.bestRaceCrystals);
+		Assert.Equal(s.total_points, track.bestScore);
+		Assert.Equal(s.crystalPicked, PlayerProfile.profile.totalGameCrystals_DF);
+		Assert.Contains("Dino Flight - Track 1 task=Task Complete", play.Output);
+
+		// The level-complete screen counts the crystals and the points up to the race's.
+		Until(play, () => play.Shows("Button_Replay"), 150);
+		Until(play, () => play.Screen.Any(d => d.Style == "Font_Points_Val" && d.Text == s.total_points.ToString()), 300);
+		Assert.Contains(play.Screen, d => d.Style == "Font_GemCount" && d.Text == s.crystalPicked.ToString());
+		play.Click("Button_Menu").Click("Font_NotSelect", 20);
+		Assert.True(track.completed);
+		Assert.True(PlayerProfile.profile.games[0].tracks[1].isLocked); // a guest's win unlocks nothing
+		Assert.Equal("MainMenu_02", Application.loadedLevelName);
+		Assert.True(play.Shows("Button_Play"));
+		Assert.Empty(Host.Exceptions);
 	}
 
-	[Theory]
-	[InlineData("Button_NextTrack")]
-	[InlineData("Button_Replay")]
-	[InlineData("Button_Menu")]
-	public void ScratchButtons(string button)
-	{
-		using var play = Start();
-		play.Click("Button_DF", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 200);
-		for (int i = 0; i < 300 && !play.Shows("Objective_Overlay"); i++) play.Frames(1);
-		play.Frames(70).Do("key space").Frames(50).Do("key space").Frames(130);
-		var dino = (DFMainController)UnityEngine.Object.FindObjectOfType(typeof(DFMainController));
-		dino.timeRemaining = 0.05f;
-		for (int i = 0; i < 300 && !play.Shows(button); i++) play.Frames(1);
-		log.WriteLine(Time.frameCount + " " + string.Join(" ; ", play.Screen.Select(d => d.Kind + ":" + d.Style + ":" + d.Text)));
-		play.Click(button, 5).Click("Font_NotSelect", 1);
-		for (int i = 0; i < 12; i++) {
-			play.Frames(5);
-			log.WriteLine(Time.frameCount + " " + PlayerProfile.profile.profileState + " " + Application.loadedLevelName + " " + PlayerProfile.profile.currTrack.track + " help=" + HelpScreeManager.tut.currState + " " + string.Join(" ; ", play.Screen.Select(d => d.Kind + ":" + d.Style + ":" + d.Text)).Substring(0, 0));
-		}
-		log.WriteLine("EXC " + string.Join("\n", Host.Exceptions));
-	}
-
-	[Theory]
-	[InlineData("RightArrow 8,LeftArrow 16,RightArrow 8,RightArrow 1")]
-	[InlineData("RightArrow 8,LeftArrow 16,RightArrow 9")]
-	[InlineData("RightArrow 8,LeftArrow 16,RightArrow 8,RightArrow 2")]
-	[InlineData("RightArrow 8,LeftArrow 8")]
-	public void ScratchKeys(string seq)
-	{
-		using var play = Start();
-		play.Click("Button_DF", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 200);
-		for (int i = 0; i < 300 && !play.Shows("Objective_Overlay"); i++) play.Frames(1);
-		play.Frames(70).Do("key space").Frames(50).Do("key space").Frames(130);
-		var dino = (DFMainController)UnityEngine.Object.FindObjectOfType(typeof(DFMainController));
-		foreach (var k in seq.Split(',')) play.Do("hold " + k).Frames(40);
-		play.Frames(1500);
-		log.WriteLine($"{seq} pos={dino.transform.position} rot={dino.transform.eulerAngles} cr={dino.CrystalsCollected}");
-	}
-
+	// On a desktop (no accelerometer) the arrow keys bank and turn the flyer and pitch it.
 	[Fact]
-	public void ScratchPickups()
+	public void KeysSteerAndPitch()
 	{
-		using var play = Start();
-		play.Click("Button_DF", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 20);
-		var icons = UnityEngine.Object.FindObjectsOfType(typeof(PickupIcon)).Cast<PickupIcon>().Concat(setupIcons()).Where(p => !(p is CrystalScr)).OrderBy(p => p.transform.position.z);
-		foreach (var p in icons) log.WriteLine(p.GetType().Name + " " + p.transform.position);
+		using var play = Race();
+		var t = Flyer.transform;
+		Assert.Equal(Vector3.zero, Input.acceleration);
+		play.Do("hold RightArrow 8").Frames(20);
+		Assert.InRange(t.eulerAngles.y, 5f, 45f);
+		Assert.True(t.position.x > 1f);
+		float y = t.position.y;
+		play.Do("hold UpArrow 6").Frames(20);
+		Assert.True(t.position.y < y - 2f);
+		y = t.position.y;
+		play.Do("hold DownArrow 6").Frames(20);
+		Assert.True(t.position.y > y + 2f);
 	}
-	static System.Collections.Generic.IEnumerable<PickupIcon> setupIcons() => pathFixed._instance.nodes.SelectMany(n => n.pickups).Select(g => g.GetComponent<PickupIcon>()).Where(p => p != null && !p.gameObject.activeSelf);
+
+	// The first node gives the starting time, and each node reached inside its gate (nodeRadious
+	// across the line of flight) adds timeToNextCheckPoint; one passed outside adds nothing.
+	[Fact]
+	public void CheckpointsAddTime()
+	{
+		using var play = Race();
+		var f = Flyer;
+		Assert.True(pathFixed._instance.nodes.All(n => n.isCheckPoint));
+		Assert.Equal(10f, f.timeToNextCheckPoint);
+		foreach (float bonus in new[] { 10f, 0f })
+		{
+			if (bonus == 0) f.nodeRadious = 0.01f;
+			int node = f.currNodeIndex;
+			float t = f.timeRemaining, start = Time.time;
+			Until(play, () => f.currNodeIndex > node, 300);
+			Assert.Equal(t + bonus - (Time.time - start), f.timeRemaining, 0.1f);
+		}
+	}
+
+	// Each pickup acts as the flyer touches it: a crystal counts, an orb slows, Spike boosts, Nico
+	// pulls crystals in (magnet), Twitch shields from orbs and hits.
+	[Fact]
+	public void PickupsActWhenTouched()
+	{
+		using var play = Race();
+		var f = Flyer;
+		var setup = SetupGame.setupGame;
+		int crystals = f.CrystalsCollected;
+		var crystal = Ahead(setup.df_Pickup_Diamond, 20);
+		play.Frames(15);
+		Assert.True(!crystal && f.CrystalsCollected > crystals);
+
+		Ahead(setup.df_Pickup_Orb, 20);
+		play.Frames(15);
+		Assert.True(f.isObstructed && f.reqMaxSpeed == f.obstacleAirSpeedMax);
+		Ahead(setup.df_Icon_Spike, 20);
+		play.Frames(15);
+		Assert.True(f.isBoosting && !f.isObstructed && f.reqMaxSpeed == f.boostAirSpeedMax);
+		Assert.Equal((1, PICKUPS.SPIKE_PICKUP), (Status.spikeUsed, f.FriendAssist));
+		Assert.Contains("Dino Flight - Spike", play.Output);
+
+		Ahead(setup.df_Icon_Nico, 60);
+		Until(play, () => f.IsMagnetic, 30);
+		var pulled = Ahead(setup.df_Pickup_Diamond, 40);
+		pulled.transform.position += f.transform.right * 60;
+		crystals = f.CrystalsCollected;
+		Until(play, () => f.CrystalsCollected > crystals, 60);
+		Assert.Equal(1, Status.nicoUsed);
+
+		Ahead(setup.df_Icon_Twich, 60);
+		Until(play, () => Status.twichUsed == 1, 30);
+		Ahead(setup.df_Pickup_Orb, 40);
+		play.Frames(30);
+		f.HitByStone(f.transform);
+		Assert.False(f.isObstructed);
+		Assert.Equal(100f, f.Health);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// Snowballs hit both ways: an attacker's costs the flyer healthReducePerHit; two of the flyer's
+	// bring down an attacker; a rock the sky hunter pushes flies at the flyer and hits it.
+	[Fact]
+	public void ThrowsHitBothWays()
+	{
+		using var play = Race();
+		var f = Flyer;
+		var setup = SetupGame.setupGame;
+		var thrower = new GameObject("thrower");
+		thrower.transform.position = f.transform.position + f.transform.forward * 150;
+		Ahead(setup.df_Throw_AISnowBall, 150).GetComponent<AISnowBall>().HitTarget(thrower.transform, f.transform, true, false);
+		Until(play, () => f.Health < 100, 60);
+		Assert.Equal(90f, f.Health);
+
+		var leader = AI(a => a.isGroupLeader);
+		leader.transform.position = f.transform.position + f.transform.forward * 100;
+		for (int i = 0; i < 2; i++)
+		{
+			Ahead(setup.df_Throw_snowBall, 0).GetComponent<AISnowBall>().HitTarget(f.transform, leader.transform, false, false);
+			play.Frames(40);
+		}
+		Assert.True(leader.Health <= 0);
+
+		var hunter = AI(a => a.isSkyHunter);
+		hunter.transform.position = f.transform.position + f.transform.forward * 200;
+		var rock = (GameObject)UnityEngine.Object.Instantiate(((VolcanicRockManager)UnityEngine.Object.FindObjectOfType(typeof(VolcanicRockManager))).rockObject);
+		rock.GetComponent<VolcanicRock>().StartMoving(hunter, hunter.transform.position + Vector3.up * 60, Vector3.down, 5, 100, 40, false);
+		Until(play, () => f.Health < 90, 90);
+		Assert.Equal(80f, f.Health);
+
+		f.timeRemaining = 0.01f;
+		Until(play, () => Ended, 10);
+		Assert.Equal((2, 1), (Status.SnowBallsHitMe, Status.DinosKilled));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// Time running out or health running down ends the race lost: the game-over message, nothing
+	// won in the profile; the level-complete screen's Replay and Next track (for a guest the next
+	// track stays locked) load the track again.
+	[Theory]
+	[InlineData(false, "Button_Replay")]
+	[InlineData(true, "Button_NextTrack")]
+	public void GameOverThenAgain(bool byHits, string button)
+	{
+		using var play = Race();
+		var f = Flyer;
+		if (byHits)
+			for (int i = 0; i < 10; i++) f.HitByStone(f.transform);
+		else
+			f.timeRemaining = 0.01f;
+		Until(play, () => Ended, 10);
+		Assert.True(byHits ? f.Health == 0 : f.timeRemaining <= 0);
+		Assert.False(Status.isLastPointReached || Status.objectiveCompleted);
+		Assert.Equal(0, Status.finishedAt);
+		Assert.Equal(70, MessageSize);
+		Assert.Equal(1, PlayerProfile.profile.currTrack.playedCount);
+		Until(play, () => play.Shows(button), 150);
+		play.Click(button, 5).Click("Font_NotSelect", 5);
+		Until(play, () => PlayerProfile.profile.profileState == PlayerProfileState.GAME_AFTER_LOADING, 10);
+		Assert.Equal("level_01_final", Application.loadedLevelName);
+		Assert.NotSame(f, Flyer);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// A registered player's win unlocks the next track, and Next track flies it.
+	[Fact]
+	public void NextTrackAfterWinWhenRegistered()
+	{
+		using var play = Race();
+		PlayerProfile.profile.isRegistered = true;
+		Until(play, () => Ended, 4000);
+		Assert.True(Status.isLastPointReached);
+		Until(play, () => play.Shows("Button_NextTrack"), 150);
+		play.Click("Button_NextTrack", 5);
+		Until(play, () => Application.loadedLevelName == "level_02_final", 20);
+		Assert.Equal(TRACK.TRACK_2, PlayerProfile.profile.currTrack.track);
+		Assert.True(PlayerProfile.profile.games[0].tracks[0].completed);
+		Assert.Empty(Host.Exceptions);
+	}
 }
