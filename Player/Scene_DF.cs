@@ -1,7 +1,8 @@
-// Unity's part of the start: the Dino Flight levels (build indices 3-5). A straight flight path of
-// 19 nodes, 400 apart (the follower on the path's spline moves one of its 2001 samples a frame, so
-// the samples must be longer than a frame's flight), the spawn points of the player and of two attack waves (a leader with a wingman, then
-// the sky hunter), the volcano that throws the hunter's rocks, and the prefabs SetupGame spawns.
+// Unity's part of the start: the Dino Flight levels (build indices 3-5), all three alike. A straight
+// flight path of 19 nodes 400 apart (the flyer's follower moves one of the spline's 2001 samples a
+// frame, so a sample must be longer than a frame's flight, boosts aside), the spawn points of the
+// player and of two attack waves (a leader with its wingman, then the sky hunter), the volcano that
+// throws the hunter's rocks, and the prefabs SetupGame spawns. Blank placeholder art.
 using UnityEngine;
 
 public static partial class Scenes
@@ -22,10 +23,11 @@ public static partial class Scenes
 		hud.blackTexture = Blank("black");
 
 		var path = new GameObject("Path").AddComponent<pathFixed>();
-		// Pickups lie within reach of a flyer on the path's centre line; a checkpoint's gate is
-		// checkPointRadius (35) each side of its node.
+		// Pickups lie within reach of a flyer on the path's centre line.
 		path.maxSpawnDist = 8f;
 		path.maxSpawnDistPickup = 12f;
+		// With the default gaps only orbs and Spike fit between the batches of crystals; these let
+		// Nico and Twitch come too.
 		path.gapBtwOrbs = 1400f; path.gapBtwSpike = 700f; path.gapBtwNico = 1400f; path.gapBtwTwich = 1400f;
 		var nodes = new Node[DFNodes];
 		for (int i = 0; i < DFNodes; i++)
@@ -80,9 +82,9 @@ public static partial class Scenes
 		rocks.rockObject = Host.NewPrefab("VolcanicRock");
 		rocks.rockObject.AddComponent<VolcanicRock>();
 		rocks.rockObject.AddComponent<TrailRenderer>().enabled = false;
-		rocks.rocks_StartIndex = DFNodes;
+		rocks.rocks_StartIndex = DFNodes; // rocks from the hunter's start to its end node
 		rocks.rocks_EndIndex = 15;
-		rocks.radiusFromHunter = 80f;
+		rocks.radiusFromHunter = 80f; // how near a falling rock passes for the hunter to bat it on
 	}
 
 	// The race-end effects (shown in front of the camera when there is no message display).
@@ -130,7 +132,7 @@ public static partial class Scenes
 		var dino = prefab.AddComponent<DFMainController>();
 		dino.dinoType = type;
 		dino.loopInPath = false; // the flight ends at the last node
-		dino.nodeRadious = 35f;
+		dino.nodeRadious = 35f; // a checkpoint's gate, as wide as pathFixed.checkPointRadius
 		new GameObject("chest_J").transform.parent = prefab.transform;
 		return prefab;
 	}
@@ -145,7 +147,7 @@ public static partial class Scenes
 		prefab.AddComponent<AIBirdAnimControl>();
 		var ai = prefab.AddComponent<AIFlyingDinoController>();
 		ai.dinoType = type;
-		ai.nodeRadious = 30f;
+		ai.nodeRadious = 30f; // near enough to a node to take the next
 		return prefab;
 	}
 

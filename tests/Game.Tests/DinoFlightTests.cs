@@ -41,8 +41,9 @@ public class DinoFlightTests
 	static GameObject Ahead(GameObject prefab, float distance) =>
 		(GameObject)UnityEngine.Object.Instantiate(prefab, Flyer.transform.position + Flyer.transform.forward * distance, Quaternion.identity);
 
-	// The flight to the last node, clicking (a snowball) in the first attack wave, to the result in
-	// the profile; the level-complete screen, then Menu and "No, thanks" return to the main menu.
+	// The flight to the last node, clicking (a snowball) in the first attack wave and steering near
+	// the end as race_df.txt does, to the result in the profile; the level-complete screen, then
+	// Menu and "No, thanks" return to the main menu.
 	[Fact]
 	public void RaceResultGoesIntoProfile()
 	{
@@ -52,19 +53,27 @@ public class DinoFlightTests
 		Assert.Equal(19, pathFixed._instance.nodes.Length);
 		float healthAtHunter = 0;
 		bool rocks = false;
+		var (leader, hunter) = (AI(a => a.isGroupLeader), AI(a => a.isSkyHunter));
+		int leaderAt = -1, hunterAt = -1; // the flyer's node when each wave starts
 		for (int i = 0; i < 4000 && !Ended; i++)
 		{
+			if (leaderAt < 0 && leader.GetCurrentPathNode() >= 0) leaderAt = f.currNodeIndex;
+			if (hunterAt < 0 && hunter.GetCurrentPathNode() >= 0) hunterAt = f.currNodeIndex;
 			if (f.currNodeIndex < 10 && i % 30 == 0) play.Do("click 400 300");
+			if (i == 2200) play.Do("hold RightArrow 8");
+			if (i == 2240) play.Do("hold LeftArrow 16");
+			if (i == 2280) play.Do("hold RightArrow 8");
 			if (f.currNodeIndex < 10) healthAtHunter = f.Health;
 			rocks |= UnityEngine.Object.FindObjectOfType(typeof(VolcanicRock)) != null;
 			play.Frames(1);
 		}
 		Assert.True(Ended);
+		Assert.Equal((3, 10), (leaderAt, hunterAt));
 		var s = Status;
 		Assert.True(s.isLastPointReached && !s.isSkyHunterKilled && s.objectiveCompleted);
 		Assert.Equal(1, s.finishedAt);
 		Assert.Equal(80, MessageSize);
-		Assert.True(s.crystalPicked > 30, "crystals " + s.crystalPicked);
+		Assert.InRange(s.crystalPicked, 30, pathFixed._instance.totalGemsCount);
 		Assert.True(s.spikeUsed > 0 && s.nicoUsed > 0 && s.twichUsed > 0);
 		Assert.True(s.SnowBallsHitMe > 0 && s.DinosKilled > 0);
 		Assert.True(rocks && f.Health < healthAtHunter, "the sky hunter's rocks");
