@@ -300,8 +300,9 @@ public class ApplicationManager : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		
-		// Escape only moves to END_APPLICATION; the quit itself happens in OnGUI.
-		if(Input.GetKeyDown(KeyCode.Escape))
+		// Escape only moves to END_APPLICATION, except in a race, where GameManager pauses on it; the
+		// quit itself happens in OnGUI.
+		if(Input.GetKeyDown(KeyCode.Escape) && PlayerProfile.profile.profileState != PlayerProfileState.GAME_IN_PROGRESS)
 		{
 			this.currentState = APPLICATION_STATE.END_APPLICATION;
 		}

@@ -7,7 +7,7 @@ using Xunit;
 // (Player/Scene_DR.cs) to the result in the profile, the end screens and the menu; level 12's duel.
 public class DinoRoarTests
 {
-	static bool Until(Play play, Func<bool> done, int max = 900)
+	internal static bool Until(Play play, Func<bool> done, int max = 900)
 	{
 		for (int i = 0; i < max && !done(); i++) play.Frames(1);
 		return done();
@@ -15,7 +15,7 @@ public class DinoRoarTests
 
 	// Launch, Dino Roar as guest, Play, Next, the track (unlocked by the test's own call), Start; the
 	// objective and controls screens closed with Space; returns once the run has started.
-	static Play Run(int track)
+	internal static Play Run(int track)
 	{
 		var play = new Play().Frames(6).Click("Button_DR", 5).Click("Font_NotSelect", 15);
 		PlayerProfile.profile.games[0].tracks[track].isLocked = false;
@@ -31,7 +31,7 @@ public class DinoRoarTests
 	}
 
 	static Transform Avatar => DinoRoreController.PlayerTransform;
-	static void RunTo(Play play, float z) => Assert.True(Until(play, () => Avatar.position.z >= z));
+	internal static void RunTo(Play play, float z) => Assert.True(Until(play, () => Avatar.position.z >= z));
 	static float RoarMeter(Play play) => play.Screen.Last(d => d.Text == "GaugeRoreBar").Rect.width / play.Screen.Last(d => d.Style == "GaugeRoreBG").Rect.width;
 
 	// The dino runs by itself, gems fill the meter, the first obstacle hurts, Twitch's scanner pulls in
