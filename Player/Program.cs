@@ -20,6 +20,8 @@ public static class Program
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			if (!Run(line)) break;
 		}
+		// The player closes: Unity writes PlayerPrefs on quit.
+		if (!Host.QuitRequested) Application.Quit();
 		return 0;
 	}
 
