@@ -24,7 +24,7 @@ public class AnalyticsLocaleTests
 	[Fact]
 	public void LeaderboardAndSelectionAnalytics()
 	{
-		using var play = OptionsAchievementsTests.MainMenu("DR");
+		using var play = Play.MainMenu("DR");
 		play.Click("Button_LeaderBoard", 1);
 		Assert.Contains("DinopenInterfacer.OpenLeaderBoard", Portal(play));
 		play.Click("Button_Achievements").Click("Button_Back");
@@ -44,7 +44,7 @@ public class AnalyticsLocaleTests
 	[InlineData(GAME_MODE.DINO_ROAR, "Dino Roar")]
 	public void AnalyticLabelPerMode(GAME_MODE mode, string prefix)
 	{
-		using var play = OptionsAchievementsTests.Start();
+		using var play = Play.HomePage();
 		ApplicationManager.appMng.currGameMode = mode;
 		foreach (EVENT_ID id in new[] { EVENT_ID.VELRINOR_SELECT, EVENT_ID.TRACK2_STARTED_LOAD, EVENT_ID.SPIKE_PICKED, EVENT_ID.TRACK3_RACE_ENDS, EVENT_ID.REPLAY_TRACK1_CLICK })
 			ApplicationManager.AnalyticEventCalled(id);
@@ -60,7 +60,7 @@ public class AnalyticsLocaleTests
 	[Fact]
 	public void AnalyticsNeedPortal()
 	{
-		using var play = OptionsAchievementsTests.Start();
+		using var play = Play.HomePage();
 		ApplicationManager.AnalyticEventCalled(EVENT_ID.NONE);
 		ApplicationManager.appMng.dinoPenInterface = null;
 		ApplicationManager.AnalyticEventCalled(EVENT_ID.LEADERBOARD_CLICK);
@@ -72,7 +72,7 @@ public class AnalyticsLocaleTests
 	[Fact]
 	public void LocalePicksLogoEpisodesAndFonts() => InCulture("he-IL", () =>
 	{
-		using var play = OptionsAchievementsTests.Start();
+		using var play = Play.HomePage();
 		Assert.Contains(play.Screen, d => d.Image == "logo3");
 		play.Click("Button_Episodes", 1);
 		Assert.Contains("OpenURL http://www.site-global.example/il-il/kids-video/default.aspx", play.Output);
@@ -90,7 +90,7 @@ public class AnalyticsLocaleTests
 	[InlineData("fr-FR", "normal")]
 	public void LanguagePicksFonts(string culture, string font) => InCulture(culture, () =>
 	{
-		using var play = OptionsAchievementsTests.Start().Click("Button_Settings");
+		using var play = Play.HomePage().Click("Button_Settings");
 		Assert.Equal(font + "0", play.Screen.Single(d => d.Style == "Font_Msg_Title").Font);
 		Assert.Equal(font + "1", play.Screen.Single(d => d.Style == "Font_Msg_01").Font);
 	});

@@ -12,8 +12,8 @@ public class DinoChargeTests
 	// screens are closed with Space, and the countdown begins.
 	static Play Level()
 	{
-		var play = new Play().Frames(6);
-		play.Click("Button_DC", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 230);
+		var play = Play.MainMenu("DC");
+		play.Click("Button_Play").Click("Button_Next").Click("Button_Done", 230);
 		return play.Do("key Space").Frames(70).Do("key Space").Frames(10);
 	}
 
@@ -22,8 +22,7 @@ public class DinoChargeTests
 
 	static void Until(Play play, Func<bool> done, int frames)
 	{
-		for (int i = 0; i < frames && !done(); i++) play.Frames(1);
-		Assert.True(done(), "not reached in " + frames + " frames");
+		Assert.True(play.Until(done, frames), "not reached in " + frames + " frames");
 	}
 
 	// The whole race with the keys of race_dc.txt (RightArrow held; Space ducks inside Crouch_01,

@@ -12,8 +12,8 @@ public class DinoFlightTests
 	// screens are closed with Space once they take input; the countdown runs to the race.
 	static Play Race()
 	{
-		var play = new Play().Frames(6);
-		play.Click("Button_DF", 5).Click("Font_NotSelect", 15).Click("Button_Play").Click("Button_Next").Click("Button_Done", 1);
+		var play = Play.MainMenu("DF");
+		play.Click("Button_Play").Click("Button_Next").Click("Button_Done", 1);
 		Until(play, () => play.Shows("Objective_Overlay") && RaceState == RACE_STATES.RACE_STARTING, 300);
 		play.Frames(70).Do("key Space").Frames(5);
 		Assert.True(play.Shows("TipsAndTricks_Overlay_DF"));
@@ -33,8 +33,7 @@ public class DinoFlightTests
 
 	static void Until(Play play, Func<bool> done, int frames)
 	{
-		for (int i = 0; i < frames && !done(); i++) play.Frames(1);
-		Assert.True(done(), "not reached in " + frames + " frames");
+		Assert.True(play.Until(done, frames), "not reached in " + frames + " frames");
 	}
 
 	// A prefab of the level's SetupGame, placed ahead of the flyer on its line of flight.

@@ -7,31 +7,25 @@ using Xunit;
 // (Player/Scene_DR.cs) to the result in the profile, the end screens and the menu; level 12's duel.
 public class DinoRoarTests
 {
-	internal static bool Until(Play play, Func<bool> done, int max = 900)
-	{
-		for (int i = 0; i < max && !done(); i++) play.Frames(1);
-		return done();
-	}
-
 	// Launch, Dino Roar as guest, Play, Next, the track (unlocked by the test's own call), Start; the
 	// objective and controls screens closed with Space; returns once the run has started.
 	internal static Play Run(int track)
 	{
-		var play = new Play().Frames(6).Click("Button_DR", 5).Click("Font_NotSelect", 15);
+		var play = Play.MainMenu("DR");
 		PlayerProfile.profile.games[0].tracks[track].isLocked = false;
 		play.Click("Button_Play").Click("Button_Next");
 		if (track > 0) play.Click("Img_Track0" + (track + 1) + "_DR");
 		play.Click("Button_Done", 1);
-		Assert.True(Until(play, () => SetupGame.setupGame?.rm.raceState == RACE_STATES.RACE_STARTING && play.Shows("Objective_Overlay")));
+		Assert.True(play.Until(() => SetupGame.setupGame?.rm.raceState == RACE_STATES.RACE_STARTING && play.Shows("Objective_Overlay")));
 		play.Frames(65).Do("key Space").Frames(1);
 		Assert.True(play.Shows("TipsAndTricks_Overlay_DR"));
 		play.Frames(40).Do("key Space").Frames(1);
-		Assert.True(Until(play, () => SetupGame.setupGame.rm.raceState == RACE_STATES.RACE_RUNNING));
+		Assert.True(play.Until(() => SetupGame.setupGame.rm.raceState == RACE_STATES.RACE_RUNNING));
 		return play;
 	}
 
 	static Transform Avatar => DinoRoreController.PlayerTransform;
-	internal static void RunTo(Play play, float z) => Assert.True(Until(play, () => Avatar.position.z >= z));
+	internal static void RunTo(Play play, float z) => Assert.True(play.Until(() => Avatar.position.z >= z));
 	static float RoarMeter(Play play) => play.Screen.Last(d => d.Text == "GaugeRoreBar").Rect.width / play.Screen.Last(d => d.Style == "GaugeRoreBG").Rect.width;
 
 	// The dino runs by itself, gems fill the meter, the first obstacle hurts, Twitch's scanner pulls in
@@ -54,7 +48,7 @@ public class DinoRoarTests
 		Assert.Equal(FiendAssitBase.FRINEDDS.TWITCH, FiendAssitBase.GetCurentFriend());
 		RunTo(play, 118f);
 		play.Do("click 400 300");
-		Assert.True(Until(play, () => PlayerProfile.profile.profileState == PlayerProfileState.GAME_ENDED));
+		Assert.True(play.Until(() => PlayerProfile.profile.profileState == PlayerProfileState.GAME_ENDED));
 		PlayerStatus status = PlayerProfile.profile.playerStatus;
 		Assert.Equal(new[] { 1, 4, 1, 45 }, new[] { status.finishedAt, status.GemsPicked, status.RoarGemsPicked, status.total_points });
 		Assert.True(status.raceCompleted && status.LevelCompleted && status.playerCollidedwithObstacle);
@@ -63,10 +57,10 @@ public class DinoRoarTests
 		Assert.Equal(1, PlayerProfile.profile.currTrack.RoarGems);
 		Assert.True(DinoRoreAiController.AiTransform.position.z > Scenes.FinishDR);
 
-		Assert.True(Until(play, () => play.Shows("Button_Replay") && play.Shows("Button_NextTrack")));
+		Assert.True(play.Until(() => play.Shows("Button_Replay") && play.Shows("Button_NextTrack")));
 		play.Click(button, 5);
 		if (!registered) play.Click("Font_NotSelect", 5);
-		Assert.True(Until(play, () => Application.loadedLevelName == level
+		Assert.True(play.Until(() => Application.loadedLevelName == level
 			&& (button == "Button_Menu" || PlayerProfile.profile.profileState == PlayerProfileState.GAME_AFTER_LOADING), 200));
 		Assert.Empty(Host.Exceptions);
 	}
@@ -112,7 +106,7 @@ public class DinoRoarTests
 		play.Frames(2);
 		Assert.Contains(play.Screen, d => d.Kind == "Button" && d.Rect.width == 500);
 		play.Do("click 400 100");
-		Assert.True(Until(play, () =>
+		Assert.True(play.Until(() =>
 		{
 			if (tapping && Time.frameCount % 5 == 0) play.Do("click 400 100");
 			return PlayerProfile.profile.profileState == PlayerProfileState.GAME_ENDED;
@@ -120,9 +114,9 @@ public class DinoRoarTests
 		Assert.Equal(tapping ? PlayerRaceStatus.PLAYER_WON : PlayerRaceStatus.PLAYER_LOSE, PlayerBatlleStatus.GetplayerRaceStatus());
 		Assert.Equal(tapping ? 1 : 10, PlayerProfile.profile.playerStatus.finishedAt);
 		Assert.Equal(tapping, PlayerProfile.profile.playerStatus.objectiveCompleted);
-		Assert.True(Until(play, () => play.Shows("Button_Menu"), 300));
+		Assert.True(play.Until(() => play.Shows("Button_Menu"), 300));
 		play.Click("Button_Menu", 5).Click("Font_NotSelect", 5);
-		Assert.True(Until(play, () => Application.loadedLevelName == "MainMenu_02", 200));
+		Assert.True(play.Until(() => Application.loadedLevelName == "MainMenu_02", 200));
 		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -11,7 +11,7 @@ public class LoginTests : IDisposable
 	readonly string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
 
 	// Play as guest on the launch prompt, then Login.
-	static Play OpenLogin() => new Play().Frames(6).Click("Button_DC", 15).Click("Font_NotSelect", 15).Click("Button_Login");
+	static Play OpenLogin() => Play.MainMenu("DC").Click("Button_Login");
 
 	static Play Fill(Play play, string user, string password)
 	{

@@ -4,16 +4,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static Play Start() => new Play().Frames(6);
-
-	// Launch to the home page, then the mode's main menu with its registration prompt answered "as guest".
-	static Play MainMenu(string mode)
-	{
-		var play = Start();
-		play.Click("Button_" + mode, 5);
-		return play.Click("Font_NotSelect", 15);
-	}
-
 	// J2: the home page's Settings opens Options and Back returns; Episodes opens the country's URL;
 	// the mode button opens MainMenu_02 with the libraries, that mode's profile and the managers set up.
 	[Theory]
@@ -22,7 +12,7 @@ public class MenuTests
 	[InlineData("DR", GAME_MODE.DINO_ROAR)]
 	public void HomePageOpensModeMainMenu(string mode, GAME_MODE gameMode)
 	{
-		using var play = Start();
+		using var play = Play.HomePage();
 		play.Click("Button_Settings");
 		Assert.True(play.Shows("Options_Overlay") && !play.Shows("Button_DC"));
 		play.Click("Button_Back", 3);
@@ -55,7 +45,7 @@ public class MenuTests
 	[InlineData("DR", "dinoroar_track_01_green")]
 	public void PlayLoadsFirstTrack(string mode, string level)
 	{
-		using var play = MainMenu(mode);
+		using var play = Play.MainMenu(mode);
 		play.Click("Button_Play");
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(MainMenuGUI_02).Assembly.GetType("SelectAvatarAndDino_" + mode)));
 		play.Click("Button_Next");
@@ -73,7 +63,7 @@ public class MenuTests
 	[Fact]
 	public void HomeFullScreenExitAndEscape()
 	{
-		using (var play = MainMenu("DC"))
+		using (var play = Play.MainMenu("DC"))
 		{
 			play.Click("Button_FullScr_Max", 2);
 			Assert.True(Screen.fullScreen);
@@ -85,7 +75,7 @@ public class MenuTests
 			Assert.True(Host.QuitRequested);
 			Assert.Empty(Host.Exceptions);
 		}
-		using (var play = Start())
+		using (var play = Play.HomePage())
 		{
 			play.Do("key Escape").Frames(1);
 			Assert.True(Host.QuitRequested);
@@ -96,7 +86,7 @@ public class MenuTests
 	[Fact]
 	public void LockedDinoRefused()
 	{
-		using var play = MainMenu("DC");
+		using var play = Play.MainMenu("DC");
 		play.Click("Button_Play").Click("Img_Stg_Small");
 		Assert.Equal(DINOS.BABY_TREX, PlayerProfile.profile.playerDino);
 		Assert.False(play.Shows("Button_Next"));
@@ -110,11 +100,11 @@ public class MenuTests
 	[Fact]
 	public void LockedTrackRefused()
 	{
-		using var play = MainMenu("DF");
+		using var play = Play.MainMenu("DF");
 		play.Click("Button_Play").Click("Button_Next").Click("Img_Level02_Locked").Click("Button_Done", 1);
 		Assert.Equal(TRACK.TRACK_1, PlayerProfile.profile.currTrack.track);
 
-		using var play2 = MainMenu("DR");
+		using var play2 = Play.MainMenu("DR");
 		PlayerProfile.profile.games[0].tracks[1].isLocked = false;
 		play2.Click("Button_Play").Click("Button_Next").Click("Img_Track02_DR").Click("Button_Done", 10);
 		Assert.Equal(TRACK.TRACK_2, PlayerProfile.profile.currTrack.track);
@@ -125,7 +115,7 @@ public class MenuTests
 	[Fact]
 	public void ModeProfileKeys()
 	{
-		using var play = MainMenu("DC");
+		using var play = Play.MainMenu("DC");
 		PlayerProfile.profile.totalGamePointsEarned = 1234;
 		PlayerProfile.profile.WriteProfile();
 		play.Click("Button_Home", 5).Click("Button_DF", 15);

@@ -5,17 +5,7 @@ using Xunit;
 
 public class OptionsAchievementsTests
 {
-	// Launch to the home page.
-	internal static Play Start() => new Play().Frames(6);
-
-	// The mode's main menu, its registration prompt answered "as guest".
-	internal static Play MainMenu(string mode) => Start().Click("Button_" + mode, 5).Click("Font_NotSelect", 15);
-
-	static Play ClickAt(Play play, string kind, float fx, float fy)
-	{
-		GuiDraw d = play.Screen.Last(g => g.Kind == kind);
-		return play.Do(FormattableString.Invariant($"click {d.Rect.x + d.Rect.width * fx} {d.Rect.y + d.Rect.height * fy}")).Frames(2);
-	}
+	static Play ClickAt(Play play, string kind, float fx, float fy) => play.ClickOn(play.Screen.Last(g => g.Kind == kind), 2, fx, fy);
 
 	static float Shade(Play play) => play.Screen.Last(d => d.Kind == "DrawTexture" && d.Text == "black").Alpha;
 
@@ -26,7 +16,7 @@ public class OptionsAchievementsTests
 	[Fact]
 	public void OptionsFromMainMenu()
 	{
-		using var play = MainMenu("DC");
+		using var play = Play.MainMenu("DC");
 		play.Click("Button_Settings");
 		Assert.True(play.Shows("Options_Overlay") && !play.Shows("Button_Play"));
 		ClickAt(play, "Slider", 0.5f, 0.5f);
@@ -49,7 +39,7 @@ public class OptionsAchievementsTests
 	[Fact]
 	public void OptionsKeysMoveFocusedValueWithinRange()
 	{
-		using var play = MainMenu("DR");
+		using var play = Play.MainMenu("DR");
 		play.Click("Button_Settings").Do("key RightArrow").Frames(1).Do("hold UpArrow 40").Frames(41);
 		Assert.Equal(1f, ApplicationManager.appMng.brightness);
 		Assert.Equal(0f, Shade(play));
@@ -64,7 +54,7 @@ public class OptionsAchievementsTests
 	[Fact]
 	public void RegistrationPromptOnLaunch()
 	{
-		using var play = Start().Click("Button_DF", 5);
+		using var play = Play.HomePage().Click("Button_DF", 5);
 		Assert.True(play.Shows("Quit_Overlay"));
 		play.Click("Font_Select", 3);
 		Assert.Contains("DinopenInterfacer.Login", play.Output);
@@ -81,13 +71,13 @@ public class OptionsAchievementsTests
 	[Fact]
 	public void RegisteredPlayerNotPrompted()
 	{
-		using (var play = Start())
+		using (var play = Play.HomePage())
 		{
 			PlayerProfile.profile.isRegistered = true;
 			play.Click("Button_DR", 5);
 			Assert.True(play.Shows("Button_Play") && !play.Shows("Quit_Overlay"));
 		}
-		using (var play = Start().Click("Button_DC", 5))
+		using (var play = Play.HomePage().Click("Button_DC", 5))
 		{
 			Assert.True(play.Shows("Quit_Overlay"));
 			PlayerProfile.profile.isRegistered = true;
@@ -101,7 +91,7 @@ public class OptionsAchievementsTests
 	[Fact]
 	public void AchievementsListScrollAndBack()
 	{
-		using var play = MainMenu("DC");
+		using var play = Play.MainMenu("DC");
 		((Achievement_CRYSTALS_PICKED_DC)AchievementManager.am.ATs[(int)ACHIEVEMENT_TYPES.CRYSTALS_PICKED_UP_DC]).lastTotalCrystals = 1500;
 		play.Click("Button_Achievements");
 		Assert.Equal(new[] { "Gem Lover", "Gem Collector", "Gem Master", "Completionist", "Dino Rider", "Dino Jockey" }, Rows(play));
@@ -123,7 +113,7 @@ public class OptionsAchievementsTests
 	[Fact]
 	public void AchievementsOfCurrentModeOnly()
 	{
-		using var play = MainMenu("DF");
+		using var play = Play.MainMenu("DF");
 		play.Click("Button_Achievements");
 		for (int i = 0; i < 20; i++) play.Do("key DownArrow").Frames(1);
 		Assert.DoesNotContain("Gem Lover", Rows(play));

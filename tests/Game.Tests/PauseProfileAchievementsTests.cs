@@ -8,7 +8,6 @@ using Xunit;
 // through the Player in a Dino Roar run (DinoRoarTests.Run), then the rules they rest on.
 public class PauseProfileAchievementsTests
 {
-	static bool Until(Play play, Func<bool> done, int max = 900) => DinoRoarTests.Until(play, done, max);
 	static float Z => DinoRoreController.PlayerTransform.position.z;
 	static bool Prompt(Play play) => play.Screen.Any(d => d.Text.StartsWith("To unlock the next race track"));
 
@@ -17,8 +16,8 @@ public class PauseProfileAchievementsTests
 	{
 		DinoRoarTests.RunTo(play, 118f);
 		play.Do("click 400 300");
-		Assert.True(Until(play, () => PlayerProfile.profile.profileState == PlayerProfileState.GAME_ENDED));
-		Assert.True(Until(play, () => play.Shows("Button_Menu"), 300));
+		Assert.True(play.Until(() => PlayerProfile.profile.profileState == PlayerProfileState.GAME_ENDED));
+		Assert.True(play.Until(() => play.Shows("Button_Menu"), 300));
 		return play;
 	}
 
@@ -26,8 +25,7 @@ public class PauseProfileAchievementsTests
 	// drawing order; the question's Yes is drawn over its No.
 	static Play Pick(Play play, int i, int frames = 12)
 	{
-		GuiDraw b = play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_")).ElementAt(i);
-		return play.Do(FormattableString.Invariant($"click {b.Rect.x + b.Rect.width / 2} {b.Rect.y + b.Rect.height / 2}")).Frames(frames);
+		return play.ClickOn(play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_")).ElementAt(i), frames);
 	}
 
 	// J10: the pause button stops the run and hides the HUD; Help shows the controls screen until a
@@ -71,7 +69,7 @@ public class PauseProfileAchievementsTests
 		Pick(play, button);
 		Assert.True(play.Shows("Quit_Overlay"));
 		Pick(play, 0, 1);
-		Assert.True(Until(play, () => Application.loadedLevelName == level
+		Assert.True(play.Until(() => Application.loadedLevelName == level
 			&& (button == 4 || play.Shows("Objective_Overlay")), 400));
 		Assert.Equal(0, PlayerProfile.profile.currTrack.playedCount);
 		Assert.Equal(0, PlayerProfile.profile.totalRaceCount);
@@ -88,7 +86,7 @@ public class PauseProfileAchievementsTests
 		using (var play = Finish(DinoRoarTests.Run(0)))
 		{
 			play.Click("Button_Menu", 5).Click("Font_NotSelect", 5);
-			Assert.True(Until(play, () => play.Shows("Button_Close"), 200));
+			Assert.True(play.Until(() => play.Shows("Button_Close"), 200));
 			play.Frames(10).Click("Button_Close", 1);
 			Assert.True(Host.QuitRequested);
 			prefs = play.Prefs;
@@ -123,9 +121,9 @@ public class PauseProfileAchievementsTests
 		Assert.Contains(play.Screen, d => d.Style == "Font_Achie_Desc" && d.Text == "CRYSTALS_PICKED_UP_DR");
 		play.Frames(80);
 		Assert.True(play.Shows("Font_Achie_Desc") && !Prompt(play));
-		Assert.True(Until(play, () => Prompt(play), 30));
+		Assert.True(play.Until(() => Prompt(play), 30));
 		play.Click("Font_NotSelect", 5);
-		Assert.True(Until(play, () => Application.loadedLevelName == "MainMenu_02", 200));
+		Assert.True(play.Until(() => Application.loadedLevelName == "MainMenu_02", 200));
 		gems.lastTotalCrystals = 0;
 		PlayerProfile.profile.ReadProfile();
 		Assert.Equal(1001, gems.lastTotalCrystals);
@@ -156,7 +154,7 @@ public class PauseProfileAchievementsTests
 		Assert.True(Prompt(play) && !PlayerProfile.profile.isRegistered);
 		play.Click("Font_NotSelect", 5);
 		Assert.True(play.Shows("Img_CrystalOfRoar") && !Prompt(play));
-		Assert.True(Until(play, () => Application.loadedLevelName == "MainMenu_02", 200));
+		Assert.True(play.Until(() => Application.loadedLevelName == "MainMenu_02", 200));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -193,7 +191,7 @@ public class PauseProfileAchievementsTests
 	[InlineData("DR", 0, 1, 300, 0f, 2000, 3)]
 	public void PointsAndMedalsPerMode(string mode, int track, int place, int crystals, float seconds, int points, int medals)
 	{
-		using var play = OptionsAchievementsTests.MainMenu(mode);
+		using var play = Play.MainMenu(mode);
 		PlayerProfile p = PlayerProfile.profile;
 		p.currTrack = p.games[0].tracks[track];
 		p.currTrack.ref_RaceDuration = 100;
@@ -213,7 +211,7 @@ public class PauseProfileAchievementsTests
 	[InlineData("DR", false)]
 	public void ObjectiveChainAndRegistrationGate(string mode, bool registered)
 	{
-		using var play = OptionsAchievementsTests.MainMenu(mode);
+		using var play = Play.MainMenu(mode);
 		PlayerProfile p = PlayerProfile.profile;
 		p.isRegistered = registered;
 		TrackProgress t = p.currTrack, next = p.games[0].tracks[1];
@@ -239,7 +237,7 @@ public class PauseProfileAchievementsTests
 	[InlineData("DF", "3:FIRST_IN_ROW_DF 3:AVOIDED_SNOWBALLS 4:DINOS_DEFEATED 7:FIRST_IN_ROW_DF 10:AVOIDED_SNOWBALLS 10:DINOS_DEFEATED 14:DINOS_DEFEATED 18:DINOS_DEFEATED 20:CRYSTALS_PICKED_UP_DF 20:FINISHED_FIRST_DF 22:DINOS_DEFEATED")]
 	public void AchievementThresholds(string mode, string awards)
 	{
-		using var play = OptionsAchievementsTests.MainMenu(mode);
+		using var play = Play.MainMenu(mode);
 		var got = new List<string>();
 		for (int race = 1; race <= 24; race++)
 		{

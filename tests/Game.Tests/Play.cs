@@ -50,6 +50,19 @@ public sealed class Play : IDisposable
 
 	public Play Frames(int n) => Do("frames " + n);
 
+	// Launch to the home page.
+	public static Play HomePage() => new Play().Frames(6);
+
+	// The mode's main menu, its launch registration prompt answered "as guest".
+	public static Play MainMenu(string mode) => HomePage().Click("Button_" + mode, 5).Click("Font_NotSelect", 15);
+
+	// Runs frames until done, at most max; whether it is done.
+	public bool Until(Func<bool> done, int max = 900)
+	{
+		for (int i = 0; i < max && !done(); i++) Frames(1);
+		return done();
+	}
+
 	public IEnumerable<GuiDraw> Screen => GuiHost.Drawn;
 
 	public bool Shows(string style) => GuiHost.Drawn.Any(d => d.Style == style);
@@ -59,8 +72,12 @@ public sealed class Play : IDisposable
 	{
 		GuiDraw b = GuiHost.Drawn.LastOrDefault(d => d.Kind == "Button" && d.Style == style);
 		Assert.True(b != null, "no button " + style + " on screen:\n" + string.Join("\n", GuiHost.Drawn));
-		return Do(FormattableString.Invariant($"click {b.Rect.x + b.Rect.width / 2} {b.Rect.y + b.Rect.height / 2}")).Frames(frames);
+		return ClickOn(b, frames);
 	}
+
+	// Clicks a drawn item at a fraction of its rect (its centre by default), then runs n frames.
+	public Play ClickOn(GuiDraw d, int frames, float fx = 0.5f, float fy = 0.5f)
+		=> Do(FormattableString.Invariant($"click {d.Rect.x + d.Rect.width * fx} {d.Rect.y + d.Rect.height * fy}")).Frames(frames);
 
 	public void Dispose()
 	{
