@@ -138,13 +138,20 @@ public static partial class Scenes
 		hp.gMainSkinFeb = FebSkin;
 	}
 
-	static void MainMenu()
+	// The main menu's object: its script with the skins and the source its button sounds play through.
+	static MainMenuGUI_02 Menu()
 	{
 		var go = new GameObject("MainMenu");
 		go.AddComponent<AudioSource>();
 		var mm = go.AddComponent<MainMenuGUI_02>();
 		mm.gSkin = MainSkin;
 		mm.gMainSkinFeb = FebSkin;
+		return mm;
+	}
+
+	static void MainMenu()
+	{
+		var mm = Menu();
 		PrefabsDC(mm);
 		// Only the scene places these buttons (Reset writes the full-screen ratio after Initialize
 		// has switched ratios off): percent of screen, centre x and y, width, height.
@@ -174,9 +181,10 @@ public static partial class Scenes
 		cam.AddComponent<RaceManager>();
 		var setup = cam.AddComponent<SetupGame>();
 		setup.tracks = new trackPath[0];
-		if (index >= 6 && index <= 8) LevelDC(cam, setup, index - 6);
-		else if (index >= 3 && index <= 5) LevelDF(cam, setup, index - 3);
-		else LevelDR(cam, setup, index - 10);
+		Action<ParticleManager> particles;
+		if (index >= 6 && index <= 8) { LevelDC(cam, setup, index - 6); particles = ParticlesDC; }
+		else if (index >= 3 && index <= 5) { LevelDF(cam, setup, index - 3); particles = ParticlesDF; }
+		else { LevelDR(cam, setup, index - 10); particles = ParticlesDR; }
 		// Found by name (SetupGame, the HUDs, pickups); its Start instantiates these effects.
 		var pm = new GameObject("ParticleManager").AddComponent<ParticleManager>();
 		pm.dinoHitParticle = new[] { Particle("dinoHit") };
@@ -184,16 +192,9 @@ public static partial class Scenes
 		pm.FireWorks = Particle("FireWorks");
 		pm.NicoTrail = Particle("NicoTrail");
 		pm.TwitchTrail = Particle("TwitchTrail");
-		if (index >= 6 && index <= 8) ParticlesDC(pm);
-		if (index >= 3 && index <= 5) ParticlesDF(pm);
-		if (index >= 10) ParticlesDR(pm);
+		particles(pm);
 		// The help and end screens play their button sound through MainMenuGUI_02.mainMenu (set in
 		// its Awake): the level holds that component switched off.
-		var menu = new GameObject("MainMenu");
-		menu.AddComponent<AudioSource>();
-		var mm = menu.AddComponent<MainMenuGUI_02>();
-		mm.gSkin = MainSkin;
-		mm.gMainSkinFeb = FebSkin;
-		mm.enabled = false;
+		Menu().enabled = false;
 	}
 }
