@@ -56,16 +56,12 @@ public class PickupIcon : MonoBehaviour {
 			return;
 		if(!dino.OnPickUpTouched(pickupType, this))
 			return;
-		used = true;
-		usedTime = Time.time;
-		if(SetupGame.setupGame != null)
-			SetupGame.setupGame.pickUpMng.JustPickedUp(this);
 		if(sound)
 			AudioSource.PlayClipAtPoint(sound, transform.position, soundVolume);
 		CheckDestroy();
 	}
 
-	/// <summary>Applies the behaviour of a taken icon: destroyed if spawned once, else hidden.</summary>
+	/// <summary>Marks the icon taken (once), then applies its behaviour: destroyed if spawned once, else hidden.</summary>
 	public void CheckDestroy() {
 		if(!used) {
 			used = true;
