@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const string Usage = "commands: frames N | click X Y | key NAME | hold NAME N | axis NAME VALUE | type TEXT | screen | quit";
+	const string Usage = "commands: frames N | click X Y | key NAME | hold NAME N | axis NAME VALUE | type TEXT | swipe DX DY | screen | quit";
 
 	public static int Main(string[] args)
 	{
@@ -50,6 +50,7 @@ public static class Program
 			case "hold": Input.HostKey(Key(a[0]), int.Parse(a[1])); break;
 			case "axis": Input.HostAxis(a[0], Num(a[1])); break;
 			case "type": Input.HostType(rest); break;
+			case "swipe": Input.HostSwipe(Num(a[0]), Num(a[1])); break;
 			case "screen": PrintScreen(); break;
 			case "quit": return false;
 			default: Console.Error.WriteLine("unknown command: " + line + "\n" + Usage); break;

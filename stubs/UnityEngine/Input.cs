@@ -1,4 +1,4 @@
-// Engine stand-in: Input, set by the host for the next frame (keys, mouse clicks, axes, typed text; no touches).
+// Engine stand-in: Input, set by the host for the next frame (keys, mouse clicks, axes, typed text, swipes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,23 +11,26 @@ namespace UnityEngine
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly List<Vector2> clicks = new List<Vector2>();
         static readonly List<(KeyCode key, int frames)> keys = new List<(KeyCode, int)>();
+        static readonly List<Touch> swipes = new List<Touch>();
         static string typed = "";
         static bool reset;
         internal static readonly List<Event> events = new List<Event>(); // this frame's GUI input passes
 
         public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration => Vector3.zero;
-        public static Touch[] touches => new Touch[0];
+        public static Touch[] touches { get; private set; } = new Touch[0];
 
         public static void HostReset()
         {
-            held.Clear(); down.Clear(); up.Clear(); axes.Clear(); clicks.Clear(); keys.Clear(); events.Clear();
-            typed = ""; reset = false; mousePosition = Vector3.zero;
+            held.Clear(); down.Clear(); up.Clear(); axes.Clear(); clicks.Clear(); keys.Clear(); events.Clear(); swipes.Clear();
+            touches = new Touch[0]; typed = ""; reset = false; mousePosition = Vector3.zero;
         }
         public static void HostClick(float x, float y) => clicks.Add(new Vector2(x, y));
         public static void HostKey(KeyCode k, int frames = 1) => keys.Add((k, Math.Max(frames, 1)));
         public static void HostAxis(string name, float value) => axes[name] = value;
         public static void HostType(string text) => typed += text;
+        // One moving touch for the next frame.
+        public static void HostSwipe(float dx, float dy) => swipes.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(dx, dy) });
 
         public static void HostBeginFrame()
         {
@@ -41,7 +44,8 @@ namespace UnityEngine
             }
             foreach (var k in keys) { Press(k.key, k.frames); events.Add(new Event { type = EventType.KeyDown, keyCode = k.key }); }
             if (typed.Length > 0) events.Add(new Event { type = EventType.KeyDown, character = typed[0], typed = typed });
-            clicks.Clear(); keys.Clear(); typed = "";
+            touches = swipes.ToArray();
+            clicks.Clear(); keys.Clear(); swipes.Clear(); typed = "";
         }
         public static void HostEndFrame() { foreach (KeyCode k in held.Keys.ToList()) held[k]--; }
         static void Press(KeyCode k, int frames) { down.Add(k); held[k] = Math.Max(frames, held.TryGetValue(k, out int n) ? n : 0); }

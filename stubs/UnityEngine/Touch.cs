@@ -1,4 +1,4 @@
-// Engine stand-in: Touch and TouchPhase (the host has no touches).
+// Engine stand-in: Touch and TouchPhase (the host gives one moving touch for a swipe).
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

@@ -65,9 +65,8 @@ public class DinoRoarTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Three gems fill 15 % of the meter, the roar crystal all of it; a roar (what the swipe starts:
-	// the roar effect from "RoreStarter") breaks the obstacle ahead, so running on does not hurt;
-	// health falling to 0 ends the run as a loss.
+	// Three gems fill 15 % of the meter, the roar crystal all of it; a swipe roars: the meter empties
+	// and the obstacle ahead breaks, so running on does not hurt; health falling to 0 ends the run as a loss.
 	[Fact]
 	public void RoarMeterRoarAndHealth()
 	{
@@ -76,7 +75,8 @@ public class DinoRoarTests
 		Assert.Equal(0.15f, RoarMeter(play), 3);
 		RunTo(play, 42f);
 		Assert.Equal(1f, RoarMeter(play));
-		GameObject.Find("RoreStarter").GetComponent<RoreObjects>().m_InitateTimer = true;
+		play.Do("swipe 30 0").Frames(2);
+		Assert.Equal(0f, RoarMeter(play));
 		RunTo(play, 63f);
 		Assert.Equal(1, Breakable.ObstablesDestroyed);
 		Assert.False(Breakable.didPlayerCollide);
