@@ -28,7 +28,7 @@ public class PauseProfileAchievementsTests
 		return play.ClickOn(play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_")).ElementAt(i), frames);
 	}
 
-	// J10: the pause button stops the run and hides the HUD; Help shows the controls screen until a
+	// J10: the pause button stops the run and hides the HUD, its menu names its buttons; Help shows the controls screen until a
 	// key closes it, Options opens and Back returns, Exit race asks and No (the focused answer, Return)
 	// closes the question; Continue runs on; Escape pauses too, and does not quit in a race.
 	[Fact]
@@ -37,6 +37,8 @@ public class PauseProfileAchievementsTests
 		using var play = DinoRoarTests.Run(0).Frames(30).Click("pause_img_dr");
 		float z = Z;
 		Assert.True(play.Shows("PauseMenu_Overlay") && !play.Shows("Hud_BG"));
+		Assert.Equal(new[] { "Continue", "Restart", "Help", "Options", "Exit Race" },
+			play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_")).Select(d => d.Text));
 		Assert.Equal(0f, Time.timeScale);
 		Pick(play, 2, 2);
 		Assert.True(play.Shows("TipsAndTricks_Overlay_DR") && !play.Shows("PauseMenu_Overlay"));
@@ -118,7 +120,7 @@ public class PauseProfileAchievementsTests
 		Assert.Equal(new AchievementTracker[] { gems }, PlayerProfile.profile.playerStatus.achievements);
 		Assert.Equal(1000, gems.currAchievement);
 		play.Click("Button_Menu", 5);
-		Assert.Contains(play.Screen, d => d.Style == "Font_Achie_Desc" && d.Text == "CRYSTALS_PICKED_UP_DR");
+		Assert.Contains(play.Screen, d => d.Style == "Font_Achie_Desc" && d.Text == "Picked up 1000 Gems");
 		play.Frames(80);
 		Assert.True(play.Shows("Font_Achie_Desc") && !Prompt(play));
 		Assert.True(play.Until(() => Prompt(play), 30));
