@@ -23,22 +23,24 @@ public class PauseProfileAchievementsTests
 
 	// The pause menu's buttons share their styles: Continue, Restart, Help, Options, Exit race in
 	// drawing order; the question's Yes is drawn over its No.
+	static IEnumerable<GuiDraw> MenuButtons(Play play) => play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_"));
+
 	static Play Pick(Play play, int i, int frames = 12)
 	{
-		return play.ClickOn(play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_")).ElementAt(i), frames);
+		return play.ClickOn(MenuButtons(play).ElementAt(i), frames);
 	}
 
-	// J10: the pause button stops the run and hides the HUD, its menu names its buttons; Help shows the controls screen until a
-	// key closes it, Options opens and Back returns, Exit race asks and No (the focused answer, Return)
-	// closes the question; Continue runs on; Escape pauses too, and does not quit in a race.
+	// J10: the pause button stops the run and hides the HUD, its menu names its buttons; Help shows
+	// the controls screen until a key closes it, Options opens and Back returns, Exit race asks and No
+	// (the focused answer, Return) closes the question; Continue runs on; Escape pauses too, and does
+	// not quit in a race.
 	[Fact]
 	public void PauseHelpOptionsNoAndContinue()
 	{
 		using var play = DinoRoarTests.Run(0).Frames(30).Click("pause_img_dr");
 		float z = Z;
 		Assert.True(play.Shows("PauseMenu_Overlay") && !play.Shows("Hud_BG"));
-		Assert.Equal(new[] { "Continue", "Restart", "Help", "Options", "Exit Race" },
-			play.Screen.Where(d => d.Kind == "Button" && d.Style.StartsWith("Font_")).Select(d => d.Text));
+		Assert.Equal(new[] { "Continue", "Restart", "Help", "Options", "Exit Race" }, MenuButtons(play).Select(d => d.Text));
 		Assert.Equal(0f, Time.timeScale);
 		Pick(play, 2, 2);
 		Assert.True(play.Shows("TipsAndTricks_Overlay_DR") && !play.Shows("PauseMenu_Overlay"));
