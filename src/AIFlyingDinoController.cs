@@ -255,11 +255,13 @@ public class AIFlyingDinoController : MonoBehaviour, IPickUpHandler
             { 
                 {
                     bool projectileIsFree = false;
+                    bool hasGroupMate = false;
                     for (int i = 0; i < allAIDinos.Count; i++)
                     {
                         AIFlyingDinoController othrDino = (AIFlyingDinoController)allAIDinos[i];
                         if (othrDino != this && othrDino.groupID == this.groupID)
                         {
+                            hasGroupMate = true;
                             // A solo dino fires only if it threw no later than every other dino of
                             // its group and that dino's last throw is over throwDelay old; the
                             // last dino checked decides the result.
@@ -276,7 +278,7 @@ public class AIFlyingDinoController : MonoBehaviour, IPickUpHandler
                             }
                         }
                     }
-                    if (projectileIsFree)
+                    if (projectileIsFree || !hasGroupMate)
                     {
                         throwStartTime = Time.time;
                         currActionState = ACTION_STATES.THROW_OBJECT_AT_DINO;
@@ -1111,6 +1113,9 @@ public class AIFlyingDinoController : MonoBehaviour, IPickUpHandler
 				// Set here acts on a copy of the position, so the transform does not move; only
 				// disabling the component takes effect.
 				transform.position.Set(0,0,0);
+				// A leader stays enabled until its group list is empty, so it can still report the
+				// wave's end.
+				if(!waitForTeamToFinish)
                 enabled = false;
 			}
 			break;
@@ -1184,6 +1189,11 @@ public class AIFlyingDinoController : MonoBehaviour, IPickUpHandler
 
     public void OnReverseTrigger()
     {
+    }
+
+    private void OnDestroy()
+    {
+        allAIDinos.Remove(this);
     }
     
     public bool AddHealth(float amount)
