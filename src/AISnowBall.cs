@@ -223,7 +223,7 @@ public class AISnowBall : MonoBehaviour
         if (col != null)
         {
             Debug.Log(col.name);
-            Object.DestroyObject(this);
+            Object.DestroyObject(gameObject);
         }
     }
 }
