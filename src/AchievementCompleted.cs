@@ -185,10 +185,8 @@ public class AchievementCompleted : HelpScreenBase, IGUI_State
 
         Update();
 
-		// Find returns null when no object is named SoundManager, and GetComponent on it would
-		// then throw.
 		GameObject soundManagerObj = GameObject.Find("SoundManager");
-        soundMgr = soundManagerObj.GetComponent<SoundManager>();
+        soundMgr = soundManagerObj != null ? soundManagerObj.GetComponent<SoundManager>() : null;
 		
         if (soundMgr != null && SetupGame.setupGame != null && SetupGame.setupGame.avatarAndDino != null && SetupGame.setupGame.avatarAndDino.dino != null)
         {
@@ -252,10 +250,13 @@ public class AchievementCompleted : HelpScreenBase, IGUI_State
             // the next screen.
             Input.ResetInputAxes();
 
-			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			if (MainMenuGUI_02.mainMenu != null)
+			{
+				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			}
 			
 			curIndex++;
-			if(curIndex < PlayerProfile.profile.playerStatus.achievements.Count)
+			if(PlayerProfile.profile != null && curIndex < PlayerProfile.profile.playerStatus.achievements.Count)
 			{
 					controls[LABLE_ACHIE_NAME].text = PlayerProfile.profile.playerStatus.achievements[curIndex].GetName();
 					controls[LABLE_ACHIE_DESC].text = PlayerProfile.profile.playerStatus.achievements[curIndex].GetDescription();
