@@ -50,7 +50,7 @@ public class Achievement_AVOIDED_SNOWBALLS : AchievementTracker
 					}
 					PlayerProfile.profile.playerStatus.achievements.Add(this);
 					// At most one milestone is awarded per race; if a race crosses two thresholds,
-					// only the lower one is added.
+					// the lower one is added now and the higher one after a later race.
 					break;
 				}
 				i++;
@@ -67,8 +67,8 @@ public class Achievement_AVOIDED_SNOWBALLS : AchievementTracker
 			}
 			
 			// Recorded even when nothing was awarded, so the same threshold is never awarded
-			// twice.
-			lastTotalSnowballsAvoided = PlayerProfile.profile.TotalSnowBallsAvoided; 	
+			// twice. After an award only the awarded threshold is recorded.
+			lastTotalSnowballsAvoided = currAchievement > 0 ? currAchievement : PlayerProfile.profile.TotalSnowBallsAvoided; 	
 		}
 	}
 	
