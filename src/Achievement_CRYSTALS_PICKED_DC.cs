@@ -71,8 +71,9 @@ public class Achievement_CRYSTALS_PICKED_DC : AchievementTracker
                     num2 += fixedInterval;
                 }
             }
-            // Stored even when nothing was awarded, so a milestone is never awarded twice.
-            lastTotalCrystals = PlayerProfile.profile.totalGameCrystals_DC;
+            // Stored even when nothing was awarded, so a milestone is never awarded twice. After an
+            // award only that milestone is stored, so a higher one crossed too is awarded next race.
+            lastTotalCrystals = currAchievement != 0 ? currAchievement : PlayerProfile.profile.totalGameCrystals_DC;
         }
     }
 
