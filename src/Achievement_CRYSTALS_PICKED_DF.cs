@@ -72,8 +72,8 @@ public class Achievement_CRYSTALS_PICKED_DF : AchievementTracker
                     num2 += fixedInterval;
                 }
             }
-            // Updated after every race in this mode, whether or not a milestone was awarded.
-            lastTotalCrystals = PlayerProfile.profile.totalGameCrystals_DF;
+            // Updated after every race in this mode: to the awarded milestone, or else to the total.
+            lastTotalCrystals = currAchievement > 0 ? currAchievement : PlayerProfile.profile.totalGameCrystals_DF;
         }
     }
 
