@@ -79,7 +79,8 @@ public class Achievement_CRYSTALS_PICKED_DR : AchievementTracker
                     // The same tracker instance is added each time it fires. Its current name and
                     // description describe that award.
                     PlayerProfile.profile.playerStatus.achievements.Add(this);
-                    break;
+                    this.lastTotalCrystals = num2;
+                    return;
                 }
                 num++;
                 if (num < this.intervals.Length)

@@ -110,8 +110,8 @@ public class PauseProfileAchievementsTests
 	}
 
 	// J15: the run takes the gem total over 1000: the tracker awards that step, the notice shows it
-	// after the level-complete screen and before the registration prompt, its count is saved with the
-	// profile, and the achievements screen ticks the step.
+	// after the level-complete screen and before the registration prompt, the awarded step is saved
+	// with the profile, and the achievements screen ticks the step.
 	[Fact]
 	public void AchievementAwardedShownAndSaved()
 	{
@@ -130,7 +130,7 @@ public class PauseProfileAchievementsTests
 		Assert.True(play.Until(() => Application.loadedLevelName == "MainMenu_02", 200));
 		gems.lastTotalCrystals = 0;
 		PlayerProfile.profile.ReadProfile();
-		Assert.Equal(1001, gems.lastTotalCrystals);
+		Assert.Equal(1000, gems.lastTotalCrystals);
 		play.Frames(30).Click("Button_Achievements");
 		Assert.Equal("Gem Lover", play.Screen.First(d => d.Style == "Font_Msg_SubTitle_01").Text);
 		Assert.True(play.Shows("Img_Tick"));
