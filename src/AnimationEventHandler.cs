@@ -232,7 +232,7 @@ public class AnimationEventHandler : MonoBehaviour
 			
 			// Indexes DinoSounds by the controller's dinoType, so the array needs an entry for
 			// every type in use.
-			audio.clip = soundMgr.DinoSounds[(int)currentController.dinoType].hurt;
+			audio.clip = soundMgr.DinoSounds[(int)dinoController.dinoType].hurt;
 			audio.Play();
 			
 			Transform tailTransform = transform.Find("pelvis_J/tail_01_J/tail_02_J/tail_03_J");
