@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// A screen control whose pixel rect is rebuilt from rectRatio, given in screen percentages,
@@ -343,7 +344,7 @@ public class ControlBase
 				bool flag = false;
 				// A focused control also fires on Return key-up, so keyboard focus can activate it
 				// without a click.
-				flag = UnityEngine.Input.GetKeyUp(KeyCode.Return);
+				flag = UnityEngine.Input.GetKeyUp(KeyCode.Return) && UnityEngine.Event.current.type == EventType.Repaint;
 				// The hover look is drawn only on Repaint, since IMGUI draws nothing on other
 				// event types.
 				if (UnityEngine.Event.current.type == EventType.Repaint && this.useHover)
@@ -375,7 +376,7 @@ public class ControlBase
 			if (this.isFocused)
 			{
 				bool flag = false;
-				flag = UnityEngine.Input.GetKeyUp(KeyCode.Return);
+				flag = UnityEngine.Input.GetKeyUp(KeyCode.Return) && UnityEngine.Event.current.type == EventType.Repaint;
 				if (UnityEngine.Event.current.type == EventType.Repaint && this.useHover)
 				{
 					this.style.Draw(this.rect, this.text, true, flag, false, true);
@@ -653,27 +654,27 @@ public class ControlBase
 
 	public bool WriteToXML(ref XmlTextWriter writer)
 	{
-		// Numbers are written with the current culture and read back with Convert.ToSingle, so a
-		// culture whose decimal separator is a comma would break the comma-separated format.
+		// Rect numbers are written and read with the invariant culture, so a comma decimal
+		// separator cannot break the comma-separated format.
 		writer.WriteAttributeString("rect", string.Concat(new object[]
 		{
-			this.rect.x,
+			this.rect.x.ToString(CultureInfo.InvariantCulture),
 			",",
-			this.rect.y,
+			this.rect.y.ToString(CultureInfo.InvariantCulture),
 			",",
-			this.rect.width,
+			this.rect.width.ToString(CultureInfo.InvariantCulture),
 			",",
-			this.rect.height
+			this.rect.height.ToString(CultureInfo.InvariantCulture)
 		}));
 		writer.WriteAttributeString("rectRatio", string.Concat(new object[]
 		{
-			this.rectRatio.x,
+			this.rectRatio.x.ToString(CultureInfo.InvariantCulture),
 			",",
-			this.rectRatio.y,
+			this.rectRatio.y.ToString(CultureInfo.InvariantCulture),
 			",",
-			this.rectRatio.width,
+			this.rectRatio.width.ToString(CultureInfo.InvariantCulture),
 			",",
-			this.rectRatio.height
+			this.rectRatio.height.ToString(CultureInfo.InvariantCulture)
 		}));
 		writer.WriteAttributeString("translateAnim", this.translateAnim.ToString());
 		writer.WriteAttributeString("useCurveToTranslate", this.useCurveToTranslate.ToString());
@@ -703,19 +704,19 @@ public class ControlBase
 				int num = 0;
 				if (array.Length > num)
 				{
-					this.rect.x = Convert.ToSingle(array[num++]);
+					this.rect.x = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				if (array.Length > num)
 				{
-					this.rect.y = Convert.ToSingle(array[num++]);
+					this.rect.y = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				if (array.Length > num)
 				{
-					this.rect.width = Convert.ToSingle(array[num++]);
+					this.rect.width = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				if (array.Length > num)
 				{
-					this.rect.height = Convert.ToSingle(array[num++]);
+					this.rect.height = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				break;
 			}
@@ -728,19 +729,19 @@ public class ControlBase
 				int num = 0;
 				if (array.Length > num)
 				{
-					this.rectRatio.x = Convert.ToSingle(array[num++]);
+					this.rectRatio.x = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				if (array.Length > num)
 				{
-					this.rectRatio.y = Convert.ToSingle(array[num++]);
+					this.rectRatio.y = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				if (array.Length > num)
 				{
-					this.rectRatio.width = Convert.ToSingle(array[num++]);
+					this.rectRatio.width = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				if (array.Length > num)
 				{
-					this.rectRatio.height = Convert.ToSingle(array[num++]);
+					this.rectRatio.height = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
 				}
 				break;
 			}
