@@ -70,6 +70,7 @@ public class CrystalScr : PickupIcon
         else
         {
             target = null;
+            isPulled = false;
         }
 
         return result;
@@ -78,5 +79,6 @@ public class CrystalScr : PickupIcon
     public override void Reset()
     {
         base.Reset();
+        isPulled = false;
     }
 }
