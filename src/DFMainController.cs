@@ -1192,7 +1192,7 @@ public class DFMainController : FlyingDinoController
         if (animController != null && !animController.gameOver)
             animController.gameOver = true;
 
-        controls[LABLE_GAME_OVER].text = "You Won!";
+        controls[LABLE_GAME_OVER].text = (isLastPointReached || isSkyHunterKilled) ? "You Won!" : "Game Over....";
         if (PlayerProfile.profile != null)
         {
             PlayerStatus status = PlayerProfile.profile.playerStatus;
