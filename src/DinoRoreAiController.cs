@@ -332,7 +332,7 @@ public	void  InitiateJump ()
                     ChangeState(DinoMoveState.Idle);
 			}
 
-			if(ReSpawn.IsAiInRespaawnState()== false && jumping==true)
+			if(ReSpawn.IsAiInRespaawnState()== false && jumping==true && rigidbody.velocity.y<4)
 			{
 				ReleaseJump();
 			}
