@@ -17,6 +17,14 @@ public class GAME_OBJECTIVE_2 : HelpScreenBase, IGUI_State
 	
 	public void Start()
 	{
+		//initialize array if there is no override defined in the Unity editor
+		for(int i = 0; i < controls.Length; i++)
+		{
+			if(controls[i]==null)
+			{
+				controls[i] = new ControlBase();
+			}
+		}
 		done = true;
 		
 		if(PlayerProfile.profile != null && PlayerProfile.profile.currGame != null && PlayerProfile.profile.currTrack != null)
@@ -68,14 +76,6 @@ public class GAME_OBJECTIVE_2 : HelpScreenBase, IGUI_State
 				}
 				
 				done = false;
-			}
-		}
-		//initialize array if there is no override defined in the Unity editor
-		for(int i = 0; i < controls.Length; i++)
-		{
-			if(controls[i]==null)
-			{
-				controls[i] = new ControlBase();
 			}
 		}
 		// These positions are set after the track-specific ones and override them, so the track
@@ -164,7 +164,10 @@ public class GAME_OBJECTIVE_2 : HelpScreenBase, IGUI_State
 		// A click closes the overlay; the crystal and objective text are not drawn.
 		if(controls[BUTTON_OK].DisplayButtonStyleText())
 		{
-			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			if(MainMenuGUI_02.mainMenu != null)
+			{
+				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			}
 			
 			done = true;
 		}
