@@ -19,6 +19,14 @@ public class GAME_OBJECTIVE_3 : HelpScreenBase, IGUI_State
 	{
 		done = true;
 		
+		//initialize array if there is no override defined in the Unity editor
+		for(int i = 0; i < controls.Length; i++)
+		{
+			if(controls[i]==null)
+			{
+				controls[i] = new ControlBase();
+			}
+		}
 		if(PlayerProfile.profile != null && PlayerProfile.profile.currGame != null && PlayerProfile.profile.currTrack != null)
 		{
 			// Shows under the same track rules as GAME_OBJECTIVE_1 in its own Start.
@@ -67,14 +75,6 @@ public class GAME_OBJECTIVE_3 : HelpScreenBase, IGUI_State
 				}
 				
 				done = false;
-			}
-		}
-		//initialize array if there is no override defined in the Unity editor
-		for(int i = 0; i < controls.Length; i++)
-		{
-			if(controls[i]==null)
-			{
-				controls[i] = new ControlBase();
 			}
 		}
 		// These overwrite the branch layouts, so the track checks only decide visibility.
@@ -163,7 +163,10 @@ public class GAME_OBJECTIVE_3 : HelpScreenBase, IGUI_State
 		
 		if(controls[BUTTON_OK].DisplayButtonStyleText())
 		{
-			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			if(MainMenuGUI_02.mainMenu != null)
+			{
+				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			}
 			
 			done = true;
 		}
