@@ -94,17 +94,17 @@ public class GameManager
             // the pause button keeps its previous style.
             foreach (GUIStyle gs in gSkin.customStyles)
             {
-                // This reads appMng without a null check, so a skin coming from the main menu
-                // still needs appMng to be set.
-                if( ((int)ApplicationManager.appMng.currGameMode == (int)GAME_MODE.DINO_COMBAT) &&(gs.name == "pause_img_dc"))
+                // The pause styles are only picked when appMng is set, since the game mode comes
+                // from it.
+                if( (ApplicationManager.appMng != null) && ((int)ApplicationManager.appMng.currGameMode == (int)GAME_MODE.DINO_COMBAT) &&(gs.name == "pause_img_dc"))
                 {
                     controls[(int)GameManager.ControlsEnum.BUTTON_PAUSE].style = gs;
                 }
-                if((ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_FLIGHT) && (gs.name =="pause_img"))
+                if((ApplicationManager.appMng != null) && (ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_FLIGHT) && (gs.name =="pause_img"))
                 {
                     controls[(int)GameManager.ControlsEnum.BUTTON_PAUSE].style = gs;
                 }
-                if ((ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_ROAR) && (gs.name == "pause_img_dr"))
+                if ((ApplicationManager.appMng != null) && (ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_ROAR) && (gs.name == "pause_img_dr"))
                 {
                     controls[(int)GameManager.ControlsEnum.BUTTON_PAUSE].style = gs;
                 }
@@ -122,7 +122,8 @@ public class GameManager
                 }
             }
             
-            showGUI = true;
+            if (!stopGameUpdate)
+                showGUI = true;
             
         }
 
