@@ -231,7 +231,10 @@ public class GameObjectiveCompleted : HelpScreenBase, IGUI_State
         if(Time.time - m_starttime > 3.0f)
         {
 				
-			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			if (MainMenuGUI_02.mainMenu != null)
+			{
+				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			}
 			Input.ResetInputAxes();
             done = true;
             m_intTimer = false;
