@@ -113,7 +113,7 @@ public class GameProgress : GameProfile
 	
 	/// <summary>
 	/// dynoType is the offset of this mode's characters in the dinos list: 0, 5 or 10. The
-	/// PTERANODON check looks at index j while the unlock uses j + dynoType.
+	/// PTERANODON check and the unlock both use index j + dynoType.
 	/// </summary>
 	public void UnlockNextDino(TrackProgress track)
 	{
@@ -136,7 +136,7 @@ public class GameProgress : GameProfile
 		{
 			for(int j = 0; j + dynoType < PlayerProfile.profile.dinos.Count; j++)
 			{
-				if(PlayerProfile.profile.dinos[j].dinoType != DINOS.PTERANODON)
+				if(PlayerProfile.profile.dinos[j + dynoType].dinoType != DINOS.PTERANODON)
 				{
 					if(PlayerProfile.profile.dinos[j + dynoType].locked == true)
 					{
