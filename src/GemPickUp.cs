@@ -29,11 +29,11 @@ public class GemPickUp : PickUps {
             // Keeps moving while the ground is more than 2 units below, or while the ray hits a
             // carnotaurus, so gems don't settle on it. If the ray hits nothing, distance is 0 and
             // collider is null.
-            if (hit.distance > 2 || hit.collider.gameObject.name.Contains("carnotaurus"))
+            if (hit.distance > 2 || (hit.collider != null && hit.collider.gameObject.name.Contains("carnotaurus")))
             {
-                // The Translate direction is transform.up in local space, so its world direction
-                // depends on the gem's rotation.
-                transform.Translate(transform.up * fallSpeed * Time.deltaTime);
+                // The Translate direction is straight down in world space, independent of the
+                // gem's rotation.
+                transform.Translate(-Vector3.up * fallSpeed * Time.deltaTime, Space.World);
 
             }
             else
