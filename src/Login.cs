@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -43,11 +44,11 @@ public class Login : childGUIBase
 
     private GAME_MODE currgameMode = GAME_MODE.DINO_FLIGHT;
     /// <summary>
-    /// Integer division at field setup. With a 1920 px wide screen this is 960, which makes
+    /// Integer division in Start. With a 1920 px wide screen this is 960, which makes
     /// xScaleFactor 2 in Start.
     /// </summary>
-    float IDEAL_WIDTH = Screen.width/2;
-    float IDEAL_HIEGHT= Screen.height/2;
+    float IDEAL_WIDTH;
+    float IDEAL_HIEGHT;
 
     /// <summary>
     /// Every controls slot must be non-null before this runs, because each one gets OnReset. Awake
@@ -138,7 +139,10 @@ public class Login : childGUIBase
 
         }
         // Stored so OnGUI can see a game-mode change and rebuild with the matching background.
-        currgameMode = ApplicationManager.appMng.currGameMode;
+        if (ApplicationManager.appMng != null)
+        {
+            currgameMode = ApplicationManager.appMng.currGameMode;
+        }
     }
 
     /// <summary>
@@ -255,6 +259,9 @@ public class Login : childGUIBase
         }
 
 
+        IDEAL_WIDTH = Screen.width/2;
+        IDEAL_HIEGHT= Screen.height/2;
+
         xScaleFactor = Screen.width / IDEAL_WIDTH;
         yScaleFactor = Screen.height / IDEAL_HIEGHT;
 
@@ -318,7 +325,7 @@ public class Login : childGUIBase
             return;
         }
 
-        if (currgameMode != ApplicationManager.appMng.currGameMode)
+        if (ApplicationManager.appMng != null && currgameMode != ApplicationManager.appMng.currGameMode)
         {
            // Clearing the skin makes Initialize fetch it again from the shared menu or app
            // manager.
@@ -413,31 +420,35 @@ public class Login : childGUIBase
         if (controls[(int)ControlsEnum.BUTTON_START].DisplayButtonStyle())
         {
 
-            // StartCoroutine runs only up to the coroutine's first yield before returning. The
-            // check below reads the player ID as it stands at that point.
-            StartCoroutine(GameWebSerivces.GetInstance().QueryPlayerId(username, logpassword));
-
-            Debug.Log("PlayerID" + GameWebSerivces.LoginDetails);
-            // -1 means no player ID.
-            if (GameWebSerivces.GetInstance().GetPlayerID() != -1)
-            {
-                //Call Action handler ...
-                if (jobDoneDel != null)
-                {
-                    jobDoneDel(this, GUI_RESULT.SUCCESS);
-                }
-
-            }
-            else
-            {
-                username = string.Empty;
-                logpassword = string.Empty;
-                // Makes the error label appear on the following frames.
-                logged = true;
-            }
-
-            Debug.Log("PlayerID" + GameWebSerivces.LoginDetails);
+            // The player ID is checked only after the query coroutine has finished.
+            StartCoroutine(QueryAndCheckPlayerId());
         }
+    }
+
+    private IEnumerator QueryAndCheckPlayerId()
+    {
+        yield return StartCoroutine(GameWebSerivces.GetInstance().QueryPlayerId(username, logpassword));
+
+        Debug.Log("PlayerID" + GameWebSerivces.LoginDetails);
+        // -1 means no player ID.
+        if (GameWebSerivces.GetInstance().GetPlayerID() != -1)
+        {
+            //Call Action handler ...
+            if (jobDoneDel != null)
+            {
+                jobDoneDel(this, GUI_RESULT.SUCCESS);
+            }
+
+        }
+        else
+        {
+            username = string.Empty;
+            logpassword = string.Empty;
+            // Makes the error label appear on the following frames.
+            logged = true;
+        }
+
+        Debug.Log("PlayerID" + GameWebSerivces.LoginDetails);
     }
 
     public void OnEnable()
