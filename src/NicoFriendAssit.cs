@@ -32,9 +32,10 @@ public class NicoFriendAssit : FiendAssitBase {
 	
 	public override void DoPowerUp()
 	{
-		if(FX != null)
+		if(FX != null && !m_fxSpawned)
 		{
 			Instantiate(FX, gameObject.transform.position, Quaternion.identity);
+			m_fxSpawned = true;
 		}
 		base.DoPowerUp();
 		
@@ -52,9 +53,11 @@ public class NicoFriendAssit : FiendAssitBase {
 	
 	Vector3 posOffset = new Vector3(0,5,10);
 	float m_initTimer = 0f;
+	private bool m_fxSpawned = false;
 	
 	public override void InitPOwerUp()
 	{
+		m_fxSpawned = false;
 		base.InitPOwerUp();
 		CurrFriednObj_ = this;
 		SetCurrFrined(FRINEDDS.NICO);
