@@ -250,9 +250,9 @@ public class DinoLibrary
 								else if (reader.Name == "AGILITY")
 								{
 									agilitymod = Convert.ToSingle(reader.Value);
-									// With base 8 and AGILITY 50 this gives 8 + (8 + 50) * 0.01 =
-									// 8.58.
-									agility = baseAgility + (((baseAgility + agilitymod) * 0.01f));
+									// With base 8 and AGILITY 50 this gives 8 + (8 * 50) * 0.01 =
+									// 12.
+									agility = baseAgility + ((baseAgility * agilitymod) * 0.01f);
                                    
 									if(agility > maxAgility) {
 										agility = maxAgility;
@@ -292,8 +292,8 @@ public class DinoLibrary
 							// is not limited by maxSpeed.
 							dinoInfo[((int) dinoType)].speed = baseSpeed + (baseSpeed * (speed * 0.01f));
 							dinoInfo[((int) dinoType)].acceleration = baseAcceleration + (baseAcceleration * (accel * 0.01f));
-							// For agility 8.58 this gives 8 + 8.58 * 0.0858, about 8.74.
-							dinoInfo[((int) dinoType)].agility = baseAgility + (agility * (agility * 0.01f));
+							// For agility 12 this gives 8 + 8 * 0.12, about 8.96.
+							dinoInfo[((int) dinoType)].agility = baseAgility + (baseAgility * (agility * 0.01f));
 							dinoInfo[((int) dinoType)].miss_jump_crouch = miss_jump_crouch;
 							dinoInfo[((int) dinoType)].hasCharacter = hasCharacter;
 							dinoInfo[((int) dinoType)].locked = locked;
