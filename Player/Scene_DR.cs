@@ -145,20 +145,22 @@ public static partial class Scenes
 		if (track != 2) return;
 
 		// Level 12: at the finish the run moves to the battle arena, with its own camera, the spots the
-		// two dinos take, the shared roar stream, the tap mechanics and the prompt.
+		// two dinos take (facing each other along x, the axis on which ParticleCollison meets their
+		// streams), the shared roar stream, the tap mechanics and the prompt.
 		var arena = At("BattleArena", ArenaDR);
-		Box("ArenaGround", ArenaDR + new Vector3(0f, -1f, 10f), new Vector3(40f, 2f, 60f), false).transform.parent = arena.transform;
-		var arenaCam = At("ArenaCamera", ArenaDR + new Vector3(20f, 8f, 10f), arena.transform);
+		Box("ArenaGround", ArenaDR + new Vector3(10f, -1f, 0f), new Vector3(60f, 2f, 40f), false).transform.parent = arena.transform;
+		var arenaCam = At("ArenaCamera", ArenaDR + new Vector3(10f, 8f, 20f), arena.transform);
 		arenaCam.tag = "MainCamera";
 		arenaCam.AddComponent<Camera>();
 		arena.AddComponent<ShowDownMechanics>();
-		arena.AddComponent<ParticleCollison>().Fx = At("RoarMeet", ArenaDR + new Vector3(0f, 2.5f, 10f), arena.transform);
+		arena.AddComponent<ParticleCollison>().Fx = At("RoarMeet", ArenaDR + new Vector3(10f, 2.5f, 0f), arena.transform);
 		arena.SetActive(false);
 		var init = At("ShowdownInit", ArenaDR);
 		var spots = init.AddComponent<ShowdownInit>();
 		spots.PlayerPos = At("PlayerPos", ArenaDR, init.transform).transform;
-		spots.AiPos = At("AiPos", ArenaDR + new Vector3(0f, 0f, 20f), init.transform).transform;
-		spots.AiPos.rotation = Quaternion.Euler(0f, 180f, 0f);
+		spots.PlayerPos.rotation = Quaternion.Euler(0f, 90f, 0f);
+		spots.AiPos = At("AiPos", ArenaDR + new Vector3(20f, 0f, 0f), init.transform).transform;
+		spots.AiPos.rotation = Quaternion.Euler(0f, -90f, 0f);
 		init.AddComponent<ShowDownComponents>().RoarFx = stream;
 		var sw = new GameObject("SwitchToBattleArena").AddComponent<swicthTobattleArena>();
 		sw.BattleArena = arena;

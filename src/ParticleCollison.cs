@@ -36,7 +36,7 @@ public class ParticleCollison : MonoBehaviour {
 		if(PlayerParticle != null && AiParticle != null && done)
 		{
 			
-			// Copies of the particle arrays; setting energy below only changes these copies.
+			// Copies of the particle arrays; energy changes below are written back after the loop.
 			Particle[] PlayerpartileArr =  PlayerParticle.particleEmitter.particles;
 			Particle[] Aipartilearr =  AiParticle.particleEmitter.particles;
 			
@@ -100,6 +100,8 @@ public class ParticleCollison : MonoBehaviour {
 					}
 				}
 			}
+			PlayerParticle.particleEmitter.particles = PlayerpartileArr;
+			AiParticle.particleEmitter.particles = Aipartilearr;
 		}
 	}
 	
