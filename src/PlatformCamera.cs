@@ -49,7 +49,7 @@ public class PlatformCamera : MonoBehaviour
         // The smoothed position becomes the start point for next frame's damping.
         PrevCampos = campos;
         cameraTransform.position = campos;
-        cameraTransform.LookAt(campos);
+        cameraTransform.LookAt(Lookat);
     }
     Vector3 GetNewPOs()
     {
