@@ -517,6 +517,7 @@ public class PlayerHUD_DR : PlayerHUD
         if (stateJustchanged)
         {
             stateStartTime = Time.time;
+            this.startingCount = 4;
             this.startingText.rectRatio.x = 50;
             this.startingText.rectRatio.y = 50;
             this.startingText.OnReset(this.startingCount.ToString());
