@@ -198,13 +198,13 @@ public class PlayerHud : UIBase {
 		RoarValue =  (Max_Roar_Length*evalue/100f);
 	}
 	/// <summary>
-	/// Full width returns 198*100/198 = 100, and width 0 returns 0 to avoid dividing by zero.
+	/// Full width returns 198*100/198 = 100, and width 0 returns 0.
 	/// </summary>
 	public static int GetRoarMeterValue()
 	{
 		if(CurrWidth != 0)
 		{
-		return (Max_Roar_Length*100)/CurrWidth;
+		return (CurrWidth*100)/Max_Roar_Length;
 		}
 		return 0;
 	}
