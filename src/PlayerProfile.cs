@@ -470,7 +470,7 @@ public class PlayerProfile {
 		// 1.
 		if(!DinopenInterfacer.IsIntegrated){
 			
-			for(int t=0; t<profile.games[0].tracks.Count; t++)
+			for(int t=0; profile.games.Count>0 && t<profile.games[0].tracks.Count; t++)
 			{
 				
 				 if(profile.games[0].tracks[t].bestRaceCrystals==profile.games[0].tracks[t].ref_totalGems)
@@ -1008,7 +1008,7 @@ public class PlayerProfile {
 		
 		for(int i=0;i<dinos.Count;i++)
 		{
-			if(dinos[i].gameMode!=gMode) continue;
+			if(dinos[i].gameMode!=gMode){ if(i==dinos.Count-1 && !firstTime) i=-1; continue; }
 			if(currDinoProfile==null)
 			{
 				if(dinos[i].hasCharacter)
@@ -1107,9 +1107,8 @@ public class PlayerProfile {
 				}
 				else
 				{
-					// The loop decrement runs right after this, so the wrapped scan restarts at
-					// Count-2, not at the last entry.
-					i=dinos.Count-1;
+					// Set to Count so that the loop decrement restarts the scan at the last entry.
+					i=dinos.Count;
 				}
 			}
 		}
