@@ -25,9 +25,8 @@ public class RaceAgain : HelpScreenBase, IGUI_State
 
     public void Start()
     {
-        // done starts true, so OnGUI returns at once and the prompt never draws unless something
-        // else clears done.
-        done = true;
+        // done starts false, so OnGUI draws the prompt until a button is pressed.
+        done = false;
 
         // Unlike the other screens, profile is not null-checked here, so Start throws if no
         // profile is loaded.
@@ -162,13 +161,13 @@ public class RaceAgain : HelpScreenBase, IGUI_State
         // second drawn and tested until the next frame.
         if (controls[BUTTON_WANT_TO_RACE].DisplayButtonStyleText())
         {
-            MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             PlayerProfile.profile.playerStatus.raceAgain = true;
             done = true;
         }
         if (controls[BUTTON_NO_THANKS].DisplayButtonStyleText())
         {
-            MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             done = true;
         }
         controls[LABLE_TITLE].DisplayLableStyle();
