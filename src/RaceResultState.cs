@@ -239,9 +239,9 @@ public class RaceResultState : HelpScreenBase, IGUI_State
 	
 	public void Start()
 	{
-		// done is set true before the exitRace check and is never cleared in Start, so OnGUI
-		// returns at once unless something else resets done.
-		done = true;
+		// done is cleared before the exitRace check, so OnGUI draws the results unless the
+		// race was exited.
+		done = false;
 		if(PlayerProfile.profile.playerStatus.exitRace)
 		{
 			done = true;
