@@ -193,7 +193,10 @@ public class RegistrationHelpState : HelpScreenBase, IGUI_State
 		
         if(controls[BUTTON_NO_THANKS].DisplayButtonStyleText())
 		{
-			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			if(MainMenuGUI_02.mainMenu != null)
+			{
+				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			}
 			done = true;
 		}
 		
