@@ -737,13 +737,16 @@ public class SelectAvatarAndDino_DF : childGUIBase {
                         break;
                     }
                 }
-                speedDots = assetData[counter].Speed;
-                accelerationDots = assetData[counter].Acceleration;
-                AgilityDots = assetData[counter].Agility;
                 // Cleared first, so a dinosaur without a valid accessory id shows none rather than
                 // the previous one.
                 currAccessory = null;
-                accessoryID = assetData[counter].accesoryID;
+                if (counter < assetData.Length)
+                {
+                    speedDots = assetData[counter].Speed;
+                    accelerationDots = assetData[counter].Acceleration;
+                    AgilityDots = assetData[counter].Agility;
+                    accessoryID = assetData[counter].accesoryID;
+                }
             }
             else
             {
