@@ -704,6 +704,8 @@ public class SelectAvatarAndDino_DR :childGUIBase
 					if (dData[ind].id == (int)currDino.dinoType)
 						break;
 				}
+				if (ind < dData.Length)
+				{
 				// The DinoPen fields cross over: Jump fills the speed row, Roar the acceleration
 				// row and Armour the agility row.
 				speedDots = dData[ind].Jump;
@@ -711,6 +713,7 @@ public class SelectAvatarAndDino_DR :childGUIBase
 				AgilityDots = dData[ind].Armour;
 				currAccessory = null;
 				accesoryIndex = dData[ind].accesoryID;
+				}
 			}
 			else
 			{
@@ -1039,11 +1042,6 @@ public class SelectAvatarAndDino_DR :childGUIBase
                     ApplicationManager.AnalyticEventCalled(EVENT_ID.BACKTHORN_SELECT);
 					break;
 			}
-		}
-		if (controls[(int)ControlsEnum.FULL_SCREEN].DisplayButtonStyle())
-		{
-			if (ApplicationManager.appMng != null)
-				ApplicationManager.appMng.ToggleFullScreen();
 		}
 		if (!Screen.fullScreen)
 		{
