@@ -59,7 +59,7 @@ public class SelectGameGUI : MonoBehaviour
     {
         if (gSkin != null)
         {
-            GUI.skin = gSkin;
+            // The skin itself is applied at the start of each OnGUI pass.
         }
         else
         {
@@ -146,7 +146,7 @@ public class SelectGameGUI : MonoBehaviour
 
     void Start()
     {        
-        // Initialize runs again here as well as in Awake, so the skin and background style are
+        // Initialize runs again here as well as in Awake, so the background style is
         // reapplied after all components have woken.
         Initialize();
         // Everything is drawn while editing, including the loading label, but only real loading
@@ -156,6 +156,10 @@ public class SelectGameGUI : MonoBehaviour
 
     void OnGUI()
     {        
+        if (gSkin != null)
+        {
+            GUI.skin = gSkin;
+        }
         GUI.Label(controls[(int)ControlsEnum.BACKGROUND].rect, " ", backGroundStyle);
         GUI.Label(controls[(int)ControlsEnum.GAME_SELECT].rect, PlayerProfile.profile.tmpString);
 
