@@ -344,20 +344,6 @@ public class SetupGame : MonoBehaviour {
                 int key = (int)sp.category;
                 if(key < playerAndDino.Length)
                     playerAndDino[key].Add(pda);
-                switch(sp.category) {
-                    case CHARACTER_CATEGORY.AVATAR:
-                    playerAndDino[0].Add(pda);
-                    break;
-                    case CHARACTER_CATEGORY.FRIEND:
-                    playerAndDino[1].Add(pda);
-                    break;
-                    case CHARACTER_CATEGORY.ENEMY:
-                    playerAndDino[2].Add(pda);
-                    break;
-                    case CHARACTER_CATEGORY.ENEMY_BOSS:
-                    playerAndDino[3].Add(pda);
-                    break;
-                }
             }
         }
     }
