@@ -108,9 +108,6 @@ public class Spline
 			pathTotalDist = pathTotalDist + Vector3.Distance( (Vector3)positions[index - 1], (Vector3)positions[index] );
 		}
 		
-		pathTotalDist = 20;
-		deltaDist = 0.1f;
-		
 		float currentDist = 0;
 		float totalDistTravelled = 0;
 		int nodeIndex = 0;
@@ -130,9 +127,10 @@ public class Spline
 				}
 			}
 			
-			int p1 = nodeIndex; // uses Pi - 1, Pi, Pi + 1, Pi + 2 for Catmull-Rom spline
+			int p1 = nodeIndex - 1; // uses Pi - 1, Pi, Pi + 1, Pi + 2 for Catmull-Rom spline
+			float segDist = Vector3.Distance( (Vector3)positions[p1], (Vector3)positions[nodeIndex] );
 			
-	        float u = (pathTotalDist - deltaDist * p1) / deltaDist;
+	        float u = (currentDist - (totalDistTravelled - segDist)) / segDist;
 			float uu = u * u;
 			float uuu = uu * u;
 			
