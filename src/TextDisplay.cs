@@ -144,7 +144,8 @@ public class TextDisplay : MonoBehaviour
 		}
 		if( showMessage == true )
 		{
-			currMsgProperties.displayTime -= Time.deltaTime;
+			if( Event.current.type == EventType.Repaint )
+				currMsgProperties.displayTime -= Time.deltaTime;
 			if( currMsgProperties.displayTime <= 0 )
 			{
 				currMsgProperties.displayTime = 0;
@@ -160,7 +161,8 @@ public class TextDisplay : MonoBehaviour
 		GUIStyle tmp = new GUIStyle(controls[(int)ControlsEnum.GO].style);
 		tmp.fontSize = fntSize;
 		
-		fntSize++;
+		if( Event.current.type == EventType.Repaint )
+			fntSize++;
 		
 		if(fntSize >= currMsgProperties.endFntSize )
 		{
