@@ -83,7 +83,7 @@ public class TrackProgress : TrackProfile
 	}
 	/// <summary>
 	/// Parses the string produced by WriteToProfile. A race number in the data with no matching
-	/// race skips both the match and its data slot, so the indexes after it shift.
+	/// race skips both the match and its data slot, so the indexes after it stay aligned.
 	/// </summary>
 	public bool ReadFromProfile(ref string st)
 	{
@@ -100,12 +100,13 @@ public class TrackProgress : TrackProfile
 			for(int i = 0; i < rCount; i++)
 			{
 				int rNum = System.Convert.ToInt32(scMain[index++]);
+				int dataIndex = index++;
 				for(int r = 0; r < races.Count; r++)
 				{
 					if(races[r].raceNumber == rNum)
 					{
 						// Read in the data for this race
-						races[r].ReadFromProfile(ref scMain[index++]);
+						races[r].ReadFromProfile(ref scMain[dataIndex]);
 						break;
 					}
 				}
@@ -113,7 +114,7 @@ public class TrackProgress : TrackProfile
 		}		
 		
 		// STATUS
-		string[] sc = scMain[index++].Split(new char[]{'&'});
+		string[] sc = scMain[index++].Split(new char[]{'&'}, System.StringSplitOptions.RemoveEmptyEntries);
 		int j = 0;		
 		// Each status field is read only while parts remain, so a shorter save from fewer fields
 		// leaves the later fields at their current values.
