@@ -114,9 +114,9 @@ public class TrackSelection_DC : childGUIBase
         }
 
         // The style arrays start with three null entries and are replaced by arrays sized to the
-        // track count on the first call. With zero tracks the new arrays are empty, and indexing
-        // entry 0 on a later call throws.
-        if (tracks[0] == null)
+        // track count on the first call. With zero tracks the new arrays are empty and are built
+        // again on a later call.
+        if (tracks.Length == 0 || tracks[0] == null)
         {
             tracks = new GUIStyle[noOfTracks];
             for (int i = 0; i < tracks.Length; i++)
@@ -125,7 +125,7 @@ public class TrackSelection_DC : childGUIBase
             }
         }
 
-        if (tracksSelected[0] == null)
+        if (tracksSelected.Length == 0 || tracksSelected[0] == null)
         {
             tracksSelected = new GUIStyle[noOfTracks];
             for (int i = 0; i < tracks.Length; i++)
@@ -134,7 +134,7 @@ public class TrackSelection_DC : childGUIBase
             }
         }
 
-        if (tracksLocked[0] == null)
+        if (tracksLocked.Length == 0 || tracksLocked[0] == null)
         {
             tracksLocked = new GUIStyle[noOfTracks];
             for (int i = 0; i < tracksLocked.Length; i++)
@@ -823,7 +823,8 @@ public class TrackSelection_DC : childGUIBase
 
                         if (controls[tempIndex].DisplayButtonStyle())
                         {	
-                            MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
+                            if (MainMenuGUI_02.mainMenu != null)
+                                MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
                             currIndex = controls[tempIndex].focusIndex;
 
                             currTrack = tp.track;
