@@ -130,7 +130,7 @@ public class TrackSelection_DR : childGUIBase
         }
 
 
-        if (tracks[0] == null)
+        if (tracks.Length == 0 || tracks[0] == null)
         {
             // If noOfTracks is 0 here (no profile yet), these arrays become empty, and the Length
             // checks in the skin loop then skip every track style.
@@ -141,7 +141,7 @@ public class TrackSelection_DR : childGUIBase
             }
         }
 
-        if (tracksSelected[0] == null)
+        if (tracksSelected.Length == 0 || tracksSelected[0] == null)
         {
             tracksSelected = new GUIStyle[noOfTracks];
             // The bound is tracks.Length rather than tracksSelected.Length; the two only match
@@ -152,7 +152,7 @@ public class TrackSelection_DR : childGUIBase
             }
         }
 
-        if (tracksLocked[0] == null)
+        if (tracksLocked.Length == 0 || tracksLocked[0] == null)
         {
             tracksLocked = new GUIStyle[noOfTracks];
             for (int i = 0; i < tracksLocked.Length; i++)
@@ -654,7 +654,7 @@ public class TrackSelection_DR : childGUIBase
             // not also trigger a button here.
             if ((waitTime + 0.3f) < Time.realtimeSinceStartup)
             {
-                MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+                if (MainMenuGUI_02.mainMenu != null) { MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click); }
                 currIndex = controls[(int)ControlsEnum.BUTTON_BACK].focusIndex;
                 if (jobDoneDel != null) { jobDoneDel(this, GUI_RESULT.BACK); }
             }
@@ -742,7 +742,7 @@ public class TrackSelection_DR : childGUIBase
 
                     if (controls[trackIndex].DisplayButtonStyle())
                     {
-                        MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
+                        if (MainMenuGUI_02.mainMenu != null) { MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select); }
                         currIndex = controls[trackIndex].focusIndex;
                         currTrack = track.track;
                     }
@@ -807,7 +807,7 @@ public class TrackSelection_DR : childGUIBase
             if ((waitTime + 0.3f) < Time.realtimeSinceStartup)
             {
 
-            MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            if (MainMenuGUI_02.mainMenu != null) { MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click); }
             currIndex = controls[(int)ControlsEnum.BUTTON_START].focusIndex;
             if (gp != null)
             {
