@@ -337,6 +337,7 @@ public override void Start ()
 	public bool AddObstacle(float amount)
 	{
 		if(isObstructed==true)  return false;
+		if(isBoosting) FlyingDinoCamera.fov=60;
 		isBoosting=false;
 		reqMinSpeed=obstacleAirSpeedMin;
 		reqMaxSpeed=obstacleAirSpeedMax;
