@@ -142,12 +142,14 @@ public class VolcanicRockManager : MonoBehaviour {
         //get a point on the path
         float ang = Random.Range(0f, 360f);
         offSet.x = Random.Range(minRadiusFromNode, maxRadiusFromNode) * multiplier;
-        // Reads the node two ahead of the sky hunter, so curNodeIndex + 2 must be inside
-        // pathObject.nodes. A hunter on either of the last two nodes would index past the end.
-        Transform tmpTrans = pathObject.nodes[curNodeIndex + 2].transform;
+        // Reads the node two ahead of the sky hunter. On either of the last two nodes the index
+        // is kept at the last node and the heading is taken over the final two path segments.
+        int aheadIndex = Mathf.Min(curNodeIndex + 2, pathObject.nodes.Length - 1);
+        Transform tmpTrans = pathObject.nodes[aheadIndex].transform;
         tmpPos1.Set(tmpTrans.position.x, 0, tmpTrans.position.z);
-        tmpTrans = pathObject.nodes[curNodeIndex].transform;
+        tmpTrans = pathObject.nodes[Mathf.Max(aheadIndex - 2, 0)].transform;
         tmpPos2.Set(tmpTrans.position.x, 0, tmpTrans.position.z);
+        tmpTrans = pathObject.nodes[curNodeIndex].transform;
         // Heading is taken in the XZ plane only. The lateral offset of 4 to 20 units, with its
         // sign set by side, is rotated into the path's frame around the current node.
         tmpRot = Quaternion.LookRotation((tmpPos1 - tmpPos2).normalized, Vector3.up);
