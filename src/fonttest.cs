@@ -50,13 +50,13 @@ public class fonttest : MonoBehaviour {
 			localised_fontmedium=Hebrew_HD[1];
 			localised_fontsmall=Hebrew_HD[2];
 			
-			localised_fontlarge=Game_Loclisedfont[0];
-			localised_fontmedium=Game_Loclisedfont[1];
-			localised_fontsmall=Game_Loclisedfont[2];
+			fontlarge=normalfont_hd[0];
+			fontmedium=normalfont_hd[1];
+			fontsmall=normalfont_hd[2];
 			
-			Thai_Largefont=Thaii_Font[0];
-			Thai_MedFont=Thaii_Font[1];
-			Thai_SmallFont=Thaii_Font[2];
+			Thai_Largefont=Thaii_HD[0];
+			Thai_MedFont=Thaii_HD[1];
+			Thai_SmallFont=Thaii_HD[2];
 		}
 		
 		if(Screen.height>640 && Screen.height<1600)
@@ -65,13 +65,13 @@ public class fonttest : MonoBehaviour {
 			localised_fontmedium=Hebrew_SemiHD[1];
 			localised_fontsmall=Hebrew_SemiHD[2];
 			
-			localised_fontlarge=Game_Loclisedfont[0];
-			localised_fontmedium=Game_Loclisedfont[1];
-			localised_fontsmall=Game_Loclisedfont[2];
+			fontlarge=normalfont_Semi_hd[0];
+			fontmedium=normalfont_Semi_hd[1];
+			fontsmall=normalfont_Semi_hd[2];
 			
-			Thai_Largefont=Thaii_Font[0];
-			Thai_MedFont=Thaii_Font[1];
-			Thai_SmallFont=Thaii_Font[2];
+			Thai_Largefont=Thaii_SemiHD[0];
+			Thai_MedFont=Thaii_SemiHD[1];
+			Thai_SmallFont=Thaii_SemiHD[2];
 		}
 		
 	}
