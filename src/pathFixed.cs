@@ -614,7 +614,7 @@ public class pathFixed : MonoBehaviour
 				nodes[0].isCheckPoint = true;
 				nodes[nodes.Length - 1].isCheckPoint = true;
 				Vector3 preNodePos = new Vector3(nodes[0].transform.position.x, nodes[0].transform.position.y, nodes[0].transform.position.z);
-				for (int i = 1; i < nodes.Length; i++)
+				for (int i = 1; i < nodes.Length - 1; i++)
 				{
 					distIndex += UnityEngine.Vector3.Distance(preNodePos, nodes[i].transform.position);
 					
