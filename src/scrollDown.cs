@@ -15,7 +15,7 @@ public class scrollDown : MonoBehaviour {
 		// Falls only once triggered, and stops when something is within 0.5 units below.
 		if(!Physics.Raycast (transform.position, -transform.up, 0.5f) && canScroll)
 		{
-						transform.Translate(-transform.up*falling_speed*Time.deltaTime);
+						transform.Translate(-transform.up*falling_speed*Time.deltaTime, Space.World);
 		}
 	}
 	
