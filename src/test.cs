@@ -15,8 +15,8 @@ public class test : MonoBehaviour {
 	
 	
 	public void OnGUI(){
-		// Button 0 is the left mouse button; this is true only during its release frame.
-		if(Input.GetMouseButtonUp(0)){
+		// Button 0 is the left mouse button; this is true only for its release event.
+		if(Event.current.type == EventType.MouseUp && Event.current.button == 0){
 			
 			i++;
 		}

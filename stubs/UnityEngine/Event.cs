@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         public EventType type = EventType.Layout;
         public Vector2 mousePosition;
+        public int button;
         public KeyCode keyCode;
         public char character;
         internal string typed;
