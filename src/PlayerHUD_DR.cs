@@ -902,13 +902,13 @@ public class PlayerHUD_DR : PlayerHUD
         RoarValue = (((Max_Roar_Length * evalue) / 100f));
     } 
     /// <summary>
-    /// Returns Max_Roar_Length*100 divided by the current width, which is 100 at full and larger
-    /// when the bar is partly filled; it returns 0 when the bar is empty.
+    /// Returns the current width as a percentage of Max_Roar_Length, 100 at full; it returns 0 when
+    /// the bar is empty.
     /// </summary>
     public static int GetRoarMeterValue()
     {
         if (CurrWidth != 0)
-            return ((Max_Roar_Length * 100) / CurrWidth);
+            return ((CurrWidth * 100) / Max_Roar_Length);
         else
             return 0;
     }
