@@ -58,8 +58,9 @@ public class Achievement_DINOS_DEFEATED : AchievementTracker
                 }
             }
 			
-            // Updated on every race in this mode so the next race compares against it.
-            lastTotalDinosDefeated = PlayerProfile.profile.TotalDinosKilled;
+            // Updated on every race in this mode so the next race compares against it: to the awarded
+            // step, or else to the total, so a higher step crossed too is awarded next race.
+            lastTotalDinosDefeated = currAchievement > 0 ? currAchievement : PlayerProfile.profile.TotalDinosKilled;
         }
     }
 	
