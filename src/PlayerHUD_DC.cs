@@ -654,6 +654,7 @@ public class PlayerHUD_DC : PlayerHUD
         if (stateJustchanged)
         {
             stateStartTime = Time.time;
+            startingCount = 4;
             startingText.rectRatio.x = startingText.rectRatio.y = 50f;
             startingText.OnReset(startingCount.ToString());
             stateJustchanged = false;
