@@ -1069,7 +1069,7 @@ public class PlayerProfile {
 		
 		for(int i=dinos.Count-1;i>=0;i--)
 		{
-			if(dinos[i].gameMode!=gMode) continue;
+			if(dinos[i].gameMode!=gMode){ if(i==0 && !firstTime) i=dinos.Count; continue; }
 			if(currDinoProfile==null)
 			{
 				if(dinos[i].hasCharacter)
