@@ -31,9 +31,6 @@ public class TwitchFriendAssist : FiendAssitBase {
 	{
 		base.DoPowerUp();
 		
-		// A new FX instance is made every frame while the power-up is active.
-		Instantiate(FX, gameObject.transform.position, Quaternion.identity);
-		
 		m_initTimer+=Time.deltaTime;
 		if(m_initTimer > max_timelimit)
 		{
@@ -49,6 +46,7 @@ public class TwitchFriendAssist : FiendAssitBase {
 		// triggerdObject must be set before this runs; OnTriggerEnter does that.
 		if(m_powerUpInitiated)
 		{
+			Instantiate(FX, gameObject.transform.position, Quaternion.identity);
 			M_instancedObject = (GameObject) Instantiate(PowerUpScanner, triggerdObject.transform.position, Quaternion.identity);
 			M_instancedObject.transform.parent = triggerdObject.transform;
 			m_initTimer = 0;
