@@ -1161,9 +1161,6 @@ public int dinoCount=3;
             }
         }
 		
-		if(controls[(int)ControlsEnum.FULL_SCREEN].DisplayButtonStyle() && ApplicationManager.appMng != null)
-		{	ApplicationManager.appMng.ToggleFullScreen();	}
-		
 		if(!Screen.fullScreen)
 		{
 			{	
