@@ -236,7 +236,7 @@ public class RegistrationHelpState : HelpScreenBase, IGUI_State
 				ApplicationManager.appMng.dinoPenInterface.bLoginCallBack = true;
 				ApplicationManager.appMng.dinoPenInterface.Login();
 			}
-			MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 		}
 	}
 	

@@ -728,7 +728,7 @@ public class TrackSelection_DC : childGUIBase
         // click carried over from the previous screen does not fire them.
         if (controls[(int)ControlsEnum.BUTTON_BACK].DisplayButtonStyle() && waitTime + 0.3f < Time.realtimeSinceStartup)
         {
-            MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             
             currIndex = controls[(int)ControlsEnum.BUTTON_BACK].focusIndex;
 
@@ -935,7 +935,7 @@ public class TrackSelection_DC : childGUIBase
 
         if (controls[(int)ControlsEnum.BUTTON_START].DisplayButtonStyle() && waitTime + 0.3f < Time.realtimeSinceStartup)
         {
-            MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             
             currIndex = controls[(int)ControlsEnum.BUTTON_START].focusIndex;
 
