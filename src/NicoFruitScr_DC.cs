@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Chase-mode projectile that removes its own script on any trigger contact.
+/// Chase-mode projectile that is removed on any trigger contact.
 /// </summary>
 public class NicoFruitScr_DC : FruitBase
 {
@@ -20,8 +20,7 @@ public class NicoFruitScr_DC : FruitBase
 		if(col != null)
 		{
 			Debug.Log(col.name);
-			// This destroys only the script component, not the projectile object.
-			DestroyObject(this);
+			DestroyObject(gameObject);
 		}
 	}
 }
