@@ -33,6 +33,7 @@ public class DinoChargeTests
 		using var play = Level();
 		Assert.Equal(PlayerProfileState.GAME_IN_PROGRESS, PlayerProfile.profile.profileState);
 		Assert.Equal(4, Controller.allControllers.Count);
+		Assert.Equal(4, SetupGame.setupGame.playerAndDino.Sum(l => l.Count));
 		play.Do("hold RightArrow 1100").Frames(278).Do("key Space").Frames(2);
 		Assert.True(Avatar.isCrouching);
 		play.Frames(88).Do("key Space").Frames(3);

@@ -30,7 +30,7 @@ public class PauseProfileAchievementsTests
 		return play.ClickOn(MenuButtons(play).ElementAt(i), frames);
 	}
 
-	// J10: the pause button stops the run and hides the HUD, its menu names its buttons; Help shows
+	// J10: the pause button stops the run and hides the HUD and itself, its menu names its buttons; Help shows
 	// the controls screen until a key closes it, Options opens and Back returns, Exit race asks and No
 	// (the focused answer, Return) closes the question; Continue runs on; Escape pauses too, and does
 	// not quit in a race.
@@ -39,7 +39,7 @@ public class PauseProfileAchievementsTests
 	{
 		using var play = DinoRoarTests.Run(0).Frames(30).Click("pause_img_dr");
 		float z = Z;
-		Assert.True(play.Shows("PauseMenu_Overlay") && !play.Shows("Hud_BG"));
+		Assert.True(play.Shows("PauseMenu_Overlay") && !play.Shows("Hud_BG") && !play.Shows("pause_img_dr"));
 		Assert.Equal(new[] { "Continue", "Restart", "Help", "Options", "Exit Race" }, MenuButtons(play).Select(d => d.Text));
 		Assert.Equal(0f, Time.timeScale);
 		Pick(play, 2, 2);
