@@ -19,7 +19,7 @@ public class AnalyticsLocaleTests
 		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
-	// J6: Leaderboard opens the portal's leaderboard; the menu's and the selection screens' events
+	// Leaderboard opens the portal's leaderboard; the menu's and the selection screens' events
 	// reach the portal with the mode's labels.
 	[Fact]
 	public void LeaderboardAndSelectionAnalytics()
@@ -67,7 +67,7 @@ public class AnalyticsLocaleTests
 		Assert.Empty(Portal(play));
 	}
 
-	// J17: an Israeli Hebrew locale: the country picks logo 3 (home page and main menu) and the
+	// An Israeli Hebrew locale: the country picks logo 3 (home page and main menu) and the
 	// episodes page; the language picks the localised fonts.
 	[Fact]
 	public void LocalePicksLogoEpisodesAndFonts() => InCulture("he-IL", () =>

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J9 and J11 in Dino Charge: the race from the track screen's Start through the Player's level
+// Dino Charge: the race from the track screen's Start through the Player's level
 // builder (Scene_DC.cs) to the result in the profile, and the rules the race rests on.
 public class DinoChargeTests
 {

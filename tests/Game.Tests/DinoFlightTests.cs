@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J9 and J12 in Dino Flight: the race from the track screen's Start through the Player's level
+// Dino Flight: the race from the track screen's Start through the Player's level
 // builder (Scene_DF.cs) to the result in the profile, and the rules the race rests on.
 public class DinoFlightTests
 {

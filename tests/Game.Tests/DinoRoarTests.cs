@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J9 and J13 in Dino Roar: the run from the track screen's Start through the Player's level builder
+// Dino Roar: the run from the track screen's Start through the Player's level builder
 // (Player/Scene_DR.cs) to the result in the profile, the end screens and the menu; level 12's duel.
 public class DinoRoarTests
 {

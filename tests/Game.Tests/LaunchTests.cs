@@ -3,7 +3,7 @@ using Xunit;
 
 public class LaunchTests
 {
-	// J1: the splash shows until the portal's local XML is ready, then the home page loads.
+	// The splash shows until the portal's local XML is ready, then the home page loads.
 	[Fact]
 	public void SplashThenHomePage()
 	{

@@ -26,7 +26,7 @@ public class LoginTests : IDisposable
 	// The error label shares Font_Msg_01 with the two field labels (its text comes from the strings file, loaded when a race starts).
 	static bool ShowsError(Play play) => play.Screen.Count(d => d.Style == "Font_Msg_01") == 3;
 
-	// J7: an unknown user is refused (fields cleared, error), Back returns; a known user closes the screen
+	// An unknown user is refused (fields cleared, error), Back returns; a known user closes the screen
 	// with SUCCESS and the Login button goes.
 	[Fact]
 	public void LoginThroughScoreService()

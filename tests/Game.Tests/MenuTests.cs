@@ -4,7 +4,7 @@ using Xunit;
 
 public class MenuTests
 {
-	// J2: the home page's Settings opens Options and Back returns; Episodes opens the country's URL;
+	// The home page's Settings opens Options and Back returns; Episodes opens the country's URL;
 	// the mode button opens MainMenu_02 with the libraries, that mode's profile and the managers set up.
 	[Theory]
 	[InlineData("DC", GAME_MODE.DINO_CHARGE)]
@@ -37,7 +37,7 @@ public class MenuTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J3: Play opens the mode's hero-and-dino screen, Next its track screen, Start sets the track
+	// Play opens the mode's hero-and-dino screen, Next its track screen, Start sets the track
 	// and race, the profile goes to GAME_LOADING and the track's level loads.
 	[Theory]
 	[InlineData("DC", "dinocharge_track_01")]
@@ -59,7 +59,7 @@ public class MenuTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J8: the full-screen buttons toggle, Home returns to the home page, Exit quits; Escape quits too.
+	// The full-screen buttons toggle, Home returns to the home page, Exit quits; Escape quits too.
 	[Fact]
 	public void HomeFullScreenExitAndEscape()
 	{

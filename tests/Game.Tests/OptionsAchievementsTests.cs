@@ -11,7 +11,7 @@ public class OptionsAchievementsTests
 
 	static string[] Rows(Play play) => play.Screen.Where(d => d.Style == "Font_Msg_SubTitle_01").Select(d => d.Text).ToArray();
 
-	// J4: Options from the main menu: the slider sets the volume, the brightness keys the shade,
+	// Options from the main menu: the slider sets the volume, the brightness keys the shade,
 	// the full-screen buttons toggle, Back returns to the menu, which keeps the shade.
 	[Fact]
 	public void OptionsFromMainMenu()
@@ -49,7 +49,7 @@ public class OptionsAchievementsTests
 		Assert.Equal(1f, ApplicationManager.appMng.brightness);
 	}
 
-	// J16, launch: the flow lists the registration prompt over the main menu; Login asks the portal,
+	// At launch: the flow lists the registration prompt over the main menu; Login asks the portal,
 	// which registers nobody, so the prompt stays; Play as guest closes it.
 	[Fact]
 	public void RegistrationPromptOnLaunch()
@@ -86,7 +86,7 @@ public class OptionsAchievementsTests
 		}
 	}
 
-	// J5: the mode's tracker rows with their values (a reached step shows the tick), scrolled by the
+	// The mode's tracker rows with their values (a reached step shows the tick), scrolled by the
 	// slider and Up/Down; Back returns.
 	[Fact]
 	public void AchievementsListScrollAndBack()

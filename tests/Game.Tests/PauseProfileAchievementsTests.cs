@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J10 pause, J14 profile kept across starts, J15 achievements awarded, J16 the after-race prompt:
+// Pause, profile kept across starts, achievements awarded, the after-race prompt:
 // through the Player in a Dino Roar run (DinoRoarTests.Run), then the rules they rest on.
 public class PauseProfileAchievementsTests
 {
@@ -30,10 +30,10 @@ public class PauseProfileAchievementsTests
 		return play.ClickOn(MenuButtons(play).ElementAt(i), frames);
 	}
 
-	// J10: the pause button stops the run and hides the HUD and itself, its menu names its buttons; Help shows
-	// the controls screen until a key closes it, Options opens and Back returns, Exit race asks and No
-	// (the focused answer, Return) closes the question; Continue runs on; Escape pauses too, and does
-	// not quit in a race.
+	// The pause button stops the run and hides the HUD and itself, its menu names its buttons; Help
+	// shows the controls screen until a key closes it, Options opens and Back returns, Exit race asks
+	// and No (the focused answer, Return) closes the question; Continue runs on; Escape pauses too, and
+	// does not quit in a race.
 	[Fact]
 	public void PauseHelpOptionsNoAndContinue()
 	{
@@ -62,7 +62,7 @@ public class PauseProfileAchievementsTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J10: Restart and Exit race ask; Yes ends the run unscored, then restarts it (its help screens
+	// Restart and Exit race ask; Yes ends the run unscored, then restarts it (its help screens
 	// again) or returns to the main menu.
 	[Theory]
 	[InlineData(1, "dinoroar_track_01_green")]
@@ -80,7 +80,7 @@ public class PauseProfileAchievementsTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J14: a run's result goes into the track and the profile, the met objective completes the track
+	// A run's result goes into the track and the profile, the met objective completes the track
 	// (the next stays locked for a guest), the game's Exit writes PlayerPrefs; the next start on the
 	// same file reads it all back and its track screen shows it.
 	[Fact]
@@ -109,7 +109,7 @@ public class PauseProfileAchievementsTests
 		}
 	}
 
-	// J15: the run takes the gem total over 1000: the tracker awards that step, the notice shows it
+	// The run takes the gem total over 1000: the tracker awards that step, the notice shows it
 	// after the level-complete screen and before the registration prompt, the awarded step is saved
 	// with the profile, and the achievements screen ticks the step.
 	[Fact]
@@ -138,7 +138,7 @@ public class PauseProfileAchievementsTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// J16, after the race: the prompt comes after the level-complete screen, as the flow lists it;
+	// After the race: the prompt comes after the level-complete screen, as the flow lists it;
 	// OK, Register asks the portal only when the game is integrated in it (here the test's own
 	// setting), which registers nobody, so the prompt stays; No, thanks goes on to the objective
 	// screen and the menu.
