@@ -29,18 +29,18 @@ public class Achievement_CRYSTALS_PICKED_DC : AchievementTracker
         base.OnRaceCompleted();
         if (PlayerProfile.profile != null)
         {
-            int num = 0;
-            int num2 = intervals[num];
+            int i = 0;
+            int t = intervals[i];
             currAchievement = 0;
             description = myType.ToString();
             // Walks the milestones in ascending order. Example: last 900 and total 3500 awards
             // only 1000, and 3000 is awarded on the next race.
-            while (num2 <= PlayerProfile.profile.totalGameCrystals_DC)
+            while (t <= PlayerProfile.profile.totalGameCrystals_DC)
             {
                 // The upper bound is already guaranteed by the while condition.
-                if (num2 > lastTotalCrystals && num2 <= PlayerProfile.profile.totalGameCrystals_DC)
+                if (t > lastTotalCrystals && t <= PlayerProfile.profile.totalGameCrystals_DC)
                 {
-                    currAchievement = num2;
+                    currAchievement = t;
                     if (currAchievement == 1000)
                     {
                         TextList.GetString(AppStrings.GEM_LOVER, ref name);
@@ -61,14 +61,14 @@ public class Achievement_CRYSTALS_PICKED_DC : AchievementTracker
                     PlayerProfile.profile.playerStatus.achievements.Add(this);
                     break;
                 }
-                num++;
-                if (num < intervals.Length)
+                i++;
+                if (i < intervals.Length)
                 {
-                    num2 = intervals[num];
+                    t = intervals[i];
                 }
                 else
                 {
-                    num2 += fixedInterval;
+                    t += fixedInterval;
                 }
             }
             // Stored even when nothing was awarded, so a milestone is never awarded twice. After an
@@ -95,14 +95,14 @@ public class Achievement_CRYSTALS_PICKED_DC : AchievementTracker
             return false;
         }
         // Only the first field is read. Convert.ToInt32 throws if that field is not a number.
-        string[] array = st.Split(new char[]
+        string[] val = st.Split(new char[]
         {
             '#'
         });
-        int num = 0;
-        if (num < array.Length)
+        int i = 0;
+        if (i < val.Length)
         {
-            lastTotalCrystals = Convert.ToInt32(array[num++]);
+            lastTotalCrystals = Convert.ToInt32(val[i++]);
         }
         return true;
     }

@@ -32,17 +32,17 @@ public class Achievement_CRYSTALS_PICKED_DF : AchievementTracker
         base.OnRaceCompleted();
         if (PlayerProfile.profile != null)
         {
-            int num = 0;
-            int num2 = intervals[num];
+            int i = 0;
+            int t = intervals[i];
             currAchievement = 0;
             description = myType.ToString();
             // Example: last 0 and total 12000 awards 1000 now, then 3000 and 10000 on the
             // following races.
-            while (num2 <= PlayerProfile.profile.totalGameCrystals_DF)
+            while (t <= PlayerProfile.profile.totalGameCrystals_DF)
             {
-                if (num2 > lastTotalCrystals && num2 <= PlayerProfile.profile.totalGameCrystals_DF)
+                if (t > lastTotalCrystals && t <= PlayerProfile.profile.totalGameCrystals_DF)
                 {
-                    currAchievement = num2;
+                    currAchievement = t;
                     if (currAchievement == 1000)
                     {
                         TextList.GetString(AppStrings.BRONZE_GEM_COLLECTOR, ref name);
@@ -62,14 +62,14 @@ public class Achievement_CRYSTALS_PICKED_DF : AchievementTracker
                     PlayerProfile.profile.playerStatus.achievements.Add(this);
                     break;
                 }
-                num++;
-                if (num < intervals.Length)
+                i++;
+                if (i < intervals.Length)
                 {
-                    num2 = intervals[num];
+                    t = intervals[i];
                 }
                 else
                 {
-                    num2 += fixedInterval;
+                    t += fixedInterval;
                 }
             }
             // Updated after every race in this mode: to the awarded milestone, or else to the total.
@@ -96,14 +96,14 @@ public class Achievement_CRYSTALS_PICKED_DF : AchievementTracker
         }
         // Reads just the first '#'-separated field. A value that is not numeric throws
         // FormatException.
-        string[] array = st.Split(new char[]
+        string[] val = st.Split(new char[]
         {
             '#'
         });
-        int num = 0;
-        if (num < array.Length)
+        int i = 0;
+        if (i < val.Length)
         {
-            lastTotalCrystals = Convert.ToInt32(array[num++]);
+            lastTotalCrystals = Convert.ToInt32(val[i++]);
         }
         return true;
     }

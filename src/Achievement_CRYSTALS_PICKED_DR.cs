@@ -40,17 +40,17 @@ public class Achievement_CRYSTALS_PICKED_DR : AchievementTracker
         base.OnRaceCompleted();
         if (PlayerProfile.profile != null)
         {
-            int num = 0;
-            int num2 = this.intervals[num];
+            int i = 0;
+            int t = this.intervals[i];
             this.currAchievement = 0;
             this.description = this.myType.ToString();
             // Beyond 15000 the loop keeps stepping by fixedInterval. Those awards have no
             // localized name.
-            while (num2 <= PlayerProfile.profile.totalGameCrystals_DR)
+            while (t <= PlayerProfile.profile.totalGameCrystals_DR)
             {
-                if (num2 > this.lastTotalCrystals && num2 <= PlayerProfile.profile.totalGameCrystals_DR)
+                if (t > this.lastTotalCrystals && t <= PlayerProfile.profile.totalGameCrystals_DR)
                 {
-                    this.currAchievement = num2;
+                    this.currAchievement = t;
                     if (this.currAchievement == 1000)
                     {
                         TextList.GetString(AppStrings.GEM_LOVER, ref this.name);
@@ -79,17 +79,17 @@ public class Achievement_CRYSTALS_PICKED_DR : AchievementTracker
                     // The same tracker instance is added each time it fires. Its current name and
                     // description describe that award.
                     PlayerProfile.profile.playerStatus.achievements.Add(this);
-                    this.lastTotalCrystals = num2;
+                    this.lastTotalCrystals = t;
                     return;
                 }
-                num++;
-                if (num < this.intervals.Length)
+                i++;
+                if (i < this.intervals.Length)
                 {
-                    num2 = this.intervals[num];
+                    t = this.intervals[i];
                 }
                 else
                 {
-                    num2 += this.fixedInterval;
+                    t += this.fixedInterval;
                 }
             }
             // Recorded after every Dino Roar race, so each crossed milestone fires once.
@@ -111,14 +111,14 @@ public class Achievement_CRYSTALS_PICKED_DR : AchievementTracker
     /// </summary>
     public override bool ReadFromProfile(ref string st)
     {
-        string[] array = st.Split(new char[]
+        string[] val = st.Split(new char[]
         {
             '#'
         });
-        int num = 0;
-        if (num < array.Length)
+        int i = 0;
+        if (i < val.Length)
         {
-            this.lastTotalCrystals = Convert.ToInt32(array[num++]);
+            this.lastTotalCrystals = Convert.ToInt32(val[i++]);
         }
         return true;
     }
