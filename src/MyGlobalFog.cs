@@ -102,46 +102,46 @@ public class MyGlobalFog : MonoBehaviour
         CAMERA_FOV = myCamera.fieldOfView;
         CAMERA_ASPECT_RATIO = myCamera.aspect;
 
-        Matrix4x4 identity = Matrix4x4.identity;
-        // Half the vertical FOV. 0.0174532924 converts degrees to radians, so with a 60 degree
+        Matrix4x4 frustumCorners = Matrix4x4.identity;
+        // Half the vertical FOV. Mathf.Deg2Rad converts degrees to radians, so with a 60 degree
         // FOV, tan(30°) is about 0.577.
-        float num = CAMERA_FOV * 0.5f;
-        Vector3 vector = myCamera.transform.right * CAMERA_NEAR * Mathf.Tan(num * 0.0174532924f) * CAMERA_ASPECT_RATIO;
-        Vector3 vector2 = myCamera.transform.up * CAMERA_NEAR * Mathf.Tan(num * 0.0174532924f);
+        float halfFov = CAMERA_FOV * 0.5f;
+        Vector3 toRight = myCamera.transform.right * CAMERA_NEAR * Mathf.Tan(halfFov * Mathf.Deg2Rad) * CAMERA_ASPECT_RATIO;
+        Vector3 toTop = myCamera.transform.up * CAMERA_NEAR * Mathf.Tan(halfFov * Mathf.Deg2Rad);
         // With the helper object present, the side and up vectors come from its yaw-only
         // orientation instead of the camera's own axes.
         if (myTmpObj != null)
         {
-            vector = myTmpObj.transform.right * CAMERA_NEAR * Mathf.Tan(num * 0.0174532924f) * CAMERA_ASPECT_RATIO;
-            vector2 = myTmpObj.transform.up * CAMERA_NEAR * Mathf.Tan(num * 0.0174532924f);
+            toRight = myTmpObj.transform.right * CAMERA_NEAR * Mathf.Tan(halfFov * Mathf.Deg2Rad) * CAMERA_ASPECT_RATIO;
+            toTop = myTmpObj.transform.up * CAMERA_NEAR * Mathf.Tan(halfFov * Mathf.Deg2Rad);
         }
         // Top-left near-plane corner. Its length scaled by far/near gives the distance to the far
         // corner, for example 0.5 near and 50 far give a factor of 100.
-        Vector3 vector3 = myCamera.transform.forward * CAMERA_NEAR - vector + vector2;
-        float num2 = vector3.magnitude * CAMERA_FAR / CAMERA_NEAR;
-        vector3.Normalize();
-        vector3 *= num2;
-        Vector3 vector4 = myCamera.transform.forward * CAMERA_NEAR + vector + vector2;
-        vector4.Normalize();
-        vector4 *= num2;
-        Vector3 vector5 = myCamera.transform.forward * CAMERA_NEAR + vector - vector2;
-        vector5.Normalize();
-        vector5 *= num2;
-        Vector3 vector6 = myCamera.transform.forward * CAMERA_NEAR - vector - vector2;
-        vector6.Normalize();
-        vector6 *= num2;
+        Vector3 topLeft = myCamera.transform.forward * CAMERA_NEAR - toRight + toTop;
+        float cornerDistance = topLeft.magnitude * CAMERA_FAR / CAMERA_NEAR;
+        topLeft.Normalize();
+        topLeft *= cornerDistance;
+        Vector3 topRight = myCamera.transform.forward * CAMERA_NEAR + toRight + toTop;
+        topRight.Normalize();
+        topRight *= cornerDistance;
+        Vector3 bottomRight = myCamera.transform.forward * CAMERA_NEAR + toRight - toTop;
+        bottomRight.Normalize();
+        bottomRight *= cornerDistance;
+        Vector3 bottomLeft = myCamera.transform.forward * CAMERA_NEAR - toRight - toTop;
+        bottomLeft.Normalize();
+        bottomLeft *= cornerDistance;
         // Row order: top-left, top-right, bottom-right, bottom-left. The shader indexes corners by
         // this order.
-        identity.SetRow(0, vector3);
-        identity.SetRow(1, vector4);
-        identity.SetRow(2, vector5);
-        identity.SetRow(3, vector6);
+        frustumCorners.SetRow(0, topLeft);
+        frustumCorners.SetRow(1, topRight);
+        frustumCorners.SetRow(2, bottomRight);
+        frustumCorners.SetRow(3, bottomLeft);
 
-        fogMaterial.SetMatrix("_FrustumCornersWS", identity);
+        fogMaterial.SetMatrix("_FrustumCornersWS", frustumCorners);
 
         fogMaterial.SetVector("_CameraWS", myCamera.transform.position);
         // The y component is the far-corner distance minus startDistance.
-        fogMaterial.SetVector("_StartDistance", new Vector4(1f / startDistance, num2 - startDistance));
+        fogMaterial.SetVector("_StartDistance", new Vector4(1f / startDistance, cornerDistance - startDistance));
         fogMaterial.SetVector("_Y", new Vector4(height, 1f / heightScale));
         // Density is scaled down by 100, so the default of 1 becomes 0.01.
         fogMaterial.SetFloat("_GlobalDensity", globalDensity * 0.01f);
