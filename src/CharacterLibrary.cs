@@ -129,17 +129,17 @@ public class CharacterLibrary
 	
 	public bool CreateCharacter(CHARACTERS typ, ref GameObject go, Vector3 pos, Quaternion rot)
 	{
-		bool flag = false;
+		bool created = false;
 		
 		CharacterInfo info = charInfo[(int)typ];
 		
 		if(info!= null &&  info.prefab!= null)
 		{
 			go = GameObject.Instantiate(info.prefab, pos, rot) as GameObject;
-			flag = (go != null) ? true : false;
+			created = go != null;
 		}
 		
-		return flag;
+		return created;
 	}
 	
 	public List<CHARACTERS> GetFriendsWhoCanRace()
