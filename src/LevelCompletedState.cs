@@ -481,8 +481,8 @@ public class LevelCompletedState : HelpScreenBase, IGUI_State
 
         // Slots 0 and 1 are BACKGROUND and LABLE_TITLE. They are drawn with empty text, so only
         // their style content shows.
-        GUI.Box(controls[0].rect, "", controls[0].style);
-        GUI.Box(controls[1].rect, "", controls[1].style);
+        GUI.Box(controls[(int)ControlsEnum.BACKGROUND].rect, "", controls[(int)ControlsEnum.BACKGROUND].style);
+        GUI.Box(controls[(int)ControlsEnum.LABLE_TITLE].rect, "", controls[(int)ControlsEnum.LABLE_TITLE].style);
 
         // The finish-time line is the label text joined with raceFinishTime, which Start fills
         // from the race duration.

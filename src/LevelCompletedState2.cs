@@ -583,64 +583,64 @@ public class LevelCompletedState2 : HelpScreenBase, IGUI_State
         // controls they hit.
         if (LanguageSelection.getlanguage() == 1 || LanguageSelection.getlanguage() == 17)
         {
-            controls[18].style.font = fonttest.localised_fontlarge;
-            controls[6].style.font = fonttest.localised_fontsmall;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS_VAL].style.font = fonttest.localised_fontlarge;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME].style.font = fonttest.localised_fontsmall;
             // Index 15 is assigned twice in each branch, and the second assignment is the one that
             // takes effect.
-            controls[15].style.font = fonttest.localised_fontmedium;
-            controls[9].style.font = fonttest.localised_fontsmall;
-            controls[10].style.font = fonttest.localised_fontmedium;
-            controls[7].style.font = fonttest.localised_fontlarge;
-            controls[15].style.font = fonttest.localised_fontsmall;
-            controls[8].style.font = fonttest.localised_fontmedium;
-            controls[12].style.font = fonttest.localised_fontsmall;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.font = fonttest.localised_fontmedium;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME].style.font = fonttest.localised_fontsmall;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME_VAL].style.font = fonttest.localised_fontmedium;
+            controls[(int)ControlsEnum.LABLE_POSITION_VAL].style.font = fonttest.localised_fontlarge;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.font = fonttest.localised_fontsmall;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME_VAL].style.font = fonttest.localised_fontmedium;
+            controls[(int)ControlsEnum.LABLE_GEM_COUNT].style.font = fonttest.localised_fontsmall;
 
-            controls[18].style.fontSize = 50 * fontamplifier;
-            controls[6].style.fontSize = 30 * fontamplifier;
-            controls[15].style.fontSize = 35 * fontamplifier;
-            controls[9].style.fontSize = 30 * fontamplifier;
-            controls[10].style.fontSize = 25 * fontamplifier;
-            controls[7].style.fontSize = 50 * fontamplifier;
-            controls[15].style.fontSize = 30 * fontamplifier;
-            controls[8].style.fontSize = 25 * fontamplifier;
-            controls[12].style.fontSize = 30 * fontamplifier;
-            controls[17].style.fontSize = 20 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS_VAL].style.fontSize = 50 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.fontSize = 35 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME_VAL].style.fontSize = 25 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_POSITION_VAL].style.fontSize = 50 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME_VAL].style.fontSize = 25 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_GEM_COUNT].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS].style.fontSize = 20 * fontamplifier;
         }
         else if (LanguageSelection.getlanguage() == 36)
         {
-            controls[18].style.font = fonttest.Thai_Largefont;
-            controls[6].style.font = fonttest.Thai_SmallFont;
-            controls[15].style.font = fonttest.Thai_MedFont;
-            controls[9].style.font = fonttest.Thai_SmallFont;
-            controls[10].style.font = fonttest.Thai_MedFont;
-            controls[7].style.font = fonttest.Thai_Largefont;
-            controls[15].style.font = fonttest.Thai_SmallFont;
-            controls[8].style.font = fonttest.Thai_MedFont;
-            controls[12].style.font = fonttest.Thai_SmallFont;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS_VAL].style.font = fonttest.Thai_Largefont;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME].style.font = fonttest.Thai_SmallFont;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.font = fonttest.Thai_MedFont;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME].style.font = fonttest.Thai_SmallFont;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME_VAL].style.font = fonttest.Thai_MedFont;
+            controls[(int)ControlsEnum.LABLE_POSITION_VAL].style.font = fonttest.Thai_Largefont;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.font = fonttest.Thai_SmallFont;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME_VAL].style.font = fonttest.Thai_MedFont;
+            controls[(int)ControlsEnum.LABLE_GEM_COUNT].style.font = fonttest.Thai_SmallFont;
 
-            controls[18].style.fontSize = 50 * fontamplifier;
-            controls[6].style.fontSize = 30 * fontamplifier;
-            controls[15].style.fontSize = 35 * fontamplifier;
-            controls[9].style.fontSize = 30 * fontamplifier;
-            controls[10].style.fontSize = 25 * fontamplifier;
-            controls[7].style.fontSize = 50 * fontamplifier;
-            controls[15].style.fontSize = 30 * fontamplifier;
-            controls[8].style.fontSize = 25 * fontamplifier;
-            controls[12].style.fontSize = 30 * fontamplifier;
-            controls[17].style.fontSize = 20 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS_VAL].style.fontSize = 50 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.fontSize = 35 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME_VAL].style.fontSize = 25 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_POSITION_VAL].style.fontSize = 50 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME_VAL].style.fontSize = 25 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_GEM_COUNT].style.fontSize = 30 * fontamplifier;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS].style.fontSize = 20 * fontamplifier;
         }
         else
         {
             // Font sizes are left unchanged in this branch.
-            controls[18].style.font = fonttest.fontlarge;
-            controls[6].style.font = fonttest.fontsmall;
-            controls[15].style.font = fonttest.localised_fontmedium;
-            controls[9].style.font = fonttest.fontsmall;
-            controls[10].style.font = fonttest.fontmedium;
-            controls[7].style.font = fonttest.fontlarge;
-            controls[15].style.font = fonttest.fontsmall;
-            controls[8].style.font = fonttest.fontmedium;
-            controls[12].style.font = fonttest.fontsmall;
+            controls[(int)ControlsEnum.LABLE_TOTAL_POINTS_VAL].style.font = fonttest.fontlarge;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME].style.font = fonttest.fontsmall;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.font = fonttest.localised_fontmedium;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME].style.font = fonttest.fontsmall;
+            controls[(int)ControlsEnum.LABLE_BEST_TIME_VAL].style.font = fonttest.fontmedium;
+            controls[(int)ControlsEnum.LABLE_POSITION_VAL].style.font = fonttest.fontlarge;
+            controls[(int)ControlsEnum.LABLE_TIME_VAL].style.font = fonttest.fontsmall;
+            controls[(int)ControlsEnum.LABLE_YOUR_TIME_VAL].style.font = fonttest.fontmedium;
+            controls[(int)ControlsEnum.LABLE_GEM_COUNT].style.font = fonttest.fontsmall;
         }
 
         testBackGround.SetRatio("", 50, 50, 100, 100);

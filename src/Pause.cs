@@ -32,31 +32,31 @@ public class Pause : childGUIBase
 				GUIStyle gUIStyle = this.gSkin.customStyles[j];
 				if (gUIStyle.name == "PauseMenu_Overlay")
 				{
-					this.controls[0].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BACKGROUND].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_pause_Title")
 				{
-					this.controls[1].style = gUIStyle;
+					this.controls[(int)ControlsEnum.LABLE_TITLE].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[2].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[11].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_RESTART].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[3].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_OPTIONS].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[4].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[5].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_HELP].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
@@ -68,27 +68,27 @@ public class Pause : childGUIBase
 				}
 				if (gUIStyle.name == "YoungNico_img")
 				{
-					this.controls[6].style = gUIStyle;
+					this.controls[(int)ControlsEnum.CHARACTER_IMAGE].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Quit_Overlay")
 				{
-					this.controls[7].style = gUIStyle;
+					this.controls[(int)ControlsEnum.WARNING_BD].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_pause_Title")
 				{
-					this.controls[8].style = gUIStyle;
+					this.controls[(int)ControlsEnum.IMAGE_RU_SURE].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[9].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_YES].style = gUIStyle;
 				}
 				if (gUIStyle.name == "Font_NotSelect")
 				{
-					this.controls[10].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BUTTON_NO].style = gUIStyle;
 				}
 				if (gUIStyle.name == "TESTBG")
 				{
-					this.controls[12].style = gUIStyle;
+					this.controls[(int)ControlsEnum.BACKGROUND_TEST].style = gUIStyle;
 				}
 			}
 		}
@@ -107,67 +107,67 @@ public class Pause : childGUIBase
 				this.controls[i] = new ControlBase();
 			}
 		}
-		this.controls[0].rectRatio.x = 50f;
-		this.controls[0].rectRatio.y = 50f;
-		this.controls[0].rectRatio.width = 100f;
-		this.controls[0].rectRatio.height = 80f;
-		this.controls[12].rectRatio.x = 50f;
-		this.controls[12].rectRatio.y = 50f;
-		this.controls[12].rectRatio.width = 100f;
-		this.controls[12].rectRatio.height = 100f;
-		this.controls[1].rectRatio.x = 49f;
-		this.controls[1].rectRatio.y = 23f;
-		this.controls[1].rectRatio.width = 42f;
-		this.controls[1].rectRatio.height = 14f;
-		TextList.GetString(AppStrings.PAUSE, ref this.controls[1].text);
-		this.controls[2].rectRatio.x = 50f;
-		this.controls[2].rectRatio.y = 33f;
-		this.controls[2].rectRatio.width = 36f;
-		this.controls[2].rectRatio.height = 12f;
-		TextList.GetString(AppStrings.CONTINUE, ref this.controls[2].text);
-		this.controls[3].rectRatio.x = 50f;
-		this.controls[3].rectRatio.y = 50f;
-		this.controls[3].rectRatio.width = 36f;
-		this.controls[3].rectRatio.height = 12f;
-		TextList.GetString(AppStrings.OPTIONS, ref this.controls[3].text);
-		this.controls[4].rectRatio.x = 50f;
-		this.controls[4].rectRatio.y = 95f;
-		this.controls[4].rectRatio.width = 36f;
-		this.controls[4].rectRatio.height = 12f;
-		TextList.GetString(AppStrings.EXIT_RACE, ref this.controls[4].text);
-		this.controls[5].rectRatio.x = 83f;
-		this.controls[5].rectRatio.y = 25f;
-		this.controls[5].rectRatio.width = 8f;
-		this.controls[5].rectRatio.height = 10f;
-		TextList.GetString(AppStrings.HELP, ref this.controls[5].text);
-		this.controls[11].rectRatio.x = 83f;
-		this.controls[11].rectRatio.y = 25f;
-		this.controls[11].rectRatio.width = 8f;
-		this.controls[11].rectRatio.height = 10f;
-		TextList.GetString(AppStrings.RESTART, ref this.controls[11].text);
-		this.controls[6].rectRatio.x = 20f;
-		this.controls[6].rectRatio.y = 50f;
-		this.controls[6].rectRatio.width = 18f;
-		this.controls[6].rectRatio.height = 20f;
-		this.controls[7].rectRatio.x = 20f;
-		this.controls[7].rectRatio.y = 50f;
-		this.controls[7].rectRatio.width = 18f;
-		this.controls[7].rectRatio.height = 20f;
-		this.controls[8].rectRatio.x = 20f;
-		this.controls[8].rectRatio.y = 50f;
-		this.controls[8].rectRatio.width = 18f;
-		this.controls[8].rectRatio.height = 20f;
-		TextList.GetString(AppStrings.ARE_YOU_SURE, ref this.controls[8].text);
-		this.controls[9].rectRatio.x = 20f;
-		this.controls[9].rectRatio.y = 50f;
-		this.controls[9].rectRatio.width = 18f;
-		this.controls[9].rectRatio.height = 20f;
-		TextList.GetString(AppStrings.YES, ref this.controls[9].text);
-		this.controls[10].rectRatio.x = 20f;
-		this.controls[10].rectRatio.y = 50f;
-		this.controls[10].rectRatio.width = 18f;
-		this.controls[10].rectRatio.height = 20f;
-		TextList.GetString(AppStrings.NO, ref this.controls[10].text);
+		this.controls[(int)ControlsEnum.BACKGROUND].rectRatio.x = 50f;
+		this.controls[(int)ControlsEnum.BACKGROUND].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.BACKGROUND].rectRatio.width = 100f;
+		this.controls[(int)ControlsEnum.BACKGROUND].rectRatio.height = 80f;
+		this.controls[(int)ControlsEnum.BACKGROUND_TEST].rectRatio.x = 50f;
+		this.controls[(int)ControlsEnum.BACKGROUND_TEST].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.BACKGROUND_TEST].rectRatio.width = 100f;
+		this.controls[(int)ControlsEnum.BACKGROUND_TEST].rectRatio.height = 100f;
+		this.controls[(int)ControlsEnum.LABLE_TITLE].rectRatio.x = 49f;
+		this.controls[(int)ControlsEnum.LABLE_TITLE].rectRatio.y = 23f;
+		this.controls[(int)ControlsEnum.LABLE_TITLE].rectRatio.width = 42f;
+		this.controls[(int)ControlsEnum.LABLE_TITLE].rectRatio.height = 14f;
+		TextList.GetString(AppStrings.PAUSE, ref this.controls[(int)ControlsEnum.LABLE_TITLE].text);
+		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].rectRatio.x = 50f;
+		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].rectRatio.y = 33f;
+		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].rectRatio.width = 36f;
+		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].rectRatio.height = 12f;
+		TextList.GetString(AppStrings.CONTINUE, ref this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].text);
+		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].rectRatio.x = 50f;
+		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].rectRatio.width = 36f;
+		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].rectRatio.height = 12f;
+		TextList.GetString(AppStrings.OPTIONS, ref this.controls[(int)ControlsEnum.BUTTON_OPTIONS].text);
+		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].rectRatio.x = 50f;
+		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].rectRatio.y = 95f;
+		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].rectRatio.width = 36f;
+		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].rectRatio.height = 12f;
+		TextList.GetString(AppStrings.EXIT_RACE, ref this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].text);
+		this.controls[(int)ControlsEnum.BUTTON_HELP].rectRatio.x = 83f;
+		this.controls[(int)ControlsEnum.BUTTON_HELP].rectRatio.y = 25f;
+		this.controls[(int)ControlsEnum.BUTTON_HELP].rectRatio.width = 8f;
+		this.controls[(int)ControlsEnum.BUTTON_HELP].rectRatio.height = 10f;
+		TextList.GetString(AppStrings.HELP, ref this.controls[(int)ControlsEnum.BUTTON_HELP].text);
+		this.controls[(int)ControlsEnum.BUTTON_RESTART].rectRatio.x = 83f;
+		this.controls[(int)ControlsEnum.BUTTON_RESTART].rectRatio.y = 25f;
+		this.controls[(int)ControlsEnum.BUTTON_RESTART].rectRatio.width = 8f;
+		this.controls[(int)ControlsEnum.BUTTON_RESTART].rectRatio.height = 10f;
+		TextList.GetString(AppStrings.RESTART, ref this.controls[(int)ControlsEnum.BUTTON_RESTART].text);
+		this.controls[(int)ControlsEnum.CHARACTER_IMAGE].rectRatio.x = 20f;
+		this.controls[(int)ControlsEnum.CHARACTER_IMAGE].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.CHARACTER_IMAGE].rectRatio.width = 18f;
+		this.controls[(int)ControlsEnum.CHARACTER_IMAGE].rectRatio.height = 20f;
+		this.controls[(int)ControlsEnum.WARNING_BD].rectRatio.x = 20f;
+		this.controls[(int)ControlsEnum.WARNING_BD].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.WARNING_BD].rectRatio.width = 18f;
+		this.controls[(int)ControlsEnum.WARNING_BD].rectRatio.height = 20f;
+		this.controls[(int)ControlsEnum.IMAGE_RU_SURE].rectRatio.x = 20f;
+		this.controls[(int)ControlsEnum.IMAGE_RU_SURE].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.IMAGE_RU_SURE].rectRatio.width = 18f;
+		this.controls[(int)ControlsEnum.IMAGE_RU_SURE].rectRatio.height = 20f;
+		TextList.GetString(AppStrings.ARE_YOU_SURE, ref this.controls[(int)ControlsEnum.IMAGE_RU_SURE].text);
+		this.controls[(int)ControlsEnum.BUTTON_YES].rectRatio.x = 20f;
+		this.controls[(int)ControlsEnum.BUTTON_YES].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.BUTTON_YES].rectRatio.width = 18f;
+		this.controls[(int)ControlsEnum.BUTTON_YES].rectRatio.height = 20f;
+		TextList.GetString(AppStrings.YES, ref this.controls[(int)ControlsEnum.BUTTON_YES].text);
+		this.controls[(int)ControlsEnum.BUTTON_NO].rectRatio.x = 20f;
+		this.controls[(int)ControlsEnum.BUTTON_NO].rectRatio.y = 50f;
+		this.controls[(int)ControlsEnum.BUTTON_NO].rectRatio.width = 18f;
+		this.controls[(int)ControlsEnum.BUTTON_NO].rectRatio.height = 20f;
+		TextList.GetString(AppStrings.NO, ref this.controls[(int)ControlsEnum.BUTTON_NO].text);
 		this.ReadFromXML();
 	}
 
@@ -200,16 +200,16 @@ public class Pause : childGUIBase
 		// manager in Start; in Awake the styles may still be missing.
 		this.Initialize();
 		int num = 0;
-		this.controls[2].focusIndex = num++;
-		this.controls[11].focusIndex = num++;
-		this.controls[5].focusIndex = num++;
-		this.controls[3].focusIndex = num++;
-		this.controls[4].focusIndex = num++;
+		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].focusIndex = num++;
+		this.controls[(int)ControlsEnum.BUTTON_RESTART].focusIndex = num++;
+		this.controls[(int)ControlsEnum.BUTTON_HELP].focusIndex = num++;
+		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].focusIndex = num++;
+		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].focusIndex = num++;
 		// The yes/no dialog reuses focus indices 1 and 2, overlapping the main menu's 0..4; OnGUI
 		// clamps currIndex back to 1 when it exceeds 2, so only those two values select a dialog
 		// button.
-		this.controls[10].focusIndex = 1;
-		this.controls[9].focusIndex = 2;
+		this.controls[(int)ControlsEnum.BUTTON_NO].focusIndex = 1;
+		this.controls[(int)ControlsEnum.BUTTON_YES].focusIndex = 2;
 		// maxIndex is 5 here, one past the last main-menu index, so Tab and the arrows wrap
 		// through 0..4.
 		this.maxIndex = num;
@@ -489,54 +489,54 @@ public class Pause : childGUIBase
 		// objects, so every control using the same style is affected.
 		if (LanguageSelection.getlanguage() == 1 || LanguageSelection.getlanguage() == 17)
 		{
-			this.controls[1].style.font = fonttest.localised_fontlarge;
-			this.controls[2].style.font = fonttest.localised_fontlarge;
-			this.controls[4].style.font = fonttest.localised_fontlarge;
-			this.controls[5].style.font = fonttest.localised_fontlarge;
-			this.controls[10].style.font = fonttest.localised_fontlarge;
-			this.controls[3].style.font = fonttest.localised_fontlarge;
-			this.controls[11].style.font = fonttest.localised_fontlarge;
-			this.controls[9].style.font = fonttest.localised_fontlarge;
-			this.controls[1].style.fontSize = 50 * this.fontamplifier;
-			this.controls[2].style.fontSize = 35 * this.fontamplifier;
-			this.controls[4].style.fontSize = 35 * this.fontamplifier;
-			this.controls[5].style.fontSize = 35 * this.fontamplifier;
-			this.controls[10].style.fontSize = 35 * this.fontamplifier;
-			this.controls[3].style.fontSize = 35 * this.fontamplifier;
-			this.controls[11].style.fontSize = 35 * this.fontamplifier;
-			this.controls[9].style.fontSize = 35 * this.fontamplifier;
-			this.controls[8].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.LABLE_TITLE].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_HELP].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_NO].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_OPTIONS].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_RESTART].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_YES].style.font = fonttest.localised_fontlarge;
+			this.controls[(int)ControlsEnum.LABLE_TITLE].style.fontSize = 50 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_HELP].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_NO].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_OPTIONS].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_RESTART].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_YES].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.IMAGE_RU_SURE].style.fontSize = 35 * this.fontamplifier;
 		}
 		else if (LanguageSelection.getlanguage() == 36)
 		{
-			this.controls[1].style.font = fonttest.Thai_Largefont;
-			this.controls[2].style.font = fonttest.Thai_Largefont;
-			this.controls[4].style.font = fonttest.Thai_Largefont;
-			this.controls[5].style.font = fonttest.Thai_Largefont;
-			this.controls[10].style.font = fonttest.Thai_Largefont;
-			this.controls[3].style.font = fonttest.Thai_Largefont;
-			this.controls[11].style.font = fonttest.Thai_Largefont;
-			this.controls[9].style.font = fonttest.Thai_Largefont;
-			this.controls[1].style.fontSize = 50 * this.fontamplifier;
-			this.controls[2].style.fontSize = 35 * this.fontamplifier;
-			this.controls[4].style.fontSize = 35 * this.fontamplifier;
-			this.controls[5].style.fontSize = 35 * this.fontamplifier;
-			this.controls[10].style.fontSize = 35 * this.fontamplifier;
-			this.controls[3].style.fontSize = 35 * this.fontamplifier;
-			this.controls[11].style.fontSize = 35 * this.fontamplifier;
-			this.controls[9].style.fontSize = 35 * this.fontamplifier;
-			this.controls[8].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.LABLE_TITLE].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_HELP].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_NO].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_OPTIONS].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_RESTART].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.BUTTON_YES].style.font = fonttest.Thai_Largefont;
+			this.controls[(int)ControlsEnum.LABLE_TITLE].style.fontSize = 50 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_HELP].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_NO].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_OPTIONS].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_RESTART].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.BUTTON_YES].style.fontSize = 35 * this.fontamplifier;
+			this.controls[(int)ControlsEnum.IMAGE_RU_SURE].style.fontSize = 35 * this.fontamplifier;
 		}
 		else
 		{
-			this.controls[1].style.font = fonttest.fontlarge;
-			this.controls[2].style.font = fonttest.fontlarge;
-			this.controls[4].style.font = fonttest.fontlarge;
-			this.controls[5].style.font = fonttest.fontlarge;
-			this.controls[10].style.font = fonttest.fontlarge;
-			this.controls[3].style.font = fonttest.fontlarge;
-			this.controls[11].style.font = fonttest.fontlarge;
-			this.controls[9].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.LABLE_TITLE].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_HELP].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_NO].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_OPTIONS].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_RESTART].style.font = fonttest.fontlarge;
+			this.controls[(int)ControlsEnum.BUTTON_YES].style.font = fonttest.fontlarge;
 		}
 		if (this.gSkin != null)
 		{
@@ -583,17 +583,17 @@ public class Pause : childGUIBase
 		// drawn, so their buttons cannot be clicked through it.
 		if (!flag && this.showWarningScreen)
 		{
-			GUI.Box(this.controls[7].rect, string.Empty, this.controls[7].style);
-			GUI.Label(this.controls[8].rect, this.controls[8].text, this.controls[8].style);
-			if (this.controls[9].focusIndex == this.currIndex)
+			GUI.Box(this.controls[(int)ControlsEnum.WARNING_BD].rect, string.Empty, this.controls[(int)ControlsEnum.WARNING_BD].style);
+			GUI.Label(this.controls[(int)ControlsEnum.IMAGE_RU_SURE].rect, this.controls[(int)ControlsEnum.IMAGE_RU_SURE].text, this.controls[(int)ControlsEnum.IMAGE_RU_SURE].style);
+			if (this.controls[(int)ControlsEnum.BUTTON_YES].focusIndex == this.currIndex)
 			{
-				this.controls[9].style = this.selectStyle;
+				this.controls[(int)ControlsEnum.BUTTON_YES].style = this.selectStyle;
 			}
 			else
 			{
-				this.controls[9].style = this.nonSelectStyle;
+				this.controls[(int)ControlsEnum.BUTTON_YES].style = this.nonSelectStyle;
 			}
-			if (this.controls[9].DisplayButtonStyleText() && this.waitTime + 0.3f < Time.realtimeSinceStartup)
+			if (this.controls[(int)ControlsEnum.BUTTON_YES].DisplayButtonStyleText() && this.waitTime + 0.3f < Time.realtimeSinceStartup)
 			{
 				if (PlayerProfile.profile != null)
 				{
@@ -616,15 +616,15 @@ public class Pause : childGUIBase
 			{
 				this.currIndex = 1;
 			}
-			if (this.controls[10].focusIndex == this.currIndex)
+			if (this.controls[(int)ControlsEnum.BUTTON_NO].focusIndex == this.currIndex)
 			{
-				this.controls[10].style = this.selectStyle;
+				this.controls[(int)ControlsEnum.BUTTON_NO].style = this.selectStyle;
 			}
 			else
 			{
-				this.controls[10].style = this.nonSelectStyle;
+				this.controls[(int)ControlsEnum.BUTTON_NO].style = this.nonSelectStyle;
 			}
-			if (this.controls[10].DisplayButtonStyleText())
+			if (this.controls[(int)ControlsEnum.BUTTON_NO].DisplayButtonStyleText())
 			{
 				// NO only closes after the 0.3 s guard, but isRestarting is cleared at once, so a
 				// quick NO still turns a pending restart back into a plain exit request.
@@ -638,8 +638,8 @@ public class Pause : childGUIBase
 		}
 		if (!flag)
 		{
-			GUI.Box(this.controls[0].rect, string.Empty, this.controls[0].style);
-			GUI.Label(this.controls[1].rect, this.controls[1].text, this.controls[1].style);
+			GUI.Box(this.controls[(int)ControlsEnum.BACKGROUND].rect, string.Empty, this.controls[(int)ControlsEnum.BACKGROUND].style);
+			GUI.Label(this.controls[(int)ControlsEnum.LABLE_TITLE].rect, this.controls[(int)ControlsEnum.LABLE_TITLE].text, this.controls[(int)ControlsEnum.LABLE_TITLE].style);
 			// Main-menu buttons are stacked from buttonStartY in controlsOdder order, each
 			// gapBtwButtons lower; with defaults 38, 47, 56, 65, 74. This overrides the y set in
 			// Reset and any XML value.

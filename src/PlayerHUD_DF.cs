@@ -396,7 +396,7 @@ public class PlayerHUD_DF : PlayerHUD
 				}
 				if(g.name == "crystal_img")
 				{
-					controls[3].style 	= g;
+					controls[GEM_IMAGE].style 	= g;
 				}
 				if(g.name == "Spike_img")
 				{
@@ -597,31 +597,31 @@ public class PlayerHUD_DF : PlayerHUD
 		// size.
 		if(LanguageSelection.getlanguage() == 1 || LanguageSelection.getlanguage() == 17)
 		{
-			controls[2].style.font						= fonttest.localised_fontmedium;
+			controls[GEMS_COUNT].style.font						= fonttest.localised_fontmedium;
 			
 			controls[LABLE_TIME_RECORD].style.font		= fonttest.localised_fontmedium;
 			
 			controls[LABLE_TIME_CURRENT].style.font		= fonttest.localised_fontmedium;
 			
-			controls[2].style.fontSize					= 25 * fontamplifier;
+			controls[GEMS_COUNT].style.fontSize					= 25 * fontamplifier;
 			controls[LABLE_TIME_RECORD].style.fontSize	= 50 * fontamplifier;
 			controls[LABLE_TIME_CURRENT].style.fontSize	= 25 * fontamplifier;
 		}
 		else if(LanguageSelection.getlanguage() == 36)
 		{
-			controls[2].style.font						= fonttest.Thai_MedFont;
+			controls[GEMS_COUNT].style.font						= fonttest.Thai_MedFont;
 			
 			controls[LABLE_TIME_RECORD].style.font		= fonttest.Thai_MedFont;
 			
 			controls[LABLE_TIME_CURRENT].style.font		= fonttest.Thai_MedFont;
 			
-			controls[2].style.fontSize					= 25 * fontamplifier;
+			controls[GEMS_COUNT].style.fontSize					= 25 * fontamplifier;
 			controls[LABLE_TIME_RECORD].style.fontSize	= 50 * fontamplifier;
 			controls[LABLE_TIME_CURRENT].style.fontSize	= 25 * fontamplifier;
 		}
 		else
 		{
-			controls[2].style.font						= fonttest.fontmedium;
+			controls[GEMS_COUNT].style.font						= fonttest.fontmedium;
 			
 			controls[LABLE_TIME_RECORD].style.font		= fonttest.fontmedium;
 			

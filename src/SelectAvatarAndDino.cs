@@ -1178,7 +1178,7 @@ public class SelectAvatarAndDino : childGUIBase
         {
             GUI.skin = gMainSkinFeb;
         }
-        GUI.Box(controls[0].rect, string.Empty, controls[0].style);
+        GUI.Box(controls[(int)ControlsEnum.BACKGROUND].rect, string.Empty, controls[(int)ControlsEnum.BACKGROUND].style);
 
         GUI.Box(controls[(int)ControlsEnum.BACKGROUND_OVERLAY].rect, string.Empty, controls[(int)ControlsEnum.BACKGROUND_OVERLAY].style);
 

@@ -172,7 +172,7 @@ public class SelectAvatarAndDino_DC : childGUIBase {
                 GUIStyle style = gMainSkinFeb.customStyles[i];
 
                 if (style.name == "UI_BG_DC")
-                    controls[0].style = style;
+                    controls[(int)ControlsEnum.BACKGROUND].style = style;
 
                 if (style.name == "UserSelection_Overlay")
                     controls[(int)ControlsEnum.BACKGROUND_OVERLAY].style = style;
@@ -351,73 +351,73 @@ public class SelectAvatarAndDino_DC : childGUIBase {
 
     void SetRectValues()
     {
-        controls[0].useRation = false;
-        controls[0].rect.x = 0;
-        controls[0].rect.y = 0;
-        controls[0].rect.width = Screen.width;
-        controls[0].rect.height = Screen.height;
+        controls[(int)ControlsEnum.BACKGROUND].useRation = false;
+        controls[(int)ControlsEnum.BACKGROUND].rect.x = 0;
+        controls[(int)ControlsEnum.BACKGROUND].rect.y = 0;
+        controls[(int)ControlsEnum.BACKGROUND].rect.width = Screen.width;
+        controls[(int)ControlsEnum.BACKGROUND].rect.height = Screen.height;
 
-        controls[2].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[2], 21.0f, 10.5f, 190.0f, 85.0f);
-        TextList.GetString(AppStrings.CHOOSE_HERO, ref controls[2].text);
+        controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE], 21.0f, 10.5f, 190.0f, 85.0f);
+        TextList.GetString(AppStrings.CHOOSE_HERO, ref controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].text);
 
-        controls[3].useRation = false;
-        ControlBase.UniformScale(ref controls[3], 20.0f, 23.0f);
-        controls[3].text = "MAX";
+        controls[(int)ControlsEnum.BUTTON_MAX].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.BUTTON_MAX], 20.0f, 23.0f);
+        controls[(int)ControlsEnum.BUTTON_MAX].text = "MAX";
 
-        controls[4].useRation = false;
-        ControlBase.UniformScale(ref controls[4], 20.0f, 52.0f);
-        controls[4].text = "LEENA";
+        controls[(int)ControlsEnum.BUTTON_LEENA].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.BUTTON_LEENA], 20.0f, 52.0f);
+        controls[(int)ControlsEnum.BUTTON_LEENA].text = "LEENA";
 
-        controls[6].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[6], 55.2f, 10.5f, 190.0f, 85.0f);
-        TextList.GetString(AppStrings.CHOOSE_DINO, ref controls[6].text);
+        controls[(int)ControlsEnum.LABLE_DINO_TITLE].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.LABLE_DINO_TITLE], 55.2f, 10.5f, 190.0f, 85.0f);
+        TextList.GetString(AppStrings.CHOOSE_DINO, ref controls[(int)ControlsEnum.LABLE_DINO_TITLE].text);
 
-        controls[8].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[8], 44.5f, 15.5f);
-        controls[8].text = "Image not found";
+        controls[(int)ControlsEnum.PICTURE_DINO].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.PICTURE_DINO], 44.5f, 15.5f);
+        controls[(int)ControlsEnum.PICTURE_DINO].text = "Image not found";
 
-        controls[9].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[9], 46.1f, 53.5f, 53f, 20.5f);
-        TextList.GetString(AppStrings.SPEED, ref controls[9].text);
+        controls[(int)ControlsEnum.LABLE_SPEED].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.LABLE_SPEED], 46.1f, 53.5f, 53f, 20.5f);
+        TextList.GetString(AppStrings.SPEED, ref controls[(int)ControlsEnum.LABLE_SPEED].text);
 
-        controls[11].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[11], 46.1f, 57.5f, 53f, 20.5f);
-        controls[11].style.alignment = TextAnchor.LowerLeft;
-        TextList.GetString(AppStrings.AGILITY, ref controls[11].text);
+        controls[(int)ControlsEnum.LABLE_AGILITY].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.LABLE_AGILITY], 46.1f, 57.5f, 53f, 20.5f);
+        controls[(int)ControlsEnum.LABLE_AGILITY].style.alignment = TextAnchor.LowerLeft;
+        TextList.GetString(AppStrings.AGILITY, ref controls[(int)ControlsEnum.LABLE_AGILITY].text);
 
-        controls[10].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[10], 46.1f, 61.5f, 53f, 20.5f);
-        TextList.GetString(AppStrings.ACCELERATION, ref controls[10].text);
+        controls[(int)ControlsEnum.LABLE_ACCELERATION].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.LABLE_ACCELERATION], 46.1f, 61.5f, 53f, 20.5f);
+        TextList.GetString(AppStrings.ACCELERATION, ref controls[(int)ControlsEnum.LABLE_ACCELERATION].text);
 
-        controls[13].useRation = false;
-        ControlBase.UniformScale(ref controls[13], 60.0f, 53.5f);
+        controls[(int)ControlsEnum.SLIDER_SPEED].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.SLIDER_SPEED], 60.0f, 53.5f);
 
-        controls[15].useRation = false;
-        ControlBase.UniformScale(ref controls[15], 60.0f, 57.5f);
+        controls[(int)ControlsEnum.SLIDER_AGILITY].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.SLIDER_AGILITY], 60.0f, 57.5f);
 
-        controls[14].useRation = false;
-        ControlBase.UniformScale(ref controls[14], 60.0f, 61.1f);
+        controls[(int)ControlsEnum.SLIDER_ACCELERATION].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.SLIDER_ACCELERATION], 60.0f, 61.1f);
 
-        controls[16].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[16], 49.1f, 61.6f, 5.5f, 41.0f);
+        controls[(int)ControlsEnum.SLIDER_DOT_GAP].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.SLIDER_DOT_GAP], 49.1f, 61.6f, 5.5f, 41.0f);
 
-        controls[20].useRation = false;
-        ControlBase.UniformScale(ref controls[20], 17.1f, 82.2f);
-        controls[20].text = "Back";
+        controls[(int)ControlsEnum.BUTTON_BACK].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.BUTTON_BACK], 17.1f, 82.2f);
+        controls[(int)ControlsEnum.BUTTON_BACK].text = "Back";
 
-        controls[21].useRation = false;
-        ControlBase.UniformScale(ref controls[21], 77.6f, 82.2f);
-        TextList.GetString(AppStrings.NEXT, ref controls[21].text);
+        controls[(int)ControlsEnum.BUTTON_NEXT].useRation = false;
+        ControlBase.UniformScale(ref controls[(int)ControlsEnum.BUTTON_NEXT], 77.6f, 82.2f);
+        TextList.GetString(AppStrings.NEXT, ref controls[(int)ControlsEnum.BUTTON_NEXT].text);
 
-        controls[27].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[27], 60.0f, 53.5f);
+        controls[(int)ControlsEnum.DOTS_BG].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.DOTS_BG], 60.0f, 53.5f);
 
-        controls[28].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[28], 60.5f, 57.5f);
+        controls[(int)ControlsEnum.DOTS_BG1].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.DOTS_BG1], 60.5f, 57.5f);
 
-        controls[29].useRation = false;
-        ControlBase.PropotinatemScale(ref controls[29], 60.5f, 61.1f);
+        controls[(int)ControlsEnum.DOTS_BG2].useRation = false;
+        ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.DOTS_BG2], 60.5f, 61.1f);
 
         controls[(int)ControlsEnum.LABEL_UNLOCK_INFO].useRation = false;
         ControlBase.PropotinatemScale(ref controls[(int)ControlsEnum.LABEL_UNLOCK_INFO], 52.1f, 20.5f,328, 59f);
@@ -695,7 +695,7 @@ public class SelectAvatarAndDino_DC : childGUIBase {
             GUI.skin = gMainSkinFeb;
 
 
-        GUI.Box(controls[0].rect, string.Empty, controls[0].style);
+        GUI.Box(controls[(int)ControlsEnum.BACKGROUND].rect, string.Empty, controls[(int)ControlsEnum.BACKGROUND].style);
 
         GUI.Box(controls[(int)ControlsEnum.BACKGROUND_OVERLAY].rect, string.Empty, controls[(int)ControlsEnum.BACKGROUND_OVERLAY].style);
 
@@ -705,15 +705,15 @@ public class SelectAvatarAndDino_DC : childGUIBase {
         // SOCO.
         if (LanguageSelection.getlanguage() == 1 || LanguageSelection.getlanguage() == 17)
         {
-            controls[2].style.font = fonttest.localised_fontlarge;
-            controls[6].style.font = fonttest.localised_fontlarge;
+            controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.font = fonttest.localised_fontlarge;
+            controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.font = fonttest.localised_fontlarge;
             controls[(int)ControlsEnum.LABLE_SPEED].style.font = fonttest.localised_fontsmall;
             controls[(int)ControlsEnum.LABLE_ACCELERATION].style.font = fonttest.localised_fontsmall;
             controls[(int)ControlsEnum.LABLE_AGILITY].style.font = fonttest.localised_fontsmall;
             controls[(int)ControlsEnum.LABEL_UNLOCK_INFO].style.font = fonttest.localised_fontsmall;
 
-            controls[2].style.fontSize = 36 * fontamplifier - fontoffset;
-            controls[6].style.fontSize = 36 * fontamplifier - fontoffset;
+            controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.fontSize = 36 * fontamplifier - fontoffset;
+            controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.fontSize = 36 * fontamplifier - fontoffset;
             controls[(int)ControlsEnum.LABLE_SPEED].style.fontSize = 20 * fontamplifier - fontoffset;
             controls[(int)ControlsEnum.LABLE_ACCELERATION].style.fontSize = 20 * fontamplifier - fontoffset;
             controls[(int)ControlsEnum.LABLE_AGILITY].style.fontSize = 20 * fontamplifier - fontoffset;
@@ -721,15 +721,15 @@ public class SelectAvatarAndDino_DC : childGUIBase {
         }
         else if (LanguageSelection.getlanguage() == 36)
         {
-            controls[2].style.font = fonttest.Thai_Largefont;
-            controls[6].style.font = fonttest.Thai_Largefont;
+            controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.font = fonttest.Thai_Largefont;
+            controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.font = fonttest.Thai_Largefont;
             controls[(int)ControlsEnum.LABLE_SPEED].style.font = fonttest.Thai_SmallFont;
             controls[(int)ControlsEnum.LABLE_ACCELERATION].style.font = fonttest.Thai_SmallFont;
             controls[(int)ControlsEnum.LABLE_AGILITY].style.font = fonttest.Thai_SmallFont;
             controls[(int)ControlsEnum.LABEL_UNLOCK_INFO].style.font = fonttest.Thai_SmallFont;
 
-            controls[2].style.fontSize = 36 * fontamplifier - fontoffset;
-            controls[6].style.fontSize = 36 * fontamplifier - fontoffset;
+            controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.fontSize = 36 * fontamplifier - fontoffset;
+            controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.fontSize = 36 * fontamplifier - fontoffset;
             controls[(int)ControlsEnum.LABLE_SPEED].style.fontSize = 20 * fontamplifier - fontoffset;
             controls[(int)ControlsEnum.LABLE_ACCELERATION].style.fontSize = 20 * fontamplifier - fontoffset;
             controls[(int)ControlsEnum.LABLE_AGILITY].style.fontSize = 20 * fontamplifier - fontoffset;
@@ -739,16 +739,16 @@ public class SelectAvatarAndDino_DC : childGUIBase {
         {
             if (ApplicationManager.isinSOCO)
             {
-                controls[2].style.font = fonttest.fontlarge;
-                controls[6].style.font = fonttest.fontlarge;
+                controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.font = fonttest.fontlarge;
+                controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.font = fonttest.fontlarge;
 
-                controls[2].style.fontSize = 36 * fontamplifier - fontoffset;
-                controls[6].style.fontSize = 36 * fontamplifier - fontoffset;
+                controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.fontSize = 36 * fontamplifier - fontoffset;
+                controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.fontSize = 36 * fontamplifier - fontoffset;
             }
             else
             {
-                controls[2].style.font = fonttest.fontlarge;
-                controls[6].style.font = fonttest.fontlarge;
+                controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style.font = fonttest.fontlarge;
+                controls[(int)ControlsEnum.LABLE_DINO_TITLE].style.font = fonttest.fontlarge;
             }
             controls[(int)ControlsEnum.LABLE_SPEED].style.font = fonttest.fontsmall;
             controls[(int)ControlsEnum.LABLE_ACCELERATION].style.font = fonttest.fontsmall;
@@ -757,8 +757,8 @@ public class SelectAvatarAndDino_DC : childGUIBase {
 
 
         }
-        GUI.Label(controls[2].rect, controls[2].text, controls[2].style);
-        GUI.Label(controls[6].rect, controls[6].text, controls[6].style);
+        GUI.Label(controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].rect, controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].text, controls[(int)ControlsEnum.LABLE_CHARACTER_TITLE].style);
+        GUI.Label(controls[(int)ControlsEnum.LABLE_DINO_TITLE].rect, controls[(int)ControlsEnum.LABLE_DINO_TITLE].text, controls[(int)ControlsEnum.LABLE_DINO_TITLE].style);
 
         GUI.Label(controls[(int)ControlsEnum.LABLE_SPEED].rect, controls[(int)ControlsEnum.LABLE_SPEED].text, controls[(int)ControlsEnum.LABLE_SPEED].style);
         GUI.Label(controls[(int)ControlsEnum.LABLE_ACCELERATION].rect, controls[(int)ControlsEnum.LABLE_ACCELERATION].text, controls[(int)ControlsEnum.LABLE_ACCELERATION].style);

@@ -428,7 +428,7 @@ public class SelectEnvironment : childGUIBase
         // Assigned unguarded, so a null gSkin hands IMGUI a null skin.
         GUI.skin = gSkin;
 
-        GUI.Box(controls[0].rect, string.Empty, controls[0].style);
+        GUI.Box(controls[(int)ControlsEnum.BACKGROUND].rect, string.Empty, controls[(int)ControlsEnum.BACKGROUND].style);
 
         controls[(int)ControlsEnum.LABLE_TITLE].style.font = fonttest.fontlarge;
         controls[(int)ControlsEnum.LABEL_ENVIRONMENT_NAME].style.font = fonttest.fontlarge;

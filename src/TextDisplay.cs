@@ -98,23 +98,23 @@ public class TextDisplay : MonoBehaviour
 				GUIStyle style = gSkin.customStyles[i];
 				if(style.name == "Font_TextDisplay" )
 				{
-					controls[1].style = style;
+					controls[(int)ControlsEnum.GO].style = style;
 				}
 				if(style.name == "Font_TextDisplay" )
 				{
-					controls[2].style = style;
+					controls[(int)ControlsEnum.LAP_2].style = style;
 				}
 				if(style.name == "Font_TextDisplay" )
 				{
-					controls[3].style = style;
+					controls[(int)ControlsEnum.Final_Lap].style = style;
 				}
 				if(style.name == "Font_TextDisplay" )
 				{
-					controls[4].style = style;
+					controls[(int)ControlsEnum.You_Win].style = style;
 				}
 				if(style.name == "Font_TextDisplay" )
 				{
-					controls[6].style = style;
+					controls[(int)ControlsEnum.Game_Over].style = style;
 				}
 			}
 		}

@@ -124,9 +124,9 @@ public class TrackSelection_DR : childGUIBase
 
             // Indices 4, 3 and 6 are LABLE_TRACK_NAME, BUTTON_TRACK_IMAGE and
             // LABLE_TRACK_DISCRIPTION.
-            controls[4].rectRatio.x = trackImgXPos;
-            controls[3].rectRatio.x = trackImgXPos;
-            controls[6].rectRatio.x = trackImgXPos;
+            controls[(int)ControlsEnum.LABLE_TRACK_NAME].rectRatio.x = trackImgXPos;
+            controls[(int)ControlsEnum.BUTTON_TRACK_IMAGE].rectRatio.x = trackImgXPos;
+            controls[(int)ControlsEnum.LABLE_TRACK_DISCRIPTION].rectRatio.x = trackImgXPos;
         }
 
 
