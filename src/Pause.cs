@@ -199,12 +199,12 @@ public class Pause : childGUIBase
 		// Initialize runs again here because gSkin is only picked up from the main menu or app
 		// manager in Start; in Awake the styles may still be missing.
 		this.Initialize();
-		int num = 0;
-		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].focusIndex = num++;
-		this.controls[(int)ControlsEnum.BUTTON_RESTART].focusIndex = num++;
-		this.controls[(int)ControlsEnum.BUTTON_HELP].focusIndex = num++;
-		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].focusIndex = num++;
-		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].focusIndex = num++;
+		int nextFocus = 0;
+		this.controls[(int)ControlsEnum.BUTTON_BACK_TO_RACE].focusIndex = nextFocus++;
+		this.controls[(int)ControlsEnum.BUTTON_RESTART].focusIndex = nextFocus++;
+		this.controls[(int)ControlsEnum.BUTTON_HELP].focusIndex = nextFocus++;
+		this.controls[(int)ControlsEnum.BUTTON_OPTIONS].focusIndex = nextFocus++;
+		this.controls[(int)ControlsEnum.BUTTON_EXIT_RACE].focusIndex = nextFocus++;
 		// The yes/no dialog reuses focus indices 1 and 2, overlapping the main menu's 0..4; OnGUI
 		// clamps currIndex back to 1 when it exceeds 2, so only those two values select a dialog
 		// button.
@@ -212,7 +212,7 @@ public class Pause : childGUIBase
 		this.controls[(int)ControlsEnum.BUTTON_YES].focusIndex = 2;
 		// maxIndex is 5 here, one past the last main-menu index, so Tab and the arrows wrap
 		// through 0..4.
-		this.maxIndex = num;
+		this.maxIndex = nextFocus;
 	}
 
 	/// <summary>
@@ -542,7 +542,7 @@ public class Pause : childGUIBase
 		{
 			GUI.skin = this.gSkin;
 		}
-		bool flag = false;
+		bool helpShown = false;
 		if (ApplicationManager.appMng != null && ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_CHALLENGE)
 		{
 			if (this.controlsUse_DC != null)
@@ -553,7 +553,7 @@ public class Pause : childGUIBase
 					this.controlsUse_DC = null;
 					this.waitTime = Time.realtimeSinceStartup;
 				}
-				flag = true;
+				helpShown = true;
 			}
 		}
 		else if (ApplicationManager.appMng != null && ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_FLIGHT)
@@ -566,7 +566,7 @@ public class Pause : childGUIBase
 					this.controlsUse_DF = null;
 					this.waitTime = Time.realtimeSinceStartup;
 				}
-				flag = true;
+				helpShown = true;
 			}
 		}
 		else if (ApplicationManager.appMng != null && ApplicationManager.appMng.currGameMode == GAME_MODE.DINO_ROAR && this.controlsUse_DR != null)
@@ -577,11 +577,11 @@ public class Pause : childGUIBase
 				this.controlsUse_DR = null;
 				this.waitTime = Time.realtimeSinceStartup;
 			}
-			flag = true;
+			helpShown = true;
 		}
 		// Help screens take priority: while one is active neither the dialog nor the main menu is
 		// drawn, so their buttons cannot be clicked through it.
-		if (!flag && this.showWarningScreen)
+		if (!helpShown && this.showWarningScreen)
 		{
 			GUI.Box(this.controls[(int)ControlsEnum.WARNING_BD].rect, string.Empty, this.controls[(int)ControlsEnum.WARNING_BD].style);
 			GUI.Label(this.controls[(int)ControlsEnum.IMAGE_RU_SURE].rect, this.controls[(int)ControlsEnum.IMAGE_RU_SURE].text, this.controls[(int)ControlsEnum.IMAGE_RU_SURE].style);
@@ -599,7 +599,7 @@ public class Pause : childGUIBase
 				{
 					PlayerProfile.profile.playerStatus.exitRace = true;
 					// Yes always marks exitRace; raceAgain is added only when the dialog came from
-					// BUTTON_RESTART, so restart is exit plus a retry flag.
+					// BUTTON_RESTART, so restart is exit plus a retry helpShown.
 					if (this.isRestarting)
 					{
 						PlayerProfile.profile.playerStatus.raceAgain = true;
@@ -634,9 +634,9 @@ public class Pause : childGUIBase
 				}
 				this.isRestarting = false;
 			}
-			flag = true;
+			helpShown = true;
 		}
-		if (!flag)
+		if (!helpShown)
 		{
 			GUI.Box(this.controls[(int)ControlsEnum.BACKGROUND].rect, string.Empty, this.controls[(int)ControlsEnum.BACKGROUND].style);
 			GUI.Label(this.controls[(int)ControlsEnum.LABLE_TITLE].rect, this.controls[(int)ControlsEnum.LABLE_TITLE].text, this.controls[(int)ControlsEnum.LABLE_TITLE].style);
@@ -645,10 +645,10 @@ public class Pause : childGUIBase
 			// Reset and any XML value.
 			if (this.controlsOdder.Count > 0)
 			{
-				int num = this.buttonStartY;
+				int buttonY = this.buttonStartY;
 				for (int i = 0; i < this.controlsOdder.Count; i++)
 				{
-					this.controls[(int)this.controlsOdder[i]].rectRatio.y = (float)num;
+					this.controls[(int)this.controlsOdder[i]].rectRatio.y = buttonY;
 					// OnReset is called after changing rectRatio.y, presumably so the pixel rect
 					// used to draw the button matches the new y.
 					this.controls[(int)this.controlsOdder[i]].OnReset();
@@ -664,7 +664,7 @@ public class Pause : childGUIBase
 					{
 						this.ButtonPressed(this.controlsOdder[i]);
 					}
-					num += this.gapBtwButtons;
+					buttonY += this.gapBtwButtons;
 				}
 			}
 		}
