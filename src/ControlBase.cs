@@ -137,18 +137,18 @@ public class ControlBase
 	{
 		ControlBase.IDEAL_WIDTH = 1024f;
 		ControlBase.IDEAL_HIEGHT = 768f;
-		ControlBase.scalefactor = (float)UnityEngine.Screen.height / ControlBase.IDEAL_HIEGHT;
-		ControlBase.xscalefactor = (float)UnityEngine.Screen.width / ControlBase.IDEAL_WIDTH;
+		ControlBase.scalefactor = UnityEngine.Screen.height / ControlBase.IDEAL_HIEGHT;
+		ControlBase.xscalefactor = UnityEngine.Screen.width / ControlBase.IDEAL_WIDTH;
 	}
 
 	public static float GetPrecentofXcreen(float value)
 	{
-		return (float)UnityEngine.Screen.width * value / 100f;
+		return UnityEngine.Screen.width * value / 100f;
 	}
 
 	public static float GetPercentYvalue(float value)
 	{
-		return (float)UnityEngine.Screen.height * value / 100f;
+		return UnityEngine.Screen.height * value / 100f;
 	}
 
 	/// <summary>
@@ -159,8 +159,8 @@ public class ControlBase
 	{
 		control.rect.x = ControlBase.GetPrecentofXcreen(x);
 		control.rect.y = ControlBase.GetPercentYvalue(y);
-		control.rect.width = (float)control.style.normal.background.width * ControlBase.scalefactor;
-		control.rect.height = (float)control.style.normal.background.height * ControlBase.scalefactor;
+		control.rect.width = control.style.normal.background.width * ControlBase.scalefactor;
+		control.rect.height = control.style.normal.background.height * ControlBase.scalefactor;
 	}
 
 	public static void UniformScale(ref ControlBase control, float x, float y, float w, float h)
@@ -179,8 +179,8 @@ public class ControlBase
 	{
 		control.rect.x = ControlBase.GetPrecentofXcreen(x);
 		control.rect.y = ControlBase.GetPercentYvalue(y);
-		control.rect.width = (float)control.style.normal.background.width * ControlBase.xscalefactor;
-		control.rect.height = (float)control.style.normal.background.height * ControlBase.scalefactor;
+		control.rect.width = control.style.normal.background.width * ControlBase.xscalefactor;
+		control.rect.height = control.style.normal.background.height * ControlBase.scalefactor;
 	}
 
 	public static void PropotinatemScale(ref ControlBase control, float x, float y, float width, float height)
@@ -294,10 +294,10 @@ public class ControlBase
 				this.rectRatio.width = Mathf.Clamp(this.rectRatio.width, 0f, 100f);
 				this.rectRatio.height = Mathf.Clamp(this.rectRatio.height, 0f, 100f);
 			}
-			this.rect.width = (float)UnityEngine.Screen.width * this.rectRatio.width / 100f;
-			this.rect.height = (float)UnityEngine.Screen.height * this.rectRatio.height / 100f;
-			this.rect.x = (float)UnityEngine.Screen.width * this.rectRatio.x / 100f - this.rect.width / 2f;
-			this.rect.y = (float)UnityEngine.Screen.height * this.rectRatio.y / 100f - this.rect.height / 2f;
+			this.rect.width = UnityEngine.Screen.width * this.rectRatio.width / 100f;
+			this.rect.height = UnityEngine.Screen.height * this.rectRatio.height / 100f;
+			this.rect.x = UnityEngine.Screen.width * this.rectRatio.x / 100f - this.rect.width / 2f;
+			this.rect.y = UnityEngine.Screen.height * this.rectRatio.y / 100f - this.rect.height / 2f;
 		}
 		if (this.style != null && this.style.normal.background != null)
 		{
@@ -341,17 +341,16 @@ public class ControlBase
 			}
 			if (this.isFocused)
 			{
-				bool flag = false;
 				// A focused control also fires on Return key-up, so keyboard focus can activate it
 				// without a click.
-				flag = UnityEngine.Input.GetKeyUp(KeyCode.Return) && UnityEngine.Event.current.type == EventType.Repaint;
+				bool pressed = UnityEngine.Input.GetKeyUp(KeyCode.Return) && UnityEngine.Event.current.type == EventType.Repaint;
 				// The hover look is drawn only on Repaint, since IMGUI draws nothing on other
 				// event types.
 				if (UnityEngine.Event.current.type == EventType.Repaint && this.useHover)
 				{
-					this.style.Draw(this.rect, string.Empty, true, flag, false, true);
+					this.style.Draw(this.rect, string.Empty, true, pressed, false, true);
 				}
-				return flag;
+				return pressed;
 			}
 		}
 		else
@@ -375,13 +374,12 @@ public class ControlBase
 			}
 			if (this.isFocused)
 			{
-				bool flag = false;
-				flag = UnityEngine.Input.GetKeyUp(KeyCode.Return) && UnityEngine.Event.current.type == EventType.Repaint;
+				bool pressed = UnityEngine.Input.GetKeyUp(KeyCode.Return) && UnityEngine.Event.current.type == EventType.Repaint;
 				if (UnityEngine.Event.current.type == EventType.Repaint && this.useHover)
 				{
-					this.style.Draw(this.rect, this.text, true, flag, false, true);
+					this.style.Draw(this.rect, this.text, true, pressed, false, true);
 				}
-				return flag;
+				return pressed;
 			}
 		}
 		else
@@ -466,12 +464,12 @@ public class ControlBase
 						// for its duration, offset from the resting value.
 						if (Mathf.Abs(this.transXInitial - this.rectRatio.x) > this.curvMng.transX.diff)
 						{
-							float num = this.curvMng.transX.curveSpeed * this.realDelta;
+							float step = this.curvMng.transX.curveSpeed * this.realDelta;
 							if (this.transXInitial < this.rectRatio.x)
 							{
-								num *= -1f;
+								step *= -1f;
 							}
-							this.rectRatio.x += num;
+							this.rectRatio.x += step;
 							this.transStartTime = UnityEngine.Time.realtimeSinceStartup;
 						}
 						else if (this.transStartTime + this.curvMng.transX.duration > UnityEngine.Time.realtimeSinceStartup)
@@ -485,12 +483,12 @@ public class ControlBase
 					}
 					else if (Mathf.Abs(this.transXInitial - this.rectRatio.x) > 0.2f)
 					{
-						float num2 = this.curvMng.transX.speed * this.realDelta;
+						float step = this.curvMng.transX.speed * this.realDelta;
 						if (this.transXInitial < this.rectRatio.x)
 						{
-							num2 *= -1f;
+							step *= -1f;
 						}
-						this.rectRatio.x += num2;
+						this.rectRatio.x += step;
 					}
 					else
 					{
@@ -504,12 +502,12 @@ public class ControlBase
 					{
 						if (Mathf.Abs(this.transYInitial - this.rectRatio.y) > this.curvMng.transY.diff)
 						{
-							float num3 = this.curvMng.transY.curveSpeed * this.realDelta;
+							float step = this.curvMng.transY.curveSpeed * this.realDelta;
 							if (this.transYInitial < this.rectRatio.y)
 							{
-								num3 *= -1f;
+								step *= -1f;
 							}
-							this.rectRatio.y += num3;
+							this.rectRatio.y += step;
 							this.transStartTime = UnityEngine.Time.realtimeSinceStartup;
 						}
 						else if (this.transStartTime + this.curvMng.transY.duration > UnityEngine.Time.realtimeSinceStartup)
@@ -523,12 +521,12 @@ public class ControlBase
 					}
 					else if (Mathf.Abs(this.transYInitial - this.rectRatio.y) > 0.2f)
 					{
-						float num4 = this.curvMng.transY.speed * this.realDelta;
+						float step = this.curvMng.transY.speed * this.realDelta;
 						if (this.transYInitial < this.rectRatio.y)
 						{
-							num4 *= -1f;
+							step *= -1f;
 						}
-						this.rectRatio.y += num4;
+						this.rectRatio.y += step;
 					}
 					else
 					{
@@ -564,9 +562,9 @@ public class ControlBase
 			// curve at 1.25 times its amplitude.
 			if (this.scaleAnimLoop && this.scaleXInitial != 0f && this.scaleYInitial != 0f)
 			{
-				float num = UnityEngine.Time.realtimeSinceStartup - this.scaleStartTime;
-				this.rectRatio.width = this.scaleXInitial + this.curvMng.scaleX.curve.Evaluate(num);
-				this.rectRatio.height = this.scaleYInitial + this.curvMng.scaleX.curve.Evaluate(num) * 1.25f;
+				float elapsed = UnityEngine.Time.realtimeSinceStartup - this.scaleStartTime;
+				this.rectRatio.width = this.scaleXInitial + this.curvMng.scaleX.curve.Evaluate(elapsed);
+				this.rectRatio.height = this.scaleYInitial + this.curvMng.scaleX.curve.Evaluate(elapsed) * 1.25f;
 				// The start time is reset after each full curve duration, so the pulse loops.
 				if (this.scaleStartTime + this.curvMng.scaleX.duration < UnityEngine.Time.realtimeSinceStartup)
 				{
@@ -695,53 +693,53 @@ public class ControlBase
 			{
 			case "rect":
 			{
-				string[] array = reader.Value.Split(new char[]
+				string[] parts = reader.Value.Split(new char[]
 				{
 					','
 				});
 				// A value with fewer parts sets only the leading fields; the rest keep their
 				// current values.
-				int num = 0;
-				if (array.Length > num)
+				int i = 0;
+				if (parts.Length > i)
 				{
-					this.rect.x = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rect.x = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
-				if (array.Length > num)
+				if (parts.Length > i)
 				{
-					this.rect.y = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rect.y = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
-				if (array.Length > num)
+				if (parts.Length > i)
 				{
-					this.rect.width = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rect.width = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
-				if (array.Length > num)
+				if (parts.Length > i)
 				{
-					this.rect.height = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rect.height = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
 				break;
 			}
 			case "rectRatio":
 			{
-				string[] array = reader.Value.Split(new char[]
+				string[] parts = reader.Value.Split(new char[]
 				{
 					','
 				});
-				int num = 0;
-				if (array.Length > num)
+				int i = 0;
+				if (parts.Length > i)
 				{
-					this.rectRatio.x = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rectRatio.x = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
-				if (array.Length > num)
+				if (parts.Length > i)
 				{
-					this.rectRatio.y = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rectRatio.y = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
-				if (array.Length > num)
+				if (parts.Length > i)
 				{
-					this.rectRatio.width = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rectRatio.width = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
-				if (array.Length > num)
+				if (parts.Length > i)
 				{
-					this.rectRatio.height = Convert.ToSingle(array[num++], CultureInfo.InvariantCulture);
+					this.rectRatio.height = Convert.ToSingle(parts[i++], CultureInfo.InvariantCulture);
 				}
 				break;
 			}
@@ -775,37 +773,37 @@ public class ControlBase
 	{
 		// One pixel per frame in rect mode, or 0.04 percent in ratio mode. Holding Space changes
 		// size instead of position.
-		float num = 1f;
+		float step = 1f;
 		if (selControl != null)
 		{
-			float num2 = 0f;
-			float num3 = 0f;
-			float num4 = 0f;
-			float num5 = 0f;
+			float dx = 0f;
+			float dy = 0f;
+			float dWidth = 0f;
+			float dHeight = 0f;
 			if (selControl.useRation)
 			{
-				num = 0.04f;
+				step = 0.04f;
 			}
 			if (UnityEngine.Input.GetAxis("Horizontal") > 0f)
 			{
 				if (UnityEngine.Input.GetKey(KeyCode.Space))
 				{
-					num4 += num;
+					dWidth += step;
 				}
 				else
 				{
-					num2 += num;
+					dx += step;
 				}
 			}
 			else if (UnityEngine.Input.GetAxis("Horizontal") < 0f)
 			{
 				if (UnityEngine.Input.GetKey(KeyCode.Space))
 				{
-					num4 -= num;
+					dWidth -= step;
 				}
 				else
 				{
-					num2 -= num;
+					dx -= step;
 				}
 			}
 			// Pressing up lowers y, because screen y grows downward.
@@ -813,37 +811,37 @@ public class ControlBase
 			{
 				if (UnityEngine.Input.GetKey(KeyCode.Space))
 				{
-					num5 -= num;
+					dHeight -= step;
 				}
 				else
 				{
-					num3 -= num;
+					dy -= step;
 				}
 			}
 			else if (UnityEngine.Input.GetAxis("Vertical") < 0f)
 			{
 				if (UnityEngine.Input.GetKey(KeyCode.Space))
 				{
-					num5 += num;
+					dHeight += step;
 				}
 				else
 				{
-					num3 += num;
+					dy += step;
 				}
 			}
 			if (selControl.useRation)
 			{
-				selControl.rectRatio.x += num2;
-				selControl.rectRatio.y += num3;
-				selControl.rectRatio.width += num4;
-				selControl.rectRatio.height += num5;
+				selControl.rectRatio.x += dx;
+				selControl.rectRatio.y += dy;
+				selControl.rectRatio.width += dWidth;
+				selControl.rectRatio.height += dHeight;
 			}
 			else
 			{
-				selControl.rect.x += num2;
-				selControl.rect.y += num3;
-				selControl.rect.width += num4;
-				selControl.rect.height += num5;
+				selControl.rect.x += dx;
+				selControl.rect.y += dy;
+				selControl.rect.width += dWidth;
+				selControl.rect.height += dHeight;
 			}
 		}
 	}
