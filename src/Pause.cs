@@ -673,7 +673,7 @@ public class Pause : childGUIBase
 			// Overlay alpha is 1 - brightness, so brightness 1 draws nothing and 0.25 darkens the
 			// whole screen by 75%.
 			GUI.color = new Color(0f, 0f, 0f, 1f - ApplicationManager.appMng.brightness);
-			GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), ApplicationManager.appMng.blackTexture);
+			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), ApplicationManager.appMng.blackTexture);
 		}
 	}
 
