@@ -250,10 +250,7 @@ public class AchievementCompleted : HelpScreenBase, IGUI_State
             // the next screen.
             Input.ResetInputAxes();
 
-			if (MainMenuGUI_02.mainMenu != null)
-			{
-				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
-			}
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			
 			curIndex++;
 			if(PlayerProfile.profile != null && curIndex < PlayerProfile.profile.playerStatus.achievements.Count)

@@ -470,7 +470,7 @@ public class AchievementsGUI : childGUIBase
 				// cannot close it at once.
 				if(controls[(int)ControlsEnum.BUTTON_BACK].DisplayButtonStyle() && waitTime + 0.3f < Time.realtimeSinceStartup)
 		{
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			if (jobDoneDel != null) {
 				
 				jobDoneDel(this , GUI_RESULT.BACK);

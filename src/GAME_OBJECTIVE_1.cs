@@ -215,7 +215,7 @@ public class GAME_OBJECTIVE_1 : HelpScreenBase, IGUI_State
 		{
 			if(Input.GetKey(KeyCode.Space)||Input.GetMouseButtonUp(0))
 			{
-				if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+				MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 				
 				// Resets input so the same press does not also trigger the next screen.
 				Input.ResetInputAxes();

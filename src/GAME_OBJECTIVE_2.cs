@@ -164,10 +164,7 @@ public class GAME_OBJECTIVE_2 : HelpScreenBase, IGUI_State
 		// A click closes the overlay; the crystal and objective text are not drawn.
 		if(controls[BUTTON_OK].DisplayButtonStyleText())
 		{
-			if(MainMenuGUI_02.mainMenu != null)
-			{
-				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
-			}
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			
 			done = true;
 		}

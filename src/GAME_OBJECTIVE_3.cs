@@ -163,10 +163,7 @@ public class GAME_OBJECTIVE_3 : HelpScreenBase, IGUI_State
 		
 		if(controls[BUTTON_OK].DisplayButtonStyleText())
 		{
-			if(MainMenuGUI_02.mainMenu != null)
-			{
-				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
-			}
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			
 			done = true;
 		}

@@ -231,10 +231,7 @@ public class GameObjectiveCompleted : HelpScreenBase, IGUI_State
         if(Time.time - m_starttime > 3.0f)
         {
 				
-			if (MainMenuGUI_02.mainMenu != null)
-			{
-				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
-			}
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			Input.ResetInputAxes();
             done = true;
             m_intTimer = false;

@@ -498,15 +498,13 @@ public class LevelCompletedState : HelpScreenBase, IGUI_State
         // status.
         if (controls[(int)ControlsEnum.BUTTON_MENU].DisplayButtonStyleText())
         {
-            if (MainMenuGUI_02.mainMenu != null)
-                MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             done = true; 
         }
 
         if (controls[(int)ControlsEnum.BUTTON_PLAY_NEXT_LEVEL].DisplayButtonStyle())
         {
-            if (MainMenuGUI_02.mainMenu != null)
-                MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             // The flag set here is what the code that follows this state reads to pick the next
             // track. Setting done ends this screen.
             PlayerProfile.profile.playerStatus.playNextLeve = true;
@@ -515,8 +513,7 @@ public class LevelCompletedState : HelpScreenBase, IGUI_State
 
         if (controls[(int)ControlsEnum.BUTTON_REPLAY].DisplayButtonStyleText())
         {
-            if (MainMenuGUI_02.mainMenu != null)
-                MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             // raceAgain stays set in the player status, and Awake and Start check it to skip this
             // screen on the next run.
             PlayerProfile.profile.playerStatus.raceAgain = true;

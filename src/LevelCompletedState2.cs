@@ -670,20 +670,20 @@ public class LevelCompletedState2 : HelpScreenBase, IGUI_State
 		// also set a flag on playerStatus.
 		if(controls[(int)ControlsEnum.BUTTON_MENU].DisplayButtonStyle())
 		{
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick (MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			done = true;
 		}
 		
 		// Only display it if the track is not the last track one;
         if (nextTrackButton && controls[(int)ControlsEnum.BUTTON_NEXT_TRACK].DisplayButtonStyle())
         {
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick (MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             PlayerProfile.profile.playerStatus.playNextLeve = true;
             done = true;
 		}
 		if (controls[(int)ControlsEnum.BUTTON_REPLAY].DisplayButtonStyle())
 		{
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick (MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			PlayerProfile.profile.playerStatus.raceAgain = true;
             done = true;
 		}

@@ -1071,6 +1071,16 @@ public class MainMenuGUI_02 : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// The click sound for screens that can be shown without the main menu: played by the main menu
+	/// when there is one, else not at all.
+	/// </summary>
+	public static void PlayButtonClickIfPresent(ButtonSoundType type)
+	{
+		if(mainMenu != null)
+			mainMenu.PlayButtonClick(type);
+	}
+	
 	void ButtonPressed(ControlsEnum button)
  	{
 		// waitTime is set in OnEnable, so presses within 0.3 seconds of enabling the menu,

@@ -161,13 +161,13 @@ public class RaceAgain : HelpScreenBase, IGUI_State
         // second drawn and tested until the next frame.
         if (controls[BUTTON_WANT_TO_RACE].DisplayButtonStyleText())
         {
-            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             PlayerProfile.profile.playerStatus.raceAgain = true;
             done = true;
         }
         if (controls[BUTTON_NO_THANKS].DisplayButtonStyleText())
         {
-            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             done = true;
         }
         controls[LABLE_TITLE].DisplayLableStyle();

@@ -414,20 +414,20 @@ public class RaceResultState : HelpScreenBase, IGUI_State
 				// With the integration on, Next does nothing while its popup is open.
 				if(!ApplicationManager.appMng.dinoPenInterface.isPopUpEnabled())
 				{
-					if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+					MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 					done = true;
 				}
 			}
 			else
 			{
-				if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+				MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 				done = true;
 			}
 		}
 		
 		if(controls[(int)ControlsEnum.BUTTON_RACE_AGAIN].DisplayButtonStyleText())
 		{
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			// Flag read elsewhere to restart the track instead of moving on.
 			PlayerProfile.profile.playerStatus.raceAgain = true;
 			done = true;

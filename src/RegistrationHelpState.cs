@@ -193,10 +193,7 @@ public class RegistrationHelpState : HelpScreenBase, IGUI_State
 		
         if(controls[BUTTON_NO_THANKS].DisplayButtonStyleText())
 		{
-			if(MainMenuGUI_02.mainMenu != null)
-			{
-				MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
-			}
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			done = true;
 		}
 		
@@ -236,7 +233,7 @@ public class RegistrationHelpState : HelpScreenBase, IGUI_State
 				ApplicationManager.appMng.dinoPenInterface.bLoginCallBack = true;
 				ApplicationManager.appMng.dinoPenInterface.Login();
 			}
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 		}
 	}
 	

@@ -169,7 +169,7 @@ public class RegistrationOnLaunchState : HelpScreenBase, IGUI_State
           }
 		if(controls[BUTTON_LOGIN].DisplayButtonStyleText())
 		{
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			
 			if(showPopUp==false)
 			{   
@@ -196,7 +196,7 @@ public class RegistrationOnLaunchState : HelpScreenBase, IGUI_State
 		}
 		if(controls[BUTTON_PLAY_GUEST].DisplayButtonStyleText())
 		{
-			if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 			
 			if(showPopUp==false)
 			{

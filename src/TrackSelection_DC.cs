@@ -728,7 +728,7 @@ public class TrackSelection_DC : childGUIBase
         // click carried over from the previous screen does not fire them.
         if (controls[(int)ControlsEnum.BUTTON_BACK].DisplayButtonStyle() && waitTime + 0.3f < Time.realtimeSinceStartup)
         {
-            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             
             currIndex = controls[(int)ControlsEnum.BUTTON_BACK].focusIndex;
 
@@ -823,8 +823,7 @@ public class TrackSelection_DC : childGUIBase
 
                         if (controls[tempIndex].DisplayButtonStyle())
                         {	
-                            if (MainMenuGUI_02.mainMenu != null)
-                                MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
+                            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
                             currIndex = controls[tempIndex].focusIndex;
 
                             currTrack = tp.track;
@@ -935,7 +934,7 @@ public class TrackSelection_DC : childGUIBase
 
         if (controls[(int)ControlsEnum.BUTTON_START].DisplayButtonStyle() && waitTime + 0.3f < Time.realtimeSinceStartup)
         {
-            if (MainMenuGUI_02.mainMenu != null) MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             
             currIndex = controls[(int)ControlsEnum.BUTTON_START].focusIndex;
 

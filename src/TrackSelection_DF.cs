@@ -673,7 +673,7 @@ public class TrackSelection_DF : childGUIBase
 		// cannot also press Back.
 		if( controls[ (int) ControlsEnum.BUTTON_BACK ].DisplayButtonStyle() && waitTime + .3f < Time.realtimeSinceStartup )
 		{
-			if( MainMenuGUI_02.mainMenu != null ) MainMenuGUI_02.mainMenu.PlayButtonClick( MainMenuGUI_02.ButtonSoundType.ButtonSound_Click );
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 
 			currIndex = controls[ (int) ControlsEnum.BUTTON_BACK ].focusIndex;
 			if( jobDoneDel != null )
@@ -759,7 +759,7 @@ public class TrackSelection_DF : childGUIBase
 						
 						if( controls[ currControl ].DisplayButtonStyle( ) )
 						{	
-							if( MainMenuGUI_02.mainMenu != null ) MainMenuGUI_02.mainMenu.PlayButtonClick( MainMenuGUI_02.ButtonSoundType.ButtonSound_Select );
+							MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
 							currIndex = controls[ (int )currControl ].focusIndex;
 							currTrack = tProg.track;
 						}
@@ -864,7 +864,7 @@ public class TrackSelection_DF : childGUIBase
 		// matches a track that has an active race.
 		if( controls[ (int) ControlsEnum.BUTTON_START ].DisplayButtonStyle() && waitTime + .3f < Time.realtimeSinceStartup )
 		{
-			if( MainMenuGUI_02.mainMenu != null ) MainMenuGUI_02.mainMenu.PlayButtonClick( MainMenuGUI_02.ButtonSoundType.ButtonSound_Click );
+			MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
 
 			currIndex = controls[ (int) ControlsEnum.BUTTON_START ].focusIndex;
 			

@@ -654,7 +654,7 @@ public class TrackSelection_DR : childGUIBase
             // not also trigger a button here.
             if ((waitTime + 0.3f) < Time.realtimeSinceStartup)
             {
-                if (MainMenuGUI_02.mainMenu != null) { MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click); }
+                MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
                 currIndex = controls[(int)ControlsEnum.BUTTON_BACK].focusIndex;
                 if (jobDoneDel != null) { jobDoneDel(this, GUI_RESULT.BACK); }
             }
@@ -742,7 +742,7 @@ public class TrackSelection_DR : childGUIBase
 
                     if (controls[trackIndex].DisplayButtonStyle())
                     {
-                        if (MainMenuGUI_02.mainMenu != null) { MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select); }
+                        MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Select);
                         currIndex = controls[trackIndex].focusIndex;
                         currTrack = track.track;
                     }
@@ -807,7 +807,7 @@ public class TrackSelection_DR : childGUIBase
             if ((waitTime + 0.3f) < Time.realtimeSinceStartup)
             {
 
-            if (MainMenuGUI_02.mainMenu != null) { MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click); }
+            MainMenuGUI_02.PlayButtonClickIfPresent(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
             currIndex = controls[(int)ControlsEnum.BUTTON_START].focusIndex;
             if (gp != null)
             {
