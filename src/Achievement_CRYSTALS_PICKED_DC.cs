@@ -73,7 +73,7 @@ public class Achievement_CRYSTALS_PICKED_DC : AchievementTracker
             }
             // Stored even when nothing was awarded, so a milestone is never awarded twice. After an
             // award only that milestone is stored, so a higher one crossed too is awarded next race.
-            lastTotalCrystals = currAchievement != 0 ? currAchievement : PlayerProfile.profile.totalGameCrystals_DC;
+            lastTotalCrystals = currAchievement > 0 ? currAchievement : PlayerProfile.profile.totalGameCrystals_DC;
         }
     }
 

@@ -79,8 +79,7 @@ public class Achievement_CRYSTALS_PICKED_DR : AchievementTracker
                     // The same tracker instance is added each time it fires. Its current name and
                     // description describe that award.
                     PlayerProfile.profile.playerStatus.achievements.Add(this);
-                    this.lastTotalCrystals = t;
-                    return;
+                    break;
                 }
                 i++;
                 if (i < this.intervals.Length)
@@ -92,8 +91,9 @@ public class Achievement_CRYSTALS_PICKED_DR : AchievementTracker
                     t += this.fixedInterval;
                 }
             }
-            // Recorded after every Dino Roar race, so each crossed milestone fires once.
-            this.lastTotalCrystals = PlayerProfile.profile.totalGameCrystals_DR;
+            // Recorded after every Dino Roar race: the awarded milestone, or else the total, so each
+            // crossed milestone fires once and a higher one crossed too fires next race.
+            this.lastTotalCrystals = this.currAchievement > 0 ? this.currAchievement : PlayerProfile.profile.totalGameCrystals_DR;
         }
     }
 
