@@ -169,10 +169,11 @@ public static partial class Scenes
 		sw.M_camera = cam;
 	}
 
-	// The level's particle manager for DR: the countdown the HUD plays (3, 2, 1, GO, a second each) and the
-	// win and loss effects GameEnd shows in front of the camera.
+	// The level's particle manager for DR: the run effect of the dino's animation events, the countdown the
+	// HUD plays (3, 2, 1, GO, a second each) and the win and loss effects GameEnd shows in front of the camera.
 	static void ParticlesDR(ParticleManager pm)
 	{
+		pm.DinoRun = Particle("DinoRun");
 		pm.countDown = new[] { "Count3", "Count2", "Count1", "CountGO" }.Select(n =>
 		{
 			var p = Particle(n);

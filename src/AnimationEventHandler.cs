@@ -71,12 +71,14 @@ public class AnimationEventHandler : MonoBehaviour
 
 	
 	/// <summary>
-	/// Only hurt is processed here; footstep, jump and crouch flags are set by events but never
-	/// consumed in this class.
+	/// Each Process method consumes the flag its event raised.
 	/// </summary>
 	void Update()
 	{
+		ProcessFootStep();
 		ProcessHurt();
+		ProcessJump();
+		ProcessCrouch();
 	}
 
 	
