@@ -233,8 +233,7 @@ public class DinoChargeController : DinoController {
 	}
 	
 	/// <summary>
-	/// bresult from CanTakePickup is overwritten by each handled case, so it is returned unchanged
-	/// only for types the switch does not handle.
+	/// A pickup the manager refuses is not handled; otherwise each handled case gives the result.
 	/// </summary>
 	public override bool OnPickUpTouched(PICKUPS pickupTyp, PickupIcon pickupIcon) {
 		// The manager is fetched on first touch instead of in Start.
@@ -244,6 +243,7 @@ public class DinoChargeController : DinoController {
 		bool bresult = false;
 		if(null!=pickupMng) {
 			bresult = pickupMng.CanTakePickup(pickupTyp);
+			if(bresult)
 			switch(pickupTyp) {
 				case PICKUPS.CRYSTAL:
 					bresult= OnCrystalTouched(pickupIcon);
@@ -1005,11 +1005,11 @@ public class DinoChargeController : DinoController {
 			// the same frame.
 			if(Input.acceleration.x < minAccel){
 				transform.Rotate(0,-TurnSpeed*Time.deltaTime,0);
-				turningRight = true;
+				turningLeft = true;
 			}
 			else if(Input.acceleration.x > maxAccel){
 				transform.Rotate(0,TurnSpeed*Time.deltaTime,0);
-				turningLeft = true;
+				turningRight = true;
 			}
 		}
 	}
