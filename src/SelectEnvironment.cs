@@ -483,11 +483,11 @@ public class SelectEnvironment : childGUIBase
 
 
 
-        // Back only moves focus and plays a sound. It does not notify the owner.
         if (controls[(int)ControlsEnum.BUTTON_BACK].DisplayButtonStyle())
         {
             currIndex = controls[(int)ControlsEnum.BUTTON_BACK].focusIndex;
             MainMenuGUI_02.mainMenu.PlayButtonClick(MainMenuGUI_02.ButtonSoundType.ButtonSound_Click);
+            jobDoneDel(this, GUI_RESULT.BACK);
         }
 
         if (controls[(int)ControlsEnum.BUTTON_CONTINUE].DisplayButtonStyle())
