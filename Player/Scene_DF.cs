@@ -82,7 +82,7 @@ public static partial class Scenes
 		rocks.rockObject = Host.NewPrefab("VolcanicRock");
 		rocks.rockObject.AddComponent<VolcanicRock>();
 		rocks.rockObject.AddComponent<TrailRenderer>().enabled = false;
-		rocks.rocks_StartIndex = DFNodes; // rocks from the hunter's start to its end node
+		rocks.rocks_StartIndex = 13; // rocks from node 13 to the hunter's end node
 		rocks.rocks_EndIndex = 15;
 		rocks.radiusFromHunter = 80f; // how near a falling rock passes for the hunter to bat it on
 	}

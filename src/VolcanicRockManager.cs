@@ -226,9 +226,9 @@ public class VolcanicRockManager : MonoBehaviour {
         {
             return;
         }
-        // Action starts while the hunter's node is still before rocks_StartIndex, not after it. A
-        // start index of -1 disables rocks entirely.
-        if (rocks_StartIndex > skyHunter.GetCurrentPathNode())
+        // Action starts once the hunter reaches node rocks_StartIndex. A start index of -1
+        // disables rocks entirely.
+        if (rocks_StartIndex <= skyHunter.GetCurrentPathNode())
         {
             curState = AI_States.ACTION;
         }
