@@ -546,6 +546,10 @@ public class FlyingDinoController : DinoController, IBirdController, IPickUpHand
 			return false;
 		}
 		
+		if(isBoosting == true)
+		{
+			FlyingDinoCamera.fov = 60.0f;
+		}
 		isBoosting = false;
 		
 		reqMinSpeed = obstacleAirSpeedMin;
