@@ -176,7 +176,7 @@ public class HomePageScr : MonoBehaviour
 		Initialize();
 	}
 	
-	void update()
+	void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 		
