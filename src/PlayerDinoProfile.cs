@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// A player's copy of a character's info. Ability changes are written to the shared baseDinoInfo,
-/// not to this copy.
+/// A player's copy of a character's info. setAbility writes the shared baseDinoInfo; an accessory's
+/// bonus goes to this copy only.
 /// </summary>
 public class PlayerDinoProfile : DinoInfo {
 	public DinoInfo baseDinoInfo;
@@ -48,7 +48,8 @@ public class PlayerDinoProfile : DinoInfo {
 	}
 	
 	/// <summary>
-	/// Adds to the current ratings, so applying the same accessory twice stacks its bonus.
+	/// Sets this copy's rating to the base rating plus the bonus, so applying the same accessory
+	/// twice does not stack it.
 	/// </summary>
 	public void setAccesory(DinoAbility ability)
 	{
@@ -56,13 +57,13 @@ public class PlayerDinoProfile : DinoInfo {
 		{
 		case "1-Speed":
 			
-			baseDinoInfo.SpeedStars += ability.value;
+			SpeedStars = baseDinoInfo.SpeedStars + ability.value;
 			break;
 		case "3-Agility":
-			baseDinoInfo.agilityStars += ability.value;
+			agilityStars = baseDinoInfo.agilityStars + ability.value;
 			break;
 		case "5-Acceleration":
-			baseDinoInfo.AccelerationStars += ability.value;
+			AccelerationStars = baseDinoInfo.AccelerationStars + ability.value;
 			break;
 		default:
 			break;
