@@ -14,7 +14,9 @@ public class GemPickUp : PickUps {
 	void Start () 
 	{
         base.Start();
-        GemsCollected = 0;
+        // Starts again only with the shared count, which every gem taken also adds to.
+        if (PickCount == 0)
+            GemsCollected = 0;
 	}
 	
 	// Update is called once per frame

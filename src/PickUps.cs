@@ -7,9 +7,11 @@ public class PickUps : MonoBehaviour
 	public static  int PickCount;	
 	// Use this for initialization
 	public virtual void Start () {
-		// Every pickup resets the shared count in Start, so it only counts pickups made after the
-		// last one spawned.
-		PickCount = 0;
+		// The shared count starts again with each run; a pickup that spawns once the run has
+		// started keeps it.
+		SetupGame sg = SetupGame.setupGame;
+		if (sg == null || sg.rm == null || sg.rm.raceState < RACE_STATES.RACE_STARTED)
+			PickCount = 0;
 	}
 	
 	// Update is called once per frame

@@ -12,7 +12,9 @@ public class crystalPickUp : PickUps {
     void Start()
     {
         base.Start();
-        RoarGemsCollected = 0;
+        // Starts again only with the shared count, which every roar crystal taken also adds to.
+        if (PickCount == 0)
+            RoarGemsCollected = 0;
     }
 
     // Update is called once per frame
