@@ -53,7 +53,7 @@ public class DinoFlightTests
 		float healthAtHunter = 0;
 		bool rocks = false;
 		var (leader, hunter) = (AI(a => a.isGroupLeader), AI(a => a.isSkyHunter));
-		int leaderAt = -1, hunterAt = -1; // the flyer's node when each wave starts
+		int leaderAt = -1, hunterAt = -1, rocksAt = -1; // the flyer's node when each wave starts; the hunter's at the first rock
 		for (int i = 0; i < 4000 && !Ended; i++)
 		{
 			if (leaderAt < 0 && leader.GetCurrentPathNode() >= 0) leaderAt = f.currNodeIndex;
@@ -64,6 +64,7 @@ public class DinoFlightTests
 			if (i == 2280) play.Do("hold RightArrow 8");
 			if (f.currNodeIndex < 10) healthAtHunter = f.Health;
 			rocks |= UnityEngine.Object.FindObjectOfType(typeof(VolcanicRock)) != null;
+			if (rocks && rocksAt < 0) rocksAt = hunter.GetCurrentPathNode();
 			play.Frames(1);
 		}
 		Assert.True(Ended);
@@ -76,6 +77,7 @@ public class DinoFlightTests
 		Assert.True(s.spikeUsed > 0 && s.nicoUsed > 0 && s.twichUsed > 0);
 		Assert.True(s.SnowBallsHitMe > 0 && s.DinosKilled > 0);
 		Assert.True(rocks && f.Health < healthAtHunter, "the sky hunter's rocks");
+		Assert.Equal(13, rocksAt); // not before the manager's start node
 		var track = PlayerProfile.profile.currTrack;
 		Assert.Equal(s.gameDuration, track.bestRaceTime);
 		Assert.Equal(s.crystalPicked, track.bestRaceCrystals);
@@ -132,7 +134,7 @@ public class DinoFlightTests
 		}
 	}
 
-	// Each pickup acts as the flyer touches it: a crystal counts, an orb slows, Spike boosts, Nico
+	// Each pickup acts as the flyer touches it: a crystal counts, an orb slows (and ends a boost), Spike boosts, Nico
 	// pulls crystals in (magnet), Twitch shields from orbs and hits.
 	[Fact]
 	public void PickupsActWhenTouched()
@@ -153,9 +155,12 @@ public class DinoFlightTests
 		Assert.True(f.isBoosting && !f.isObstructed && f.reqMaxSpeed == f.boostAirSpeedMax);
 		Assert.Equal((1, PICKUPS.SPIKE_PICKUP), (Status.spikeUsed, f.FriendAssist));
 		Assert.Contains("Dino Flight - Spike", play.Output);
+		Ahead(setup.df_Pickup_Orb, 20);
+		play.Frames(15);
+		Assert.True(f.isObstructed && !f.isBoosting && FlyingDinoCamera.fov == 60f); // the boost's wide view ends with it
 
 		Ahead(setup.df_Icon_Nico, 60);
-		Until(play, () => f.IsMagnetic, 30);
+		Until(play, () => f.IsMagnetic, 60);
 		var pulled = Ahead(setup.df_Pickup_Diamond, 40);
 		pulled.transform.position += f.transform.right * 60;
 		crystals = f.CrystalsCollected;

@@ -65,14 +65,20 @@ public class DinoRoarTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Three gems fill 15 % of the meter, the roar crystal all of it; a swipe roars: the meter empties
-	// and the obstacle ahead breaks, so running on does not hurt; health falling to 0 ends the run as a loss.
+	// Three gems fill 15 % of the meter (a gem that appears later keeps the count), the roar crystal
+	// all of it; a swipe roars: the meter empties and the obstacle ahead breaks, so running on does
+	// not hurt; health falling to 0 ends the run as a loss.
 	[Fact]
 	public void RoarMeterRoarAndHealth()
 	{
 		using var play = Run(0);
 		RunTo(play, 32f);
 		Assert.Equal(0.15f, RoarMeter(play), 3);
+		var gem = ((GemPickUp)UnityEngine.Object.FindObjectOfType(typeof(GemPickUp))).gameObject;
+		UnityEngine.Object.Instantiate(gem, gem.transform.position + new Vector3(-50f, 0f, 0f), Quaternion.identity);
+		play.Frames(1);
+		Assert.Equal((3, 3), (PickUps.PickCount, GemPickUp.GemsCollected));
+		Assert.Equal(-100f, GameObject.Find("DinoRun(Clone)").transform.position.y); // the animation events' run effect, parked while slow
 		RunTo(play, 42f);
 		Assert.Equal(1f, RoarMeter(play));
 		play.Do("swipe 30 0").Frames(2);
